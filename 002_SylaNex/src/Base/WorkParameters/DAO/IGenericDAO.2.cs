@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SylaNex.Base.WorkParameters.DAO
+{
+    /// <summary>
+    /// Generic persistence contract for work-parameter entities, keyed by an ID type that must
+    /// implement IConvertible.
+    /// </summary>
+    public interface IGenericDAO<T, ID> where ID : IConvertible
+    {
+        /// <summary>
+        /// Inserts or updates an item in the database.
+        /// </summary>
+        /// <param name="item"></param>
+        void Save(T item);
+
+        /// Saves all items in the list in the database
+        void Save(IList<T> items);
+
+        /// Returns the object or if the object was not found returns null
+        T GetItem(ID id);
+
+        /// Deletes the specified item from the database.
+        void DeleteItem(T item);
+
+        /// Returns a list of objects or an emtpy list if no objects are in the database
+        IList<T> GetItems();
+    }
+}

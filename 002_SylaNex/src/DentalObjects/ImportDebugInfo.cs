@@ -1,0 +1,9 @@
+namespace SylaNex.DentalObjects
+{
+    /// <summary>
+    /// Currently has no members.
+    /// </summary>
+    public class ImportDebugInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SylaNex {
+    /// <summary>
+    /// Format in which a project is stored.
+    /// </summary>
+    public enum ProjectFormatEnum {
+        Dental,
+        INI
+    }
+}

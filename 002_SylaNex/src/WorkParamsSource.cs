@@ -1,0 +1,8 @@
+namespace SylaNex {
+    /// <summary>
+    /// Separate from DataAccess WorkParamsSource, with different casing for Dentalshare.
+    /// </summary>
+    public enum WorkParamsSource {
+        Local, Dentalshare
+    }
+}

@@ -1,0 +1,10 @@
+namespace SylaNex {
+    /// <summary>
+    /// Same choices as MaterialSortOrder, applied to work types.
+    /// </summary>
+    public enum WorkTypeSortOrder {
+        Database,
+        Name,
+        Custom
+    }
+}

@@ -1,0 +1,19 @@
+using Newtonsoft.Json;
+
+namespace SylaNex.WebView.Messages
+{
+    /// <summary>
+    /// Scene flags carried under "SceneSettings" in AdjustUILookAndFillMessage.
+    /// </summary>
+    public class WebViewSceneSettings
+    {
+        [JsonProperty("isGroupSelectorVisible")]
+        public bool IsGroupSelectorVisible { get; set; }
+
+        [JsonProperty("isGroupSelectorOpen")]
+        public bool IsGroupSelectorOpen { get; set; }
+
+        [JsonProperty("isFovSliderVisible")]
+        public bool? IsFOVSliderVisible { get; set; }
+    }
+}
