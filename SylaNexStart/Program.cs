@@ -1,7 +1,10 @@
 namespace SylaNexStart;
 
-/// <summary>The program's start: loads the settings, opens the database and starts the parts.</summary>
-public static class Program
+/// <summary>
+/// The program's start: loads the settings, opens the database, loads the work-parameter definitions and
+/// starts the parts. Each part's start-up lives in a Program.&lt;Part&gt;.cs file of this partial class.
+/// </summary>
+public static partial class Program
 {
     public static int Main(string[] args)
     {
