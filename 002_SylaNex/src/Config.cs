@@ -5,9 +5,6 @@ using System.Xml.Serialization;
 
 using DentalConfig;
 using DentalConfig.Utils;
-using DentalConfig.Utils.FileUtils;
-using DentalConfig.Utils.WindowsUtils;
-using DentalConfig.Utils.AssemblyUtils;
 
 namespace SylaNex
 {

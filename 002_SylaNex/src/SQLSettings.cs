@@ -7,7 +7,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using DentalConfig.Utils;
-using DentalConfig.Utils.AssemblyUtils;
 using System.Collections.Generic;
 using System.Linq;
 

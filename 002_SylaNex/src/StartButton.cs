@@ -1,4 +1,3 @@
-using DentalConfig.ConfigParamUI.Image;
 using System.Windows.Media;
 using System.Xml.Serialization;
 
