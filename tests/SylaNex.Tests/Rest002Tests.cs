@@ -1,0 +1,30 @@
+using SylaNex.Utils.FTP;
+using Xunit;
+
+namespace SylaNex.Tests;
+
+public class Rest002Tests
+{
+    private static string NewFolder()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "rest002-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    [Fact]
+    public void FtpConfigIsChosenByKeywordAndUnreadableVariantsAreLeftOut()
+    {
+        var dir = NewFolder();
+        File.WriteAllText(Path.Combine(dir, "ftpconfig.xml"), "<FTPConfig><Host>base</Host></FTPConfig>");
+        File.WriteAllText(Path.Combine(dir, "ftpconfig-lab.xml"), "<FTPConfig><Host>lab</Host></FTPConfig>");
+        File.WriteAllText(Path.Combine(dir, "ftpconfig-broken.xml"), "not xml");
+        File.WriteAllText(Path.Combine(dir, "other-lab.xml"), "<FTPConfig/>");
+
+        var descriptors = FTPConfigSelector.GetAvailFTPConfigDescriptors(Path.Combine(dir, "ftpconfig.xml"));
+
+        Assert.Equal(new[] { "", "lab" }, descriptors.Select(d => d.Keyword));
+        var lab = descriptors.Single(d => d.Keyword == "lab");
+        Assert.Equal("lab", lab.Content.Root.Element("Host").Value);
+    }
+}
