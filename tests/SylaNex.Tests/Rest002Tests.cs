@@ -1,3 +1,4 @@
+using SylaNex.DentalObjects.DentalCAD.Model;
 using SylaNex.Utils.FTP;
 using Xunit;
 
@@ -26,5 +27,19 @@ public class Rest002Tests
         Assert.Equal(new[] { "", "lab" }, descriptors.Select(d => d.Keyword));
         var lab = descriptors.Single(d => d.Keyword == "lab");
         Assert.Equal("lab", lab.Content.Root.Element("Host").Value);
+    }
+
+    [Fact]
+    public void ToothPartTypesAreLookedUpByTheirGroups()
+    {
+        var markers = ToothPartTypeCollection.Marker;
+        Assert.Contains(ToothPartType.Marker_AxisM, markers);
+        Assert.All(markers, t => Assert.StartsWith("Marker_", t.ToString()));
+        Assert.Equal(Enum.GetValues<ToothPartType>().Length, ToothPartTypeCollection.AllCount);
+
+        Assert.Contains(ToothPartType.OrthoPlannedTooth, ToothPartTypeCollection.OrthoPlannedPartsByCorrespondingInitial[ToothPartType.SegmentedTooth]);
+        Assert.Equal(ToothPartType.MinThicknessVirtualPreparationForCrown,
+            ToothPartTypeCollection.OrthoPlannedToCorrespondingInitialParts[ToothPartType.MinThicknessVirtualPreparationForOrthoPlanCrown][0]);
+        Assert.DoesNotContain(ReconstructionType.Undefined, ReconstructionTypeCollection.AllDefined);
     }
 }

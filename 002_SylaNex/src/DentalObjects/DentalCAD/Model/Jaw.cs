@@ -18,7 +18,7 @@ namespace SylaNex.DentalObjects.DentalCAD.Model
             {
                 // Number 0 is let through even though it is not a valid tooth number. An unknown
                 // number returns null.
-                if (!quadaRixManager.ToothServices.VALID_TOOTH_NUMBER(index) && index != 0)
+                if (!solverenScanManager.ToothServices.VALID_TOOTH_NUMBER(index) && index != 0)
                     throw new Exception("Invalid Tooth Number used in Jaw.GetByNumber");
 
                 foreach (Tooth tooth in m_Teeth)

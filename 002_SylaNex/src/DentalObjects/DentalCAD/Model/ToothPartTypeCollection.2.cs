@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DentalShared;
-using DentalShared.Extensions;
-using SylaNex.DentalObjects.DentalCAD.Math;
-using DentalShared.DentalObjects.DentalCAD.Model;
 using DentalConfig;
 
 

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DentalConfig.DentalObjects.Common;
 using log4net;
 
 #pragma warning disable 1591

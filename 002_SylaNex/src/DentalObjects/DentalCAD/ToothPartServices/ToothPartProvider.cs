@@ -8,8 +8,6 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using SylaNex.DentalObjects.Projects.DBBackend;
-using SylaNex.DentalObjects.SystemServices;
 using System.Threading;
 
 namespace SylaNex.DentalObjects.DentalCAD.ToothPartServices
