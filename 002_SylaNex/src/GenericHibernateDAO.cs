@@ -15,19 +15,6 @@ using NHibernate;
 namespace SylaNex.DataAccess.  DAO
 {
 
-    public interface IGenericDAO<T, ID>
-    {
-        void Save(T item);
-
-        void Save(IList<T> items);
-
-        T GetItem(ID id);
-
-        IList<T> GetItems();
-
-        void DeleteItem(T item);
-
-    }
 
 
 	/// <summary>

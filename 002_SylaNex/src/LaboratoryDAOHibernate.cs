@@ -5,10 +5,6 @@ using NHibernate;
 
 namespace SylaNex.DataAccess. DAO
 {
-    interface ILaboratoryDAO : IGenericDAO<Laboratory, int>
-    {
-      
-    }
     /// <summary>
     /// Laboratory ids are plain ints, and -1 asks Save to assign one. The inherited list Save calls
     /// SaveOrUpdate directly and skips both the assignment and the duplicate check.

@@ -6,10 +6,6 @@ using NHibernate.Exceptions;
 
 namespace SylaNex.DataAccess. DAO
 {
-    interface IPatientDAO : IGenericDAO<Patient, PatientIdentifier>
-    {
-     
-    }
     /// <summary>
     /// Patient ids are numbered per practice. The identifier combines patient, practice and
     /// laboratory, so the same PatientId can occur in different practices or laboratories.

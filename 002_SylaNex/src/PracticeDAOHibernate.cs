@@ -17,10 +17,6 @@ using NHibernate.Cfg;
 namespace SylaNex.DataAccess. DAO
 {
 
-    interface IPracticeDAO : IGenericDAO<Practice, PracticeIdentifier>
-    {
-
-    }
     /// <summary>
     /// Practice ids are numbered per laboratory. An id of 0 asks Save to assign one, unlike the -1
     /// used for laboratories and patients.

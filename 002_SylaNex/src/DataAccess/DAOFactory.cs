@@ -1,4 +1,3 @@
-using SylaNex.Config;
 using SylaNex.DataAccess.DAO;
 using SylaNex.DataAccess.DAO.Treatment;
 

@@ -1,4 +1,3 @@
-using DentalConfig.ConfigBase;
 using SylaNex.DataAccess.Model;
 using log4net;
 using NHibernate;
@@ -216,7 +215,7 @@ namespace SylaNex.DataAccess.DAO
                         // that is what Update is for.
                         if (int.Parse(session.CreateQuery("SELECT count(*) FROM AdditionalAddress dsa WHERE dsa.Id=:id").SetInt32("id", item.Id).UniqueResult().ToString()) > 0)
                         {
-                            throw new NonUniqueIdentifierException(DentalConfig.ConfigBase.Config.Instance.Translation["ErrorDentalShareAddressNonUniqueId"]);
+                            throw new NonUniqueIdentifierException(DentalConfig.ConfigBase.Translation["ErrorDentalShareAddressNonUniqueId"]);
                         }
                     }
 
@@ -229,7 +228,7 @@ namespace SylaNex.DataAccess.DAO
                     // NonUniqueIdentifierException, ends up as the inner exception of a
                     // DataAccessException with a translated message.
                     HibernateUtil.ErrorReportingHandleExceptionDuringTransactionWithRollback(e, transaction, "Save AdditionalAddress");
-                    throw new DataAccessException(DentalConfig.ConfigBase.Config.Instance.Translation["ErrorAddingDentalShareAddress"], e);
+                    throw new DataAccessException(DentalConfig.ConfigBase.Translation["ErrorAddingDentalShareAddress"], e);
                 }
                 finally
                 {

@@ -5,6 +5,10 @@ namespace SylaNex.DataAccess.DAO
     /// </summary>
     public class DataAccessException : System.Exception
     {
+        public DataAccessException(string message)
+            : base(message)
+        { }
+
         public DataAccessException(string message, System.Exception ex)
             : base(message, ex)
         { }

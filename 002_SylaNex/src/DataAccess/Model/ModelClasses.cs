@@ -1,11 +1,6 @@
 namespace SylaNex.DataAccess.Model;
 
 using System;
-using System.Web;
-using System.Xml.XPath;
-using DentalConfig;
-using DentalTools;
-using DentalTools.Geometry;
 
 /// <summary>
 /// Value equality over BusinessId and Type only.
@@ -257,90 +252,3 @@ public class AdditionalAddress : ICloneable, IEquatable<AdditionalAddress>
     #endregion
 }
 
-public class Address : ICloneable
-{
-    /// <summary>
-    /// Fields start as "" rather than null. The four-argument constructor stores nulls as given,
-    /// and string concatenation in ToString treats null as empty.
-    /// </summary>
-    private string country = "";
-    private string city = "";
-    private string zip = "";
-    private string street = "";
-    public Address()
-    {
-    }
-
-    public Address(string country, string city, string zip, string street)
-    {
-        this.country = country;
-        this.city = city;
-        this.street = street;
-        this.zip = zip;
-    }
-
-    public virtual string Country
-    {
-        get
-        {
-            return country;
-        }
-        set
-        {
-            country = value;
-        }
-    }
-
-    public virtual string City
-    {
-        get
-        {
-            return city;
-        }
-        set
-        {
-            city = value;
-        }
-    }
-
-    public virtual string Zip
-    {
-        get
-        {
-            return zip;
-        }
-        set
-        {
-            zip = value;
-        }
-    }
-
-    public virtual string Street
-    {
-        get
-        {
-            return street;
-        }
-        set
-        {
-            street = value;
-        }
-    }
-
-    public object Clone()
-    {
-        return new Address(country, city, zip, street);
-    }
-
-    public override string ToString()
-    {
-        // Example: "Main 1", "12345", "Town", "Land" gives "Main 1\n12345 Town\nLand".
-        return street + "\n" + zip + " " + city + "\n" + country;
-    }
-}
-
-public class DatabaseInformation
-{
-    public Guid DatabaseGUID { get; set; }
-    public bool IsCreated { get; set; }
-}

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace SylaNex.DataAccess.DAO.Treatment
 {
-    public interface ITreatmentDAO : IGenericDAO<Treatment, long>
+    public interface ITreatmentDAO : IGenericDAO<Model.Treatment.Treatment, long>
     {
-        Treatment GetNewestTreatment();
+        Model.Treatment.Treatment GetNewestTreatment();
 
         /// <summary>
         /// Check CanRemove before deleting a practice, patient or technician.
@@ -21,8 +21,8 @@ namespace SylaNex.DataAccess.DAO.Treatment
         /// </summary>
         bool TreatmentExists(DateTime date, long trayNo, long laboratoryId, ref long treatmentId);
 
-        Treatment GetTreatmentByProjectGUID(Guid projectGUID);
-        Treatment GetTreatmentByImportedOrderId(String importedOrderId);
+        Model.Treatment.Treatment GetTreatmentByProjectGUID(Guid projectGUID);
+        Model.Treatment.Treatment GetTreatmentByImportedOrderId(String importedOrderId);
         /// <summary>
         /// These status updates find the treatment by project GUID and return a bool.
         /// </summary>

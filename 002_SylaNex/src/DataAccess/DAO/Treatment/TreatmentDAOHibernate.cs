@@ -438,9 +438,9 @@ namespace SylaNex.DataAccess.DAO.Treatment
                     // propertyName is pasted into the HQL text rather than bound, so it must be a
                     // mapped Treatment property name. The three public wrappers pass only fixed
                     // literals.
-                    NHibernate.IQuery query = session.CreateQuery("Update Treatment set " + propertyName + "=:status where ProjectGuid=:projectGuid");
+                    NHibernate.IQuery query = session.CreateQuery("Update Treatment set " + propertyName + "=:status where ProjectGUID=:projectGuid");
                     query.SetString("status", newValue);
-                    query.SetString("projectGuid", projectGUID.ToString());
+                    query.SetGuid("projectGuid", projectGUID);
                     // Every treatment with this project id is updated. The method returns true
                     // even when no row matched.
                     query.ExecuteUpdate();

@@ -1,6 +1,6 @@
 namespace SylaNex.DataAccess.Model.Treatment;
 
-using Config;
+using static SylaNex.Config;
 using System;
 using System.Collections.Generic;
 using System.Linq;

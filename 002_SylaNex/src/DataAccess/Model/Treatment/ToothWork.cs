@@ -3,7 +3,6 @@ using SylaNex.Base.WorkParameters.DAO;
 using SylaNex.Base.WorkParameters.Model;
 using SylaNex.Base.WorkParameters.Model.Materials;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
-using SylaNex.Config;
 using SylaNex.DataAccess.Model.Treatment.MaterialParameters;
 using SylaNex.DataAccess.Model.Treatment.Parameters;
 using SylaNex.Utils.BitMasking;
@@ -13,6 +12,8 @@ using System.Linq;
 
 namespace SylaNex.DataAccess.Model.Treatment
 {
+    using DAOFactory = SylaNex.Base.WorkParameters.DAO.DAOFactory;
+
     /// <summary>
     /// One tooth's planned work within a treatment. Work type and material are stored both as
     /// objects and as short-name strings; the strings are what copy, compare and lazy lookup rely

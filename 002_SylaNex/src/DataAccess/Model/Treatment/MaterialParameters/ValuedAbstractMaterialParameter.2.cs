@@ -3,6 +3,8 @@ using SylaNex.Base.WorkParameters.DAO;
 
 namespace SylaNex.DataAccess.Model.Treatment.MaterialParameters
 {
+    using DAOFactory = SylaNex.Base.WorkParameters.DAO.DAOFactory;
+
     /// <summary>
     /// Base for a chosen material property value attached to a tooth work.
     /// </summary>

@@ -5,6 +5,8 @@ using SylaNex.Base.WorkParameters.Model.Materials;
 
 namespace SylaNex.DataAccess.Model.Treatment.MaterialParameters
 {
+    using DAOFactory = SylaNex.Base.WorkParameters.DAO.DAOFactory;
+
     /// <summary>
     /// Material property whose value is picked from the material's listed text values, kept by the
     /// value's short name.
