@@ -5,7 +5,7 @@ using System.Xml.Linq;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using System.Collections;
-using System.Xml.Schema.Linq;
+using Xml.Schema.Linq;
 
 /// <summary>
 /// Typed wrapper for one material property: a MatPropId attribute, a DefaultValue element and a

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System.Xml.Linq;
     using Xml.Schema.Linq;
 
@@ -158,10 +157,6 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}
-namespace SylaNex.DentalObjects {
-    using System.Xml.Linq;
-    using Xml.Schema.Linq;
 
     public class ModuleComposition : XTypedElement, IXMetaData {
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -293,10 +288,6 @@ namespace SylaNex.DentalObjects {
             return ContentModelEntity.Default;
         }
     }
-}
-namespace SylaNex.DentalObjects {
-    using System.Xml.Linq;
-    using Xml.Schema.Linq;
 
     public class PointXml : XTypedElement, IXMetaData {
         public static explicit operator PointXml(XElement xe) {
@@ -353,10 +344,6 @@ namespace SylaNex.DentalObjects {
             return ContentModelEntity.Default;
         }
     }
-}
-namespace SylaNex.DentalObjects {
-    using System.Xml.Linq;
-    using Xml.Schema.Linq;
 
     public class LinearGradientColor : XTypedElement, IXMetaData {
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -525,10 +512,6 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}
-namespace SylaNex.DentalObjects {
-    using System.Xml.Linq;
-    using Xml.Schema.Linq;
 
     public class ParameterValueDisplayOptionsXml : XTypedElement, IXMetaData {
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -598,4 +581,3 @@ namespace SylaNex.DentalObjects {
             return contentModel;
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System.Linq;
     using System.Xml.Linq;
     using System.Xml.Schema;
@@ -228,4 +227,3 @@ namespace SylaNex.DentalObjects {
             return contentModel;
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System.Linq;
     using System.Xml.Linq;
     using System.Xml.Schema;
@@ -130,4 +129,3 @@ namespace SylaNex.DentalObjects {
             return ContentModelEntity.Default;
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System.Linq;
     using System.Xml.Linq;
     using System.Xml.Schema;
@@ -220,4 +219,3 @@ namespace SylaNex.DentalObjects {
             return contentModel;
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     
     
     public class MaterialXML : Xml.Schema.Linq.XTypedElement, Xml.Schema.Linq.IXMetaData {
@@ -394,4 +393,3 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}

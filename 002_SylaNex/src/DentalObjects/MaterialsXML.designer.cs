@@ -1,5 +1,3 @@
-namespace DentalObjects
-{
 #pragma warning disable 1591
     
     public class MaterialsXML : global::Xml.Schema.Linq.XTypedElement, global::Xml.Schema.Linq.IXMetaData
@@ -1161,4 +1159,3 @@ namespace DentalObjects
         }
     }
 #pragma warning restore 1591
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System;
     using System.Xml.Serialization;
     using Xml.Schema.Linq;
@@ -26,7 +25,7 @@ namespace SylaNex.DentalObjects {
         ///Explicit conversion operator to create a new instance of this type from an XML Node  
         ///</summary>
         public static explicit operator NumericParameterEnumerativeXML (XElement xe) {
-            return XTypedServices.ToXTypedElement<NumericParameterEnumerativeXML>(xe, SylaNex.DentalObjects.LinqToXsdTypeManager.Instance);
+            return XTypedServices.ToXTypedElement<NumericParameterEnumerativeXML>(xe, LinqToXsdTypeManager.Instance);
         }
         
         /// <summary>
@@ -172,7 +171,7 @@ namespace SylaNex.DentalObjects {
             ///Explicit conversion operator to create a new instance of this type from an XML Node  
             ///</summary>
             public static explicit operator NumericParameterEnumerativeXML.PossibleValuesLocalType (XElement xe) {
-                return XTypedServices.ToXTypedElement<NumericParameterEnumerativeXML.PossibleValuesLocalType>(xe, SylaNex.DentalObjects.LinqToXsdTypeManager.Instance);
+                return XTypedServices.ToXTypedElement<NumericParameterEnumerativeXML.PossibleValuesLocalType>(xe, LinqToXsdTypeManager.Instance);
             }
             
             /// <summary>
@@ -297,4 +296,3 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System;
     using System.Xml.Serialization;
     using Xml.Schema.Linq;
@@ -21,7 +20,7 @@ namespace SylaNex.DentalObjects {
         ///Explicit conversion operator to create a new instance of this type from an XML Node  
         ///</summary>
         public static explicit operator NumericParameterRangedXML (XElement xe) {
-            return XTypedServices.ToXTypedElement<NumericParameterRangedXML>(xe, SylaNex.DentalObjects.LinqToXsdTypeManager.Instance);
+            return XTypedServices.ToXTypedElement<NumericParameterRangedXML>(xe, LinqToXsdTypeManager.Instance);
         }
         
         /// <summary>
@@ -158,4 +157,3 @@ namespace SylaNex.DentalObjects {
             return contentModel;
         }
     }
-}

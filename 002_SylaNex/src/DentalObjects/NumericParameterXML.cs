@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System;
     using System.Xml.Serialization;
     using Xml.Schema.Linq;
@@ -9,7 +8,7 @@ namespace SylaNex.DentalObjects {
     /// <summary>
     ///Created from element with NamedTypeSpecifier of 'NumericParameterXML'
     ///</summary>
-    public class NumericParameterXML : SylaNex.DentalObjects.ParameterXML, IXMetaData {
+    public class NumericParameterXML : ParameterXML, IXMetaData {
         
         /// <summary>
         /// Static map from each child element name to its CLR type, shared by all instances and
@@ -27,7 +26,7 @@ namespace SylaNex.DentalObjects {
         public static explicit operator NumericParameterXML (XElement xe) {
             // The type manager maps XML element names to typed classes, so the conversion yields
             // this type even for a plain XElement.
-            return XTypedServices.ToXTypedElement<NumericParameterXML>(xe, SylaNex.DentalObjects.LinqToXsdTypeManager.Instance);
+            return XTypedServices.ToXTypedElement<NumericParameterXML>(xe, LinqToXsdTypeManager.Instance);
         }
         
         /// <summary>
@@ -127,4 +126,3 @@ namespace SylaNex.DentalObjects {
             return contentModel;
         }
     }
-}

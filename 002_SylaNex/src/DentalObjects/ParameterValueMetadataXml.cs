@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System;
     using System.Xml.Serialization;
     using Xml.Schema.Linq;
@@ -22,7 +21,7 @@ namespace SylaNex.DentalObjects {
         ///Explicit conversion operator to create a new instance of this type from an XML Node  
         ///</summary>
         public static explicit operator ParameterValueMetadataXml (XElement xe) {
-            return XTypedServices.ToXTypedElement<ParameterValueMetadataXml>(xe, SylaNex.DentalObjects.LinqToXsdTypeManager.Instance);
+            return XTypedServices.ToXTypedElement<ParameterValueMetadataXml>(xe, LinqToXsdTypeManager.Instance);
         }
         
         /// <summary>
@@ -124,4 +123,3 @@ namespace SylaNex.DentalObjects {
             return ContentModelEntity.Default;
         }
     }
-}

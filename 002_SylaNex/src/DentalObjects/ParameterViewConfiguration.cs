@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System;
     using System.Diagnostics;
     using System.Xml;
@@ -426,4 +425,3 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}

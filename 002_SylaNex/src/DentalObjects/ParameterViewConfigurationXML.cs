@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace SylaNex.DentalObjects
-{
     using System;
     using Diagnostics = global::System.Diagnostics;
     using System.Xml.Serialization;
@@ -800,5 +798,4 @@ namespace SylaNex.DentalObjects
             }
         }
     }
-}
 #pragma warning restore 1591

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     
     
     /// <summary>
@@ -118,4 +117,3 @@ namespace SylaNex.DentalObjects {
             return Xml.Schema.Linq.ContentModelEntity.Default;
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     
     
     /// <summary>
@@ -252,4 +251,3 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     
     
     /// <summary>
@@ -260,4 +259,3 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}

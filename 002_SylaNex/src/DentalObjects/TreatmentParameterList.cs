@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     
     
     /// <summary>
@@ -126,4 +125,3 @@ namespace SylaNex.DentalObjects {
             return TreatmentParameterList.contentModel;
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     
     
     /// <summary>
@@ -93,4 +92,3 @@ namespace SylaNex.DentalObjects {
             return Xml.Schema.Linq.ContentModelEntity.Default;
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System;
     using System.Diagnostics;
     using System.Xml;
@@ -221,4 +220,3 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}

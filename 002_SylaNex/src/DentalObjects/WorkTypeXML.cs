@@ -1,4 +1,3 @@
-namespace SylaNex.DentalObjects {
     using System.Xml.Schema;
     using System.Diagnostics;
     using System;
@@ -630,5 +629,4 @@ namespace SylaNex.DentalObjects {
             }
         }
     }
-}
 #pragma warning restore 1591

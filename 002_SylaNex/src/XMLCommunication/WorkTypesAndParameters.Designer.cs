@@ -1,4 +1,3 @@
-namespace XMLCommunication {
 
 
     /// <summary>
@@ -17,7 +16,7 @@ namespace XMLCommunication {
         ///Explicitly cast an XML element to a <see cref='WorkTypes' />
         /// </summary>
         public static explicit operator WorkTypes(global::System.Xml.Linq.XElement xe) {
-            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<WorkTypes>(xe, global::XMLCommunication.LinqToXsdTypeManager.Instance);
+            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<WorkTypes>(xe, global::LinqToXsdTypeManager.Instance);
         }
         
         /// <summary>
@@ -25,7 +24,7 @@ namespace XMLCommunication {
         /// </summary>
         public WorkTypes.TextualParametersLocalType TextualParameters {
             get {
-                return ((global::XMLCommunication.WorkTypes.TextualParametersLocalType)(this.GetElement(global::System.Xml.Linq.XName.Get("TextualParameters", ""))));
+                return ((global::WorkTypes.TextualParametersLocalType)(this.GetElement(global::System.Xml.Linq.XName.Get("TextualParameters", ""))));
             }
             set {
                 this.SetElement(global::System.Xml.Linq.XName.Get("TextualParameters", ""), value);
@@ -37,7 +36,7 @@ namespace XMLCommunication {
         /// </summary>
         public WorkTypes.NumericParametersLocalType NumericParameters {
             get {
-                return ((global::XMLCommunication.WorkTypes.NumericParametersLocalType)(this.GetElement(global::System.Xml.Linq.XName.Get("NumericParameters", ""))));
+                return ((global::WorkTypes.NumericParametersLocalType)(this.GetElement(global::System.Xml.Linq.XName.Get("NumericParameters", ""))));
             }
             set {
                 this.SetElement(global::System.Xml.Linq.XName.Get("NumericParameters", ""), value);
@@ -49,7 +48,7 @@ namespace XMLCommunication {
         /// </summary>
         public WorkTypes.WorkTypeListLocalType WorkTypeList {
             get {
-                return ((global::XMLCommunication.WorkTypes.WorkTypeListLocalType)(this.GetElement(global::System.Xml.Linq.XName.Get("WorkTypeList", ""))));
+                return ((global::WorkTypes.WorkTypeListLocalType)(this.GetElement(global::System.Xml.Linq.XName.Get("WorkTypeList", ""))));
             }
             set {
                 this.SetElement(global::System.Xml.Linq.XName.Get("WorkTypeList", ""), value);
@@ -61,7 +60,7 @@ namespace XMLCommunication {
         /// </summary>
         public WorkTypes.ParameterSortOrderLocalType ParameterSortOrder {
             get {
-                return ((global::XMLCommunication.WorkTypes.ParameterSortOrderLocalType)(this.GetElement(global::System.Xml.Linq.XName.Get("ParameterSortOrder", ""))));
+                return ((global::WorkTypes.ParameterSortOrderLocalType)(this.GetElement(global::System.Xml.Linq.XName.Get("ParameterSortOrder", ""))));
             }
             set {
                 this.SetElement(global::System.Xml.Linq.XName.Get("ParameterSortOrder", ""), value);
@@ -104,7 +103,7 @@ namespace XMLCommunication {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         global::Xml.Schema.Linq.ILinqToXsdTypeManager global::Xml.Schema.Linq.IXMetaData.TypeManager {
             get {
-                return global::XMLCommunication.LinqToXsdTypeManager.Instance;
+                return global::LinqToXsdTypeManager.Instance;
             }
         }
         
@@ -137,9 +136,7 @@ namespace XMLCommunication {
             return global::Xml.Schema.Linq.ContentModelEntity.Default;
         }
     }
-}
 
-namespace XMLCommunication {
 
     public partial class WorkTypes {
 
@@ -150,7 +147,7 @@ namespace XMLCommunication {
 
         
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.TextualParameterXML> TextualParameterField;
+        private global::Xml.Schema.Linq.XTypedList<global::TextualParameterXML> TextualParameterField;
         
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         private static global::System.Collections.Generic.Dictionary<global::System.Xml.Linq.XName, global::System.Type> localElementDictionary;
@@ -162,19 +159,19 @@ namespace XMLCommunication {
         }
         
         /// <summary>
-        ///Explicitly cast an XML element to a <see cref='XMLCommunication.WorkTypes.TextualParametersLocalType'/>
+        ///Explicitly cast an XML element to a <see cref='WorkTypes.TextualParametersLocalType'/>
         /// </summary>
-        public static explicit operator XMLCommunication.WorkTypes.TextualParametersLocalType(global::System.Xml.Linq.XElement xe) {
-            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<XMLCommunication.WorkTypes.TextualParametersLocalType>(xe, LinqToXsdTypeManager.Instance);
+        public static explicit operator WorkTypes.TextualParametersLocalType(global::System.Xml.Linq.XElement xe) {
+            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<WorkTypes.TextualParametersLocalType>(xe, LinqToXsdTypeManager.Instance);
         }
         
         /// <summary>
         ///Gets the typed content of the TextualParameters element
         /// </summary>
-        public global::System.Collections.Generic.IList<global::XMLCommunication.TextualParameterXML> TextualParameter {
+        public global::System.Collections.Generic.IList<global::TextualParameterXML> TextualParameter {
             get {
                 if ((this.TextualParameterField == null)) {
-                    this.TextualParameterField = new global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.TextualParameterXML>(this, LinqToXsdTypeManager.Instance, global::System.Xml.Linq.XName.Get("TextualParameter", ""));
+                    this.TextualParameterField = new global::Xml.Schema.Linq.XTypedList<global::TextualParameterXML>(this, LinqToXsdTypeManager.Instance, global::System.Xml.Linq.XName.Get("TextualParameter", ""));
                 }
                 return this.TextualParameterField;
             }
@@ -184,10 +181,10 @@ namespace XMLCommunication {
                 }
                 else {
                     if ((this.TextualParameterField == null)) {
-                        this.TextualParameterField = global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.TextualParameterXML>.Initialize(this, XMLCommunication.LinqToXsdTypeManager.Instance, value, global::System.Xml.Linq.XName.Get("TextualParameter", ""));
+                        this.TextualParameterField = global::Xml.Schema.Linq.XTypedList<global::TextualParameterXML>.Initialize(this, LinqToXsdTypeManager.Instance, value, global::System.Xml.Linq.XName.Get("TextualParameter", ""));
                     }
                     else {
-                        global::Xml.Schema.Linq.XTypedServices.SetList<global::XMLCommunication.TextualParameterXML>(this.TextualParameterField, value);
+                        global::Xml.Schema.Linq.XTypedServices.SetList<global::TextualParameterXML>(this.TextualParameterField, value);
                     }
                 }
             }
@@ -229,7 +226,7 @@ namespace XMLCommunication {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         global::Xml.Schema.Linq.ILinqToXsdTypeManager global::Xml.Schema.Linq.IXMetaData.TypeManager {
             get {
-                return global::XMLCommunication.LinqToXsdTypeManager.Instance;
+                return global::LinqToXsdTypeManager.Instance;
         }
         }
 
@@ -237,14 +234,14 @@ namespace XMLCommunication {
         ///For type override if any
         /// </summary>
         public override global::Xml.Schema.Linq.XTypedElement Clone() {
-            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::XMLCommunication.WorkTypes.TextualParametersLocalType>(this);
+            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::WorkTypes.TextualParametersLocalType>(this);
         }
         
         /// <summary>
         ///For internal use only
         /// </summary>
         private static void BuildElementDictionary() {
-            localElementDictionary.Add(global::System.Xml.Linq.XName.Get("TextualParameter", ""), typeof(global::XMLCommunication.TextualParameterXML));
+            localElementDictionary.Add(global::System.Xml.Linq.XName.Get("TextualParameter", ""), typeof(global::TextualParameterXML));
         }
         
         static TextualParametersLocalType() {
@@ -270,10 +267,10 @@ namespace XMLCommunication {
 
         
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.NumericParameterEnumerativeXML> NumericParameterEnumerativeField;
+        private global::Xml.Schema.Linq.XTypedList<global::NumericParameterEnumerativeXML> NumericParameterEnumerativeField;
         
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private global::Xml.Schema.Linq.XTypedList<XMLCommunication.NumericParameterRangedXML> NumericParameterField;
+        private global::Xml.Schema.Linq.XTypedList<NumericParameterRangedXML> NumericParameterField;
         
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         private static global::System.Collections.Generic.Dictionary<global::System.Xml.Linq.XName, global::System.Type> localElementDictionary;
@@ -285,19 +282,19 @@ namespace XMLCommunication {
         }
         
         /// <summary>
-        ///Explicitly cast an XML element to a <see cref='XMLCommunication.WorkTypes.NumericParametersLocalType'/>
+        ///Explicitly cast an XML element to a <see cref='WorkTypes.NumericParametersLocalType'/>
         /// </summary>
-        public static explicit operator XMLCommunication.WorkTypes.NumericParametersLocalType(global::System.Xml.Linq.XElement xe) {
-            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<XMLCommunication.WorkTypes.NumericParametersLocalType>(xe, LinqToXsdTypeManager.Instance);
+        public static explicit operator WorkTypes.NumericParametersLocalType(global::System.Xml.Linq.XElement xe) {
+            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<WorkTypes.NumericParametersLocalType>(xe, LinqToXsdTypeManager.Instance);
         }
         
         /// <summary>
         ///Gets the typed content of the NumericParameters element
         /// </summary>
-        public global::System.Collections.Generic.IList<global::XMLCommunication.NumericParameterEnumerativeXML> NumericParameterEnumerative {
+        public global::System.Collections.Generic.IList<global::NumericParameterEnumerativeXML> NumericParameterEnumerative {
             get {
                 if ((this.NumericParameterEnumerativeField == null)) {
-                    this.NumericParameterEnumerativeField = new global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.NumericParameterEnumerativeXML>(this, LinqToXsdTypeManager.Instance, global::System.Xml.Linq.XName.Get("NumericParameterEnumerative", ""));
+                    this.NumericParameterEnumerativeField = new global::Xml.Schema.Linq.XTypedList<global::NumericParameterEnumerativeXML>(this, LinqToXsdTypeManager.Instance, global::System.Xml.Linq.XName.Get("NumericParameterEnumerative", ""));
                 }
                 return this.NumericParameterEnumerativeField;
             }
@@ -307,10 +304,10 @@ namespace XMLCommunication {
                 }
                 else {
                     if ((this.NumericParameterEnumerativeField == null)) {
-                        this.NumericParameterEnumerativeField = global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.NumericParameterEnumerativeXML>.Initialize(this, XMLCommunication.LinqToXsdTypeManager.Instance, value, global::System.Xml.Linq.XName.Get("NumericParameterEnumerative", ""));
+                        this.NumericParameterEnumerativeField = global::Xml.Schema.Linq.XTypedList<global::NumericParameterEnumerativeXML>.Initialize(this, LinqToXsdTypeManager.Instance, value, global::System.Xml.Linq.XName.Get("NumericParameterEnumerative", ""));
                     }
                     else {
-                        global::Xml.Schema.Linq.XTypedServices.SetList<XMLCommunication.NumericParameterEnumerativeXML>(this.NumericParameterEnumerativeField, value);
+                        global::Xml.Schema.Linq.XTypedServices.SetList<NumericParameterEnumerativeXML>(this.NumericParameterEnumerativeField, value);
                     }
                 }
             }
@@ -319,10 +316,10 @@ namespace XMLCommunication {
         /// <summary>
         ///Gets the typed content of the NumericParameters element
         /// </summary>
-        public global::System.Collections.Generic.IList<XMLCommunication.NumericParameterRangedXML> NumericParameter {
+        public global::System.Collections.Generic.IList<NumericParameterRangedXML> NumericParameter {
             get {
                 if ((this.NumericParameterField == null)) {
-                    this.NumericParameterField = new global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.NumericParameterRangedXML>(this, LinqToXsdTypeManager.Instance, global::System.Xml.Linq.XName.Get("NumericParameter", ""));
+                    this.NumericParameterField = new global::Xml.Schema.Linq.XTypedList<global::NumericParameterRangedXML>(this, LinqToXsdTypeManager.Instance, global::System.Xml.Linq.XName.Get("NumericParameter", ""));
                 }
                 return this.NumericParameterField;
             }
@@ -332,10 +329,10 @@ namespace XMLCommunication {
                 }
                 else {
                     if ((this.NumericParameterField == null)) {
-                        this.NumericParameterField = global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.NumericParameterRangedXML>.Initialize(this, XMLCommunication.LinqToXsdTypeManager.Instance, value, global::System.Xml.Linq.XName.Get("NumericParameter", ""));
+                        this.NumericParameterField = global::Xml.Schema.Linq.XTypedList<global::NumericParameterRangedXML>.Initialize(this, LinqToXsdTypeManager.Instance, value, global::System.Xml.Linq.XName.Get("NumericParameter", ""));
                     }
                     else {
-                        global::Xml.Schema.Linq.XTypedServices.SetList<XMLCommunication.NumericParameterRangedXML>(this.NumericParameterField, value);
+                        global::Xml.Schema.Linq.XTypedServices.SetList<NumericParameterRangedXML>(this.NumericParameterField, value);
                     }
                 }
             }
@@ -377,7 +374,7 @@ namespace XMLCommunication {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         global::Xml.Schema.Linq.ILinqToXsdTypeManager global::Xml.Schema.Linq.IXMetaData.TypeManager {
             get {
-                return global::XMLCommunication.LinqToXsdTypeManager.Instance;
+                return global::LinqToXsdTypeManager.Instance;
         }
         }
 
@@ -385,15 +382,15 @@ namespace XMLCommunication {
         ///For type override if any
         /// </summary>
         public override global::Xml.Schema.Linq.XTypedElement Clone() {
-            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::XMLCommunication.WorkTypes.NumericParametersLocalType>(this);
+            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::WorkTypes.NumericParametersLocalType>(this);
         }
         
         /// <summary>
         ///For internal use only
         /// </summary>
         private static void BuildElementDictionary() {
-            localElementDictionary.Add(global::System.Xml.Linq.XName.Get("NumericParameterEnumerative", ""), typeof(global::XMLCommunication.NumericParameterEnumerativeXML));
-            localElementDictionary.Add(global::System.Xml.Linq.XName.Get("NumericParameter", ""), typeof(XMLCommunication.NumericParameterRangedXML));
+            localElementDictionary.Add(global::System.Xml.Linq.XName.Get("NumericParameterEnumerative", ""), typeof(global::NumericParameterEnumerativeXML));
+            localElementDictionary.Add(global::System.Xml.Linq.XName.Get("NumericParameter", ""), typeof(NumericParameterRangedXML));
         }
         
         static NumericParametersLocalType() {
@@ -420,7 +417,7 @@ namespace XMLCommunication {
 
         
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.WorkTypeXML> WorkTypeField;
+        private global::Xml.Schema.Linq.XTypedList<global::WorkTypeXML> WorkTypeField;
         
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         private static global::System.Collections.Generic.Dictionary<global::System.Xml.Linq.XName, global::System.Type> localElementDictionary;
@@ -432,19 +429,19 @@ namespace XMLCommunication {
         }
         
         /// <summary>
-        ///Explicitly cast an XML element to a <see cref='XMLCommunication.WorkTypes.WorkTypeListLocalType'/>
+        ///Explicitly cast an XML element to a <see cref='WorkTypes.WorkTypeListLocalType'/>
         /// </summary>
-        public static explicit operator XMLCommunication.WorkTypes.WorkTypeListLocalType(global::System.Xml.Linq.XElement xe) {
-            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<XMLCommunication.WorkTypes.WorkTypeListLocalType>(xe, LinqToXsdTypeManager.Instance);
+        public static explicit operator WorkTypes.WorkTypeListLocalType(global::System.Xml.Linq.XElement xe) {
+            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<WorkTypes.WorkTypeListLocalType>(xe, LinqToXsdTypeManager.Instance);
         }
         
         /// <summary>
         ///Gets the typed content of the WorkTypeList element
         /// </summary>
-        public global::System.Collections.Generic.IList<XMLCommunication.WorkTypeXML> WorkType {
+        public global::System.Collections.Generic.IList<WorkTypeXML> WorkType {
             get {
                 if ((this.WorkTypeField == null)) {
-                    this.WorkTypeField = new global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.WorkTypeXML>(this, LinqToXsdTypeManager.Instance, global::System.Xml.Linq.XName.Get("WorkType", ""));
+                    this.WorkTypeField = new global::Xml.Schema.Linq.XTypedList<global::WorkTypeXML>(this, LinqToXsdTypeManager.Instance, global::System.Xml.Linq.XName.Get("WorkType", ""));
                 }
                 return this.WorkTypeField;
             }
@@ -454,10 +451,10 @@ namespace XMLCommunication {
                 }
                 else {
                     if ((this.WorkTypeField == null)) {
-                        this.WorkTypeField = global::Xml.Schema.Linq.XTypedList<global::XMLCommunication.WorkTypeXML>.Initialize(this, XMLCommunication.LinqToXsdTypeManager.Instance, value, global::System.Xml.Linq.XName.Get("WorkType", ""));
+                        this.WorkTypeField = global::Xml.Schema.Linq.XTypedList<global::WorkTypeXML>.Initialize(this, LinqToXsdTypeManager.Instance, value, global::System.Xml.Linq.XName.Get("WorkType", ""));
                     }
                     else {
-                        global::Xml.Schema.Linq.XTypedServices.SetList<XMLCommunication.WorkTypeXML>(this.WorkTypeField, value);
+                        global::Xml.Schema.Linq.XTypedServices.SetList<WorkTypeXML>(this.WorkTypeField, value);
                     }
                 }
             }
@@ -499,7 +496,7 @@ namespace XMLCommunication {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         global::Xml.Schema.Linq.ILinqToXsdTypeManager global::Xml.Schema.Linq.IXMetaData.TypeManager {
             get {
-                return global::XMLCommunication.LinqToXsdTypeManager.Instance;
+                return global::LinqToXsdTypeManager.Instance;
         }
         }
         
@@ -514,14 +511,14 @@ namespace XMLCommunication {
         ///For type override if any
         /// </summary>
         public override global::Xml.Schema.Linq.XTypedElement Clone() {
-            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::XMLCommunication.WorkTypes.WorkTypeListLocalType>(this);
+            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::WorkTypes.WorkTypeListLocalType>(this);
         }
         
         /// <summary>
         ///For internal use only
         /// </summary>
         private static void BuildElementDictionary() {
-            localElementDictionary.Add(global::System.Xml.Linq.XName.Get("WorkType", ""), typeof(global::XMLCommunication.WorkTypeXML));
+            localElementDictionary.Add(global::System.Xml.Linq.XName.Get("WorkType", ""), typeof(global::WorkTypeXML));
         }
         
         static WorkTypeListLocalType() {
@@ -545,10 +542,10 @@ namespace XMLCommunication {
         }
         
         /// <summary>
-        ///Explicitly cast an XML element to a <see cref='XMLCommunication.WorkTypes.ParameterSortOrderLocalType'/>
+        ///Explicitly cast an XML element to a <see cref='WorkTypes.ParameterSortOrderLocalType'/>
         /// </summary>
-        public static explicit operator XMLCommunication.WorkTypes.ParameterSortOrderLocalType(global::System.Xml.Linq.XElement xe) {
-            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<XMLCommunication.WorkTypes.ParameterSortOrderLocalType>(xe, LinqToXsdTypeManager.Instance);
+        public static explicit operator WorkTypes.ParameterSortOrderLocalType(global::System.Xml.Linq.XElement xe) {
+            return global::Xml.Schema.Linq.XTypedServices.ToXTypedElement<WorkTypes.ParameterSortOrderLocalType>(xe, LinqToXsdTypeManager.Instance);
         }
 
         /// <summary>
@@ -635,7 +632,7 @@ namespace XMLCommunication {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         global::Xml.Schema.Linq.ILinqToXsdTypeManager global::Xml.Schema.Linq.IXMetaData.TypeManager {
             get {
-                return global::XMLCommunication.LinqToXsdTypeManager.Instance;
+                return global::LinqToXsdTypeManager.Instance;
         }
         }
 
@@ -643,7 +640,7 @@ namespace XMLCommunication {
         ///For type override if any
         /// </summary>
         public override global::Xml.Schema.Linq.XTypedElement Clone() {
-            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::XMLCommunication.WorkTypes.ParameterSortOrderLocalType>(this);
+            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::WorkTypes.ParameterSortOrderLocalType>(this);
         }
         
         /// <summary>
@@ -668,9 +665,7 @@ namespace XMLCommunication {
         }
     }
     }
-}
 
-namespace XMLCommunication {
 
 
     /// <summary>
@@ -759,7 +754,7 @@ namespace XMLCommunication {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         global::Xml.Schema.Linq.ILinqToXsdTypeManager global::Xml.Schema.Linq.IXMetaData.TypeManager {
             get {
-                return global::XMLCommunication.LinqToXsdTypeManager.Instance;
+                return global::LinqToXsdTypeManager.Instance;
         }
         }
 
@@ -767,7 +762,7 @@ namespace XMLCommunication {
         ///For type override if any
         /// </summary>
         public override global::Xml.Schema.Linq.XTypedElement Clone() {
-            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::XMLCommunication.MaterialList>(this);
+            return global::Xml.Schema.Linq.XTypedServices.CloneXTypedElement<global::MaterialList>(this);
         }
         
         /// <summary>
@@ -792,4 +787,3 @@ namespace XMLCommunication {
             return contentModel;
         }
     }
-}

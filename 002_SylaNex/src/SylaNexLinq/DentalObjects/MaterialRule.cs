@@ -1,4 +1,3 @@
-namespace SylaNexLinq.DentalObjects {
     using System;
     using System.Diagnostics;
     using System.Xml.Serialization;
@@ -216,4 +215,3 @@ namespace SylaNexLinq.DentalObjects {
             }
         }
     }
-}
