@@ -3,9 +3,7 @@ using SylaNex.DentalObjects.Model.Treatment.Parameters;
 using System.Collections;
 using SylaNex.Utils;
 using System.Collections.Generic;
-using SylaNex.Wrapper;
 using System;
-using SylaNex.BaseConfig;
 
 
 namespace SylaNex.Base.WorkParameters.DAO
@@ -228,7 +226,7 @@ namespace SylaNex.Base.WorkParameters.DAO
         /// Used for both ungrouped and grouped parameters; the caller picks the collection that
         /// receives the new entry.
         /// </summary>
-        private void CreateParameterViewConfiguration(ParameterDisplayOptions options, ICollection<SylaNex.BaseConfig.ParameterViewConfiguration> targetCollection)
+        private void CreateParameterViewConfiguration(ParameterDisplayOptions options, ICollection<ParameterViewConfiguration> targetCollection)
         {
             var par = new ParameterViewConfiguration();
             UpdateParameterViewConfiguration(par, options);

@@ -563,7 +563,7 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
 
                 // A material repository is built per value group and shares this DAO's
                 // WorkParamsData, so material lookups read the same loaded data.
-                var matRepo = new Materials.MaterialDAOXML { WorkParamsData = this.WorkParamsData };
+                var matRepo = new MaterialDAOXML { WorkParamsData = this.WorkParamsData };
 
                 DependentTextualParameter colorAbutmentParameter = null;
                 // Only the material choice for a custom abutment (ImplantType → MaterialAbutment,

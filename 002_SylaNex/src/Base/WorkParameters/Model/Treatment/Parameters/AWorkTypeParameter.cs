@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using WPFToothSelectionControl;
-using WPFToothSelectionControl.Definitions;
 using SylaNex.DentalObjects.Model.Treatment;
 
 namespace SylaNex.Base.WorkParameters.Model.Treatment.Parameters
