@@ -150,7 +150,7 @@ namespace SylaNex.Persister.Loader
             }
             catch (Exception e)
             {
-                progressLog.Error(Utils.ExpandExceptionMessage(e), DentalProjectLoaderError.DocumentFileAccessOrSyntax);
+                progressLog.Error(SylaNex.DentalObjects.Utils.Utils.ExpandExceptionMessage(e), DentalProjectLoaderError.DocumentFileAccessOrSyntax);
                 return null;
             }
             bool success = true;
@@ -416,7 +416,7 @@ namespace SylaNex.Persister.Loader
                         }
                         catch (Exception e)
                         {
-                            progressLog.Error(Utils.ExpandExceptionMessage(e), DentalProjectLoaderError.Unknown);
+                            progressLog.Error(SylaNex.DentalObjects.Utils.Utils.ExpandExceptionMessage(e), DentalProjectLoaderError.Unknown);
                             return null;
                         }
                     }
@@ -1002,6 +1002,14 @@ namespace SylaNex.Persister.Loader
             return true;
         }
         #endregion
+
+        /// <summary>
+        /// The translation of the key, formatted with the arguments.
+        /// </summary>
+        private static string Lang(string key, params object[] args)
+        {
+            return args.Length == 0 ? ConfigBase.Translation[key] : ConfigBase.Translation.StringFormat(key, args);
+        }
 
         /// <summary>
         /// Override of the base class hook for files without defined work params. Without a

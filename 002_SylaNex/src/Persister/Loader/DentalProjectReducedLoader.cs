@@ -93,7 +93,7 @@ namespace SylaNex.Persister.Loader
 			}
 			catch (Exception ex)
 			{
-				progressLog.Error(Utils.ExpandExceptionMessage(ex), DentalProjectLoaderError.DocumentFileAccessOrSyntax);
+				progressLog.Error(SylaNex.DentalObjects.Utils.Utils.ExpandExceptionMessage(ex), DentalProjectLoaderError.DocumentFileAccessOrSyntax);
 				return null;
 			}
 			bool flag = true;
@@ -455,7 +455,7 @@ namespace SylaNex.Persister.Loader
 			PracticeBase practice;
 			try
 			{
-				practice = GetPractice(doc, retrieveNewIdIfNotPresent: true);
+				practice = GetPractice(doc, allowMissingPracticeId: true);
 			}
 			catch (Exception ex)
 			{

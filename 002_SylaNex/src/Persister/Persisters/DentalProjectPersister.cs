@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using DentalConfig.ConfigBase;
+using static DentalConfig.ConfigBase;
 using SylaNex.Persister.Persisters;
 using SylaNex.Persister.Common.FilePersister.XML.Utils;
 using SylaNex.DataAccess.Model;

@@ -3,7 +3,7 @@ using SylaNex.Persister.Common.FilePersister.XML.Utils;
 using SylaNex.DataAccess.Model;
 using SylaNex.DataAccess.Model.Treatment;
 using DentalConfig;
-using DentalConfig.ConfigBase;
+using static DentalConfig.ConfigBase;
 using DentalConfig.Utils;
 
 using System;

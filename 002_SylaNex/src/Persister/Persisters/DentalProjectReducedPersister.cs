@@ -2,7 +2,7 @@ using System;
 using NHibernate;
 using System.Xml.Serialization;
 using DentalConfig;
-using DentalConfig.ConfigBase;
+using static DentalConfig.ConfigBase;
 using SylaNex.Persister.Common.FilePersister.XML;
 using SylaNex.DataAccess.Model.Treatment;
 

@@ -335,7 +335,7 @@ public class DefaultJobXMLWrapper : IJobXMLWrapper
 
             // Only the text before the first separator is used. An id without a separator passes
             // through whole as items[0].
-            var items = TreatmentInstance.ImportedOrderId.Split([ImportHelper.InternalOrderIdSeparator], StringSplitOptions.None);
+            var items = TreatmentInstance.ImportedOrderId.Split(new[] { ImportHelper.InternalOrderIdSeparator }, StringSplitOptions.None);
             return items.Length >= 1 ? ImportHelper.GetDeviceNameFromImportId(items[0]) : null;
         }
 
