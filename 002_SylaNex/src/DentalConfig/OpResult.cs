@@ -47,6 +47,12 @@ namespace DentalConfig
         {
             return new OpResult<T> { Errors = errors.ToList() };
         }
+
+        /// <summary> The error messages, one a line. </summary>
+        public string GetErrorMessage()
+        {
+            return string.Join(Environment.NewLine, Errors);
+        }
     }
 
     /// <summary>

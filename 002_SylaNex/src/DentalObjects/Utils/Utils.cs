@@ -39,7 +39,7 @@ public static class Utils
         }
         catch (Exception ex)
         {
-            return OpResult.FromError(ex);
+            return OpResult.FromError(ExpandExceptionMessage(ex));
         }
     }
 
@@ -52,7 +52,7 @@ public static class Utils
         }
         catch (Exception ex)
         {
-            return OpResult.FromError<T>(ex);
+            return OpResult.FromError<T>(ExpandExceptionMessage(ex));
         }
     }
 
@@ -67,7 +67,7 @@ public static class Utils
         }
         catch (Exception ex)
         {
-            return OpResult.FromError<MaterialFilterDefinition>(ex);
+            return OpResult.FromError<MaterialFilterDefinition>(ExpandExceptionMessage(ex));
         }
     }
 
