@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Serialization.Json;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight;
-using SylaNex.Base.Migration;
 
 namespace SylaNex.DentalObjects
 {

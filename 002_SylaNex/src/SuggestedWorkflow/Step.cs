@@ -1,4 +1,4 @@
-using DentalConfig.ConfigBase;
+using static DentalConfig.ConfigBase;
 
 using System;
 

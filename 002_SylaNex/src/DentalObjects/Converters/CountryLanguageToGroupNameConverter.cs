@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Data;
 using DentalConfig;
 using System.IO;
-using DentalConfig.ColorParams;
 using System.Windows;
 
 namespace SylaNex.DentalObjects.Converters

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Data;
-using DentalConfig.ColorParams;
 using System.Windows.Media;
 using DentalConfig;
 using System.Globalization;
