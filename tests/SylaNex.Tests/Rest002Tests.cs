@@ -42,4 +42,38 @@ public class Rest002Tests
             ToothPartTypeCollection.OrthoPlannedToCorrespondingInitialParts[ToothPartType.MinThicknessVirtualPreparationForOrthoPlanCrown][0]);
         Assert.DoesNotContain(ReconstructionType.Undefined, ReconstructionTypeCollection.AllDefined);
     }
+
+    [Fact]
+    public void StartButtonListIsReadFromTheSettingsWithEachButtonKind()
+    {
+        var file = Path.Combine(NewFolder(), "defaultsettings-db.xml");
+        File.WriteAllText(file, """
+            <ApplicationSettingsDB>
+              <StartButtonList>
+                <StartButton ImageColor="#FF3366CC" IsAlwaysActive="true">
+                  <Caption>Viewer</Caption>
+                  <ExecPath value="tools/viewer.exe"><Params value="&quot;%d&quot;&#160;/lang=%a"/></ExecPath>
+                </StartButton>
+                <Separator/>
+                <ActionButton ButtonAction="FTPUpload"/>
+                <PluginStartButton Plugin="MyPlugin"><LauncherButtonTemplate><Caption>P</Caption></LauncherButtonTemplate><AnyPluginOption/></PluginStartButton>
+              </StartButtonList>
+            </ApplicationSettingsDB>
+            """);
+
+        var list = DentalConfig.ApplicationSettingsProviderBase.Load<ApplicationSettingsDB>(file, null).StartButtonList;
+
+        Assert.Equal(new[] { typeof(LauncherButton), typeof(MenuSeparator), typeof(ActionButton), typeof(PluginStartButton) }, list.Items.Select(i => i.GetType()));
+        var launcher = Assert.Single(list.LauncherButtons);
+        Assert.Equal("tools/viewer.exe", launcher.CommandText);
+        Assert.Equal("\"%d\" /lang=%a", launcher.ParameterString);
+        Assert.True(launcher.NeedTreatment);
+        Assert.False(launcher.NeedImplantPlanningInfo);
+        Assert.Equal(2, list.GetActionButtonPosition(SylaNexAction.FTPUpload));
+        Assert.Equal(-1, list.GetActionButtonPosition(SylaNexAction.NetworkCopying));
+        var plugin = (PluginStartButton)list.Items[3];
+        Assert.Equal("MyPlugin", plugin.Plugin);
+        Assert.Equal("P", plugin.LauncherButtonTemplate.Caption);
+        Assert.Equal("AnyPluginOption", Assert.Single(plugin.PluginOptions).Name.LocalName);
+    }
 }
