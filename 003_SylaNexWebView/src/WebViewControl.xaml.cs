@@ -114,8 +114,22 @@ namespace SylaNex.WebView
         {
             try
             {
-                var env = await CoreWebView2Environment.CreateAsync();
-                await webView.EnsureCoreWebView2Async(env);
+                // Completed by OnWebViewNavigationCompleted; the initialization notification waits
+                // on both this task and the WebView2 setup.
+                _isInitializedTaskCompletionSource = new TaskCompletionSource<bool>(TaskCreationOptions.AttachedToParent);
+
+                var properties = new CoreWebView2CreationProperties
+                {
+                    AdditionalBrowserArguments = "--disable-features=RendererCodeIntegrity",
+                    // Keeps the browser profile under the user path rather than next to the executable.
+                    UserDataFolder = Path.Combine(ConfigBase.ApplicationSettings.UserPath, "webview2")
+                };
+                var env = await properties.CreateEnvironmentAsync();
+
+                // The queue is not flushed until this reports IsCompleted through
+                // OnInitializedCompletion.
+                _notifyInitializedCompletion = NotifyTaskCompletion.ConditionalAwaitResult(webView.EnsureCoreWebView2Async(env), _isInitializedTaskCompletionSource.Task);
+                _notifyInitializedCompletion.PropertyChanged += OnInitializedCompletion;
             }
             catch (Exception ex)
             {
@@ -388,6 +402,9 @@ namespace SylaNex.WebView
                 // The "*" filter on every context routes all requests through
                 // OnWebResourceRequested, so the placeholder page can be intercepted.
                 webView.CoreWebView2.AddWebResourceRequestedFilter("*", CoreWebView2WebResourceContext.All);
+
+                // Loads the embedded page; its NavigationCompleted completes the initialization.
+                webView.CoreWebView2.Navigate(NavigatePlaceHolder);
             }
             else
             {
