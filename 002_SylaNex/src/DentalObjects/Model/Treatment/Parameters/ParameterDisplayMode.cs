@@ -57,5 +57,26 @@ namespace SylaNex.DentalObjects.Model.Treatment.Parameters
         /// Displays the default possible values as tile for each material. When selecting a image button the marterial will be set as current value.
         /// </summary>
         MaterialTiles = 8,
+
+        /// <summary>
+        /// Names under which the work-type parameter views refer to the modes above.
+        /// </summary>
+        BooleanParam = Boolean,
+        ChunkyDropDown = ChunkyDropdown,
+        SimpleDropDown = SimpleDropdown,
+
+        /// <summary>
+        /// Modes of the work-type parameter views: a material parameter shown in a dropdown, all
+        /// values as blocks, as a list or grid, the colour pickers of dependent parameters, and
+        /// values shown as materials.
+        /// </summary>
+        Dropdown = 9,
+        ShowAllBlocks = 10,
+        ListView = 11,
+        GridView = 12,
+        DependentParamColorPicker = 13,
+        DependentParamColorDropdown = 14,
+        DependentParamColorPickerDropdown = 15,
+        MaterialValueDropdown = 16,
     }
 }
