@@ -4,12 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 
-using SylaNex.AdminAppSql;
 using SylaNex.DataAccess.Model;
 using SylaNex.DentalObjects.Model.Treatment.Parameters;
 using SylaNex.DentalObjects.Utils;
 
-using ParameterViewConfigurationXML;
+using static ParameterViewConfigurationXML;
 
 namespace SylaNex.ToothWorkSelection.Helpers
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DentalConfig;
-using SylaNex.Base.WorkParameters.Materials;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
 
 namespace SylaNex.ToothWorkSelection.ViewModels

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using SylaNex.Base.Model;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
 using SylaNex.DataAccess.Model.Treatment.MaterialParameters;
 using SylaNex.DentalObjects.Model;
@@ -59,8 +58,8 @@ namespace SylaNex.ToothWorkSelection.ViewModels
                 RaisePropertyChanged(() => SelectedOption);
                 // The value is sent as text formatted with the current culture, or null when
                 // nothing is selected.
-                Messenger.Default.Send(new ParamValueChanged(this.Parameter.Parameter.ShortName, SelectedOption == null ? null : SelectedOption.Value.ToString()));
-                _valueListener.OnNumericEnumValueChanged(this.Parameter, _selectedOption);
+                Messenger.Default.Send(new ParamValueChanged(this.Parameter.Parameter.ShortName, SelectedOption == null ? null : SelectedOption.Value.ToString(), null, true));
+                _valueListener.OnNumericEnumValueChanged(this.Parameter.Parameter, _selectedOption);
             }
         }
 

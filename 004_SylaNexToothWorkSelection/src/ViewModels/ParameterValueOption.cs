@@ -65,7 +65,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
         /// <summary>
         /// With no metadata the option counts as unrestricted.
         /// </summary>
-        public bool IsRestricted { get { return ValueMetadata != null && ValueMetadata.GetValueRestrictions() != Restrictions.NoRestrictions; } }
+        public bool IsRestricted { get { return ValueMetadata != null && ValueMetadata.GetValueRestrictions() != ValueRestrictions.None; } }
         public string RestrictionInfo { get; set; }
     }
 }

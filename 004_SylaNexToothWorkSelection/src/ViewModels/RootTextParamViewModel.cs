@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
 using SylaNex.DentalObjects.Model.Treatment.Parameters;
-using SylaNex.ConfigHelper;
 using System;
 using SylaNex.ToothWorkSelection.Helpers;
 using SylaNex.DentalObjects.Model;
@@ -45,7 +44,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
 			// listener is gated on IsActive.
 			Messenger.Default.Send(new ParamValueChanged(Parameter.Parameter.ShortName, Value?.DisplayShortName, null, IsActive, null));
 			if (IsActive)
-				_listener.OnTextualValueChanged(Parameter, Value == null ? null : ((SimpleTextParamValueViewModel)Value).InnerValue as ParamTextValue);
+				_listener.OnTextualValueChanged(Parameter.Parameter, Value == null ? null : ((SimpleTextParamValueViewModel)Value).InnerValue as ParamTextValue);
 		}
 	}
 }

@@ -11,6 +11,11 @@ namespace SylaNex.ToothWorkSelection.ViewModels
 {
     public class SimpleTextParamValueViewModel : AbstractTextParamValue
     {
+        /// <summary>
+        /// Short name of the choice that leaves a wrapped parameter's value as it is.
+        /// </summary>
+        public const string NO_SET = "NO_SET";
+
         private bool _isRestricted = false;
         private readonly ParamTextValue _ptv;
         private readonly DependentParamTextValue _dptv;
@@ -83,7 +88,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
                 return false;
             }
 
-            return valueMetadata.GetValueRestrictions() != Restrictions.NoRestrictions;
+            return valueMetadata.GetValueRestrictions() != ValueRestrictions.None;
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             SortIntoCollections(_allTopLevelPresenters);
 
             // Evaluated once here; later changes to AdvancedParams do not update it.
-            IsAdvancedParameterExpanderVisible = !DentalConfig.Config.ApplicationSettings.UseForScanningOnly &&
+            IsAdvancedParameterExpanderVisible = !SylaNex.Config.ApplicationSettings.UseForScanningOnly &&
                                                  AdvancedParams.Any();
 
             ResetNumericParameterValuesCommand = new RelayCommand(ResetNumericParameterValuesToDefault);
@@ -146,7 +146,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
 
             SortIntoCollections(paramList);
 
-            IsAdvancedParameterExpanderVisible = !DentalConfig.Config.ApplicationSettings.UseForScanningOnly &&
+            IsAdvancedParameterExpanderVisible = !SylaNex.Config.ApplicationSettings.UseForScanningOnly &&
                                                  AdvancedParams.Any();
         }
 

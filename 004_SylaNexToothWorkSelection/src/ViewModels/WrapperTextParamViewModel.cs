@@ -9,6 +9,18 @@ namespace SylaNex.ToothWorkSelection.ViewModels
 {
     public class WrapperTextParamViewModel : TextParamViewModel, IGroupableParameter, IParameterPresenter
     {
+        /// <summary>
+        /// Shows the original parameter under another name and values; the original is hidden so
+        /// only the wrapper shows.
+        /// </summary>
+        public WrapperTextParamViewModel(TextParamViewModel originalParam, string parameterID, string description, string toolTip, IList<AbstractTextParamValue> values,
+            AbstractTextParamValue initialValue, List<VisibleWhen> visibilityConditions, AbstractTextParamValue deselectValue, DentalObjects.Model.Treatment.Parameters.ParameterDisplayMode displayAs)
+            : base(parameterID, originalParam.IsAdvancedParameter, false, description, toolTip, values, initialValue, visibilityConditions, deselectValue, displayAs)
+        {
+            OriginalParam = originalParam;
+            originalParam.IsHiddenFromUser = true;
+        }
+
         public TextParamViewModel OriginalParam { get; private set; }
 
         public IParameterPresenter OriginalParamPresenter => OriginalParam;

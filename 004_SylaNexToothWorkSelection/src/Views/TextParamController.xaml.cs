@@ -10,9 +10,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using SylaNex.Base.WorkParameters;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
-using SylaNex.Base.WorkParameters.Model.Treatment.Parameters.Dependent;
 using SylaNex.Base.WorkParameters.Model.Materials;
-using SylaNex.Base.WorkParameters.Model.Materials.Restriction;
 using SylaNex.Base.WorkParameters.DAO;
 using DentalConfig;
 using SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent;
@@ -266,7 +264,7 @@ namespace SylaNex.ToothWorkSelection.Views
                 string value = "The value '{0}' for parameter '{1}' is currently forbidden. Be careful using this value.";
                 ConfigBase.Translation.TryTranslate("SylaNex.Messages.ValueForbiddenByMaterialRestriction", ref value);
 
-                SolverenMessageBox.Show(String.Format(value, _defaultValue.Description, ((AWorkTypeParameter<TextualParameter, ParamTextValue>)_param).Description), "", MessageBoxButton.OK, MessageBoxImage.Warning);
+                SolverenMessageBox.Show(String.Format(value, _defaultValue.Description, ((AWorkTypeParameter<TextualParameter, ParamTextValue, ParamTextValue>)_param).Description), "", MessageBoxButton.OK, MessageBoxImage.Warning);
                 
             }
             
@@ -326,7 +324,7 @@ namespace SylaNex.ToothWorkSelection.Views
             dependentParamContainer.RowDefinitions.Clear();
             _dependentParameterCache.Clear();
             ParamTextValue value = cbParameters.SelectedItem as ParamTextValue;
-            foreach (DependentTextualParameter depParam in ((AWorkTypeParameter<TextualParameter, ParamTextValue>)_param).Parameter.DependentParameterList)
+            foreach (DependentTextualParameter depParam in ((AWorkTypeParameter<TextualParameter, ParamTextValue, ParamTextValue>)_param).Parameter.DependentParameterList)
             {
                 AddDependentParameterSelector(value, depParam);
             }
@@ -542,7 +540,7 @@ namespace SylaNex.ToothWorkSelection.Views
             // check for HiddenFromUser dependency parameter
             if (cbParameters.SelectedItem != null)
             {
-				if ("ImplantType".Equals(((AWorkTypeParameter<TextualParameter, ParamTextValue>)_param).ShortName)) {
+				if ("ImplantType".Equals(((AWorkTypeParameter<TextualParameter, ParamTextValue, ParamTextValue>)_param).ShortName)) {
 					ParamTextValue control = cbParameters.SelectedItem as ParamTextValue;
 					if ("WithoutAbutment".Equals(control.ShortName))
 					{

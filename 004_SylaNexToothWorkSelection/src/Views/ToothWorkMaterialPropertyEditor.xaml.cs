@@ -1,6 +1,4 @@
 using SylaNex.Base.WorkParameters.Model.Materials;
-using SylaNex.DataAccess.DatabaseUtils;
-using SylaNex.CommonResources.Model.Cache;
 using SylaNex.DataAccess.Model;
 using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DataAccess.Model.Treatment.MaterialParameters;

@@ -31,7 +31,7 @@ namespace SylaNex.ToothWorkSelection.Views
     using SylaNex.Base.WorkParameters.Model;
     using SylaNex.Base.WorkParameters.Model.Materials;
     using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
-    using Config;
+    using static SylaNex.Config;
     using DentalConfig.Utils;
     using SylaNex.DentalObjects;
     using SylaNex.DentalObjects.UI;
@@ -252,7 +252,7 @@ namespace SylaNex.ToothWorkSelection.Views
         /// Columns never exceed the number of items. For example, 4 configured columns with 2
         /// materials gives 2. An empty list gives 0, which UniformGrid treats as automatic.
         /// </summary>
-        public uint ListBoxNumColumns => Math.Min(_mlHelper.GetColumns(false), (uint)WorkMaterialLayoutList.Items.Count);
+        public uint ListBoxNumColumns => Math.Min(_mlHelper.GetColumns(false), (uint)lbWorkMaterial.Items.Count);
 
         public uint MaterialLayoutColumnCount => this._mlHelper.GetColumns(false);
         public uint ListBoxRowHeight => this._mlHelper.GetRowHeight(false);
