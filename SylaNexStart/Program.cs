@@ -9,6 +9,7 @@ public static partial class Program
     public static int Main(string[] args)
     {
         Console.WriteLine("SylaNex");
+        LoadSettings();
         return 0;
     }
 }

@@ -88,7 +88,8 @@ namespace DentalConfig
 
             foreach (var member in GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (member.IsDefined(typeof(ExpandPathVariablesToFullPathAttribute)) && MemberType(member) == typeof(string))
+                // Path properties resolve their values in their getters, so only fields are expanded here.
+                if (member.IsDefined(typeof(ExpandPathVariablesToFullPathAttribute)) && member is FieldInfo && MemberType(member) == typeof(string))
                 {
                     SetValue(member, ExpandToFullPath((string)GetValue(member)));
                 }
