@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace DentalConfig
 {
     /// <summary> A message box with one button per option. </summary>
-    public static class MultiMessageBox
+    public static partial class MultiMessageBox
     {
         /// <summary> Returns the index of the option clicked, or -1 when the box was closed without a choice. </summary>
         public static int Show(string message, string[] options)
