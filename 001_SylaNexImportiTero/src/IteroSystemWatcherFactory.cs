@@ -44,12 +44,12 @@ namespace SylaNex.Import.iTero
                 {
                     ProjectWatcherBase watcher = null;
 
-                    if (importMode == ScanImport01ImportMode.DirectMode)
+                    if (importMode == ScanImport01ImportMode.Direct)
                     {
                         watcher = new IteroDirectSystemWatcher();
                         _log.Info("Created ScanImport01DirectSystemWatcher");
                     }
-                    else if (importMode == ScanImport01ImportMode.ProjectFilesMode)
+                    else if (importMode == ScanImport01ImportMode.Default)
                     {
                         // A non-empty filter template selects the multi-version watchers.
                         // Otherwise the single-filter watchers are used.

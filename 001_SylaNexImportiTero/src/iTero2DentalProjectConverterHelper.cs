@@ -6,8 +6,7 @@ using log4net;
 using DentalConfig;
 using SylaNex.Import.iTero;
 using SylaNex.DataAccess.Model;
-using iTeroFileConversion.Enumerations;
-using ScanImport01.Common.DataObject;
+using SylaNex.Import.Common;
 
 namespace SylaNex.Import.iTero
 {
@@ -77,7 +76,7 @@ namespace SylaNex.Import.iTero
             // procedure converter.
             if (procedureRXHelper.IsFileMatching(iTeroRXFileName))
             {
-                detectedRXType = ScanImport01RXType.IteroRXProcedure;
+                detectedRXType = ScanImport01RXType.Procedure;
                 _logger.Debug($"Using Procedure RX");
             }
             else if (caseTypeRXHelper.IsFileMatching(iTeroRXFileName))
@@ -98,7 +97,7 @@ namespace SylaNex.Import.iTero
                     // archive.
                     return new iTero2DentalProjectConverterV24(iTeroProjectFileName, mappingDBName, queueForPracticeDelegate, queueForPracticeCreationDelegate, converterSettings);
                     
-                case ScanImport01RXType.IteroRXProcedure:
+                case ScanImport01RXType.Procedure:
                     return new iTero2DentalProjectConverterV50(iTeroProjectFileName, mappingDBName, queueForPracticeDelegate, queueForPracticeCreationDelegate, converterSettings);
 
                 default:

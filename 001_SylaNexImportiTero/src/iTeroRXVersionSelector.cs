@@ -3,8 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
-using iTeroFileConversion.Enumerations;
-using ScanImport01.Common.DataObject;
+using SylaNex.Import.Common;
 
 namespace SylaNex.Import.iTero
 {
@@ -59,7 +58,7 @@ namespace SylaNex.Import.iTero
                         return procedureRxFile;
                     }
 
-                case ScanImport01RXType.IteroRXProcedure:
+                case ScanImport01RXType.Procedure:
                     if (procedureRxFile != null)
                     {
                         return procedureRxFile;
