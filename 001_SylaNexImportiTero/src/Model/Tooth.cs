@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Xml.Serialization;
 
-using DentalConfig.Utils.XmlSynonymSerializer;
+using DentalConfig.Utils;
 using DentalConfig;
 
 namespace SylaNex.Import.iTero.Model
