@@ -69,17 +69,17 @@ namespace SylaNex.Import.iTero
         /// name.
         /// </summary>
         private static readonly Fnv1a32Folding _hashingFunction = new Fnv1a32Folding();
-        private readonly Func<Laboratory, LabModel, Practice> _queueForPracticeDelegate;
+        protected Func<Laboratory, LabModel, Practice> _queueForPracticeDelegate;
         private readonly Func<Laboratory, LabModel, string, string, Practice> _queueForPracticeCreationDelegate;
-        private DAOFactory _daoFactory;
-        public iTeroProject iTeroProject { get; private set; }
+        protected DAOFactory _daoFactory;
+        public iTeroProject iTeroProject { get; protected set; }
         public WorkParamsInfo EnforcedWorkParamsInfo { get; set; }
-        private string _iTeroProjectFileName;
+        protected string _iTeroProjectFileName;
         private string _mappingDBName;
         public MappingDB mappingDB { get; private set; }
         
         //performance: caches requests to database to user interaction for out usage
-        private readonly Dictionary<WorkDefinition, CustomWorkDefinition> cwdCache = new Dictionary<WorkDefinition, CustomWorkDefinition>();
+        protected readonly Dictionary<WorkDefinition, CustomWorkDefinition> cwdCache = new Dictionary<WorkDefinition, CustomWorkDefinition>();
 
         /// <summary>
         /// If set to true no scan setups will be created or looked up. Instead a new practice without scan setups is assumed. Default value is false.
@@ -135,7 +135,7 @@ namespace SylaNex.Import.iTero
         /// <summary>
         /// Converts the iTero project into a SylaNexProject object and returns it.
         /// </summary>
-        public Treatment Convert(LabModel labModel, Laboratory lab2Assign, ref ImportStatus importStatus, ref string warnings, bool silentImport = false)
+        public virtual Treatment Convert(LabModel labModel, Laboratory lab2Assign, ref ImportStatus importStatus, ref string warnings, bool silentImport = false)
         {
             _clog.AppendLine("Beginning conversion of project {0}", _iTeroProjectFileName);
             // first load itero project and mapping database
@@ -152,7 +152,7 @@ namespace SylaNex.Import.iTero
             }
             catch (Exception e)
             {
-                importStatus = ImportStatus.Failed;
+                importStatus = ImportStatus.Error;
                 _clog.AppendLineAndSave("An error occurred while loading project file {0}. Error: {1}", _iTeroProjectFileName, ExceptionHelper.GetExceptionMessageIncludingInnerExceptions(e));
                 warnings = ConfigBase.Translation.StringFormat("ScanImport01.ProjectLoadingFailed", _iTeroProjectFileName, ExceptionHelper.GetExceptionMessageIncludingInnerExceptions(e)); //"Project file {0} can not be loaded. Error:{1}";
                 return null;
@@ -173,7 +173,7 @@ namespace SylaNex.Import.iTero
             }
             catch (Exception e)
             {
-                importStatus = ImportStatus.Failed;
+                importStatus = ImportStatus.Error;
                 _clog.AppendLineAndSave("An error occurred while loading configuration file file {0}. Error: {1}", _mappingDBName, ExceptionHelper.GetExceptionMessageIncludingInnerExceptions(e));
                 warnings = ConfigBase.Translation.StringFormat("ScanImport01.ConfigurationLoadingFailed", _mappingDBName, ExceptionHelper.GetExceptionMessageIncludingInnerExceptions(e)); //"Project file {0} can not be loaded. Error:{1}";
                 return null;
@@ -182,7 +182,6 @@ namespace SylaNex.Import.iTero
             // if no errors occured sofar continue
             importStatus = default(ImportStatus);
             StringBuilder sb = new StringBuilder();
-            string dataFormatMissmatch = "";
             bool someDataMissed = false;
             string msgToothSkipped = "Tooth {0} skipped.";
             ConfigBase.Translation.TryTranslate("ScanImport01.ToothSkipped", ref msgToothSkipped);
@@ -197,8 +196,6 @@ namespace SylaNex.Import.iTero
             // instance; without it, the defaults copy is used.
             WorkParamsInfo wpiIter = wpi ?? WorkParamsInfo.GetDefaultCopy();
 
-            // this class captures + allows to comfortably lookup reconstruction + material combinations
-            ConstructionContainer consContainer = new ConstructionContainer();
 
             prj.WorkParamsInfo = wpiIter;
             // The DAO factory depends on the chosen work params, so it must be created after
@@ -218,7 +215,7 @@ namespace SylaNex.Import.iTero
             // written to the treatment yet.
             if (p == null)
             {
-                importStatus = ImportStatus.Aborted;
+                importStatus = ImportStatus.AbortedByUser;
                 _clog.AppendLineAndSave("Conversion aborted by user. (practice == null)");
                 return null;
             }
@@ -258,6 +255,85 @@ namespace SylaNex.Import.iTero
 
             // now feed reconstructions into our db helper object
             // we will then later determine, if user selection of materials is required for the current case
+
+            if (!AddToothWorks(prj, td, sb, msgToothSkipped, ref someDataMissed, ref importStatus, ref warnings, silentImport))
+                return null;
+
+            // next we need to proceed with antagonist
+            ProceedAntagonist(prj, iTeroProject); //this is a bit tricky in itero as anatgonist is a separate concept
+            foreach (var tw in prj.ToothList)
+            {
+                tw.IsOldWork = true;
+            }
+            // Any skipped tooth may break a bridge, since ProceedBriges needs every bridge tooth
+            // to be in the project.
+            if (someDataMissed && iTeroProject.TreatmentData.Bridges.Count > 0)
+            {
+                string bridgesMissedWarning = "One or multiple bridges may be missed due to incomplete data!";
+                ConfigBase.Translation.TryTranslate("ScanImport01.Bridges.IncompleteData", ref bridgesMissedWarning);
+                sb.AppendLine(bridgesMissedWarning);
+            }
+            // updateworkparams method updates all reference ids to database ids
+            prj.UpdateWorkParams();
+
+            // proceed bridges
+            ProceedBriges(prj, iTeroProject);
+
+            // proceed treatment params  
+            ProceedTreatmentParameters(prj, iTeroProject);
+
+            // create notes
+            CreateNotes(prj, iTeroProject);
+
+            // create matrix
+            someDataMissed |= !ComputeTransformations(iTeroProject, sb);
+
+            // setup ImportedOrderId
+            string caseId = iTeroProject.TreatmentData.CaseId;
+            if (string.IsNullOrWhiteSpace(caseId))
+            {
+                // With no case id, a UTC timestamp to the second stands in. Two imports in the
+                // same second would then get the same order id.
+                caseId = DateTime.UtcNow.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            }
+            prj.ImportedOrderId = ImportHelper.ITERO_ID + ImportHelper.InternalOrderIdSeparator + caseId;
+
+            warnings = sb.ToString();
+
+            // recreate importstatus
+            StringBuilder debugBuilder = new StringBuilder();
+            debugBuilder.AppendLine("ProjectFileName:" + iTeroProject.ProjectFullName);
+            debugBuilder.AppendLine("ExportFormatVersion:" + iTeroProject.ExportFormatVersion);
+            debugBuilder.AppendLine("SoftwareVersion:" + iTeroProject.TreatmentData.SoftwareVersion);
+            debugBuilder.AppendLine("ExportScheme:" + iTeroProject.TreatmentData.ExportScheme);
+            if (!string.IsNullOrEmpty(warnings))
+            {
+                debugBuilder.AppendLine("Warnings:" + warnings);
+            }
+
+            prj.ImportDebugInformation = debugBuilder.ToString();
+
+            if (someDataMissed)
+                importStatus = ImportStatus.ImportedWithWarnings;
+            else
+                importStatus = ImportStatus.SuccessfullyImported;
+            // Runs a second time because the steps after the first call add treatment parameters,
+            // notes and connectors.
+            prj.UpdateWorkParams();
+            _clog.AppendLine("Conversion finished.\r\nDebug Info: {0}\r\nWarnings: {1}", debugBuilder.ToString(), sb.Length>0?sb.ToString():"None");
+            return prj;
+        }
+
+
+        /// <summary>
+        /// Maps the teeth of the case to tooth works of the treatment; false when the conversion
+        /// stops (importStatus and warnings tell why).
+        /// </summary>
+        protected virtual bool AddToothWorks(Treatment prj, TreatmentData td, StringBuilder sb, string msgToothSkipped, ref bool someDataMissed, ref ImportStatus importStatus, ref string warnings, bool silentImport)
+        {
+            string dataFormatMissmatch = "";
+            // this class captures + allows to comfortably lookup reconstruction + material combinations
+            ConstructionContainer consContainer = new ConstructionContainer();
 
             //this will hold all reconstruction type mappings to settle matching gab tables
             Dictionary<int, ReconstructionTypeMapping> adaId2Rtm = new Dictionary<int, ReconstructionTypeMapping>();
@@ -337,7 +413,9 @@ namespace SylaNex.Import.iTero
                                 {
                                     //it is a bridge, and a material not set; basically this is just a bad constructed project file;
                                     //try to get the material from a pontic;
-                                    IList<Tooth> pillarTeeth = b.GetPillarTeethInBridge();
+                                    var pillarVisitor = new PillarFromToothInBridgeVisitor(mappingDB);
+                                    b.Accept(pillarVisitor);
+                                    IList<Tooth> pillarTeeth = pillarVisitor.Pillars;
                                     tooth4Mat = pillarTeeth[0];
                                     isReco4Bridge = true;
                                     matId4Bridge = tooth4Mat.ToothMaterial;
@@ -476,7 +554,7 @@ namespace SylaNex.Import.iTero
                 mat2his = iTeroProject.WorkParamsDB.GetMaterialForMatId(matId2Lookup);
                 // A dummy material means the id is not in the project's material table; warn once,
                 // but go on with the dummy's name as a fallback.
-                if (mat2his.IsDummy && !matLookupFailed)
+                if (mat2his.IsMissingInRXMaterialList && !matLookupFailed)
                 {
                     sb.AppendLine(ConfigBase.Translation["ScanImport01.ProjectMaterialDatabaseIncomplete"]);
                     matLookupFailed = true;
@@ -487,7 +565,7 @@ namespace SylaNex.Import.iTero
                     materialCandidates = new List<string>();
                     materialCandidates.Add(mappingDB.DefaultReconstructionMaterial ?? mat2his.Name);
                 }
-                consContainer.AddConstruction(mat2his, tooth, reconstructionType, materialCandidates);
+                consContainer.AddConstruction(mat2his, tooth, reconstructionType, materialCandidates.Select(wt.GetWorkDefinition).Where(wd => wd != null).ToList(), false);
             }
 
             IDictionary<ConstructionGroup, string> matSel = new Dictionary<ConstructionGroup, string>();
@@ -507,9 +585,9 @@ namespace SylaNex.Import.iTero
                 // far are only logged.
                 if (!mat.SelectionDone)
                 {
-                    importStatus = ImportStatus.Aborted;
+                    importStatus = ImportStatus.AbortedByUser;
                     _clog.AppendLineAndSave("Conversion aborted by user. (materialselection not done)\r\nWarnings: {0}", sb.ToString());
-                    return null;
+                    return false;
                 }
                 matSel = mat.GetMaterialForGroups();
             }
@@ -517,9 +595,9 @@ namespace SylaNex.Import.iTero
             {
                 // mat. selection not required; we can pick defaults and we're done
                 // select first material from candidates and be happy with it
-                foreach (ConstructionGroup consGroup in consContainer.ConstructionsGrouped)
+                foreach (ConstructionGroup consGroup in consContainer.ConstructionsGroupedByiTeroMaterial)
                 {
-                    List<string> matCandidates = consGroup.AvailableMaterials;
+                    List<string> matCandidates = consGroup.AvailableMaterials?.Select(wd => wd.Material.ShortName).ToList();
                     string matSelectedShortName = null;
                     // A group without candidates maps to null; the loop below then falls back to
                     // the mapping default material or the first used material.
@@ -535,7 +613,7 @@ namespace SylaNex.Import.iTero
 
             foreach (KeyValuePair<ConstructionGroup, string> matSelRes in matSel)
             {
-                IList<Construction> singleUnitsOfGroup = matSelRes.Key.SingleUnitList;
+                IList<Construction> singleUnitsOfGroup = matSelRes.Key.AtomicItemList;
 
                 foreach (Construction construction in singleUnitsOfGroup)
                 {
@@ -589,80 +667,16 @@ namespace SylaNex.Import.iTero
                         if (ForceFailConversionOnMaterialNotMapped == true)
                         {
                             warnings = sb.ToString();
-                            importStatus = ImportStatus.Failed;
-                            return null;
+                            importStatus = ImportStatus.Error;
+                            return false;
                         }
 
                         sb.AppendLine(string.Format(msgToothSkipped, errWorkType));
                     }
                 }
             }
-
-            // next we need to proceed with antagonist
-            ProceedAntagonist(prj, iTeroProject); //this is a bit tricky in itero as anatgonist is a separate concept
-            foreach (var tw in prj.ToothList)
-            {
-                tw.IsOldWork = true;
-            }
-            // Any skipped tooth may break a bridge, since ProceedBriges needs every bridge tooth
-            // to be in the project.
-            if (someDataMissed && iTeroProject.TreatmentData.Bridges.Count > 0)
-            {
-                string bridgesMissedWarning = "One or multiple bridges may be missed due to incomplete data!";
-                ConfigBase.Translation.TryTranslate("ScanImport01.Bridges.IncompleteData", ref bridgesMissedWarning);
-                sb.AppendLine(bridgesMissedWarning);
-            }
-            // updateworkparams method updates all reference ids to database ids
-            prj.UpdateWorkParams();
-
-            // proceed bridges
-            ProceedBriges(prj, iTeroProject);
-
-            // proceed treatment params  
-            ProceedTreatmentParameters(prj, iTeroProject);
-
-            // create notes
-            CreateNotes(prj, iTeroProject);
-
-            // create matrix
-            someDataMissed |= !ComputeTransformations(iTeroProject, sb);
-
-            // setup ImportedOrderId
-            string caseId = iTeroProject.TreatmentData.CaseId;
-            if (string.IsNullOrWhiteSpace(caseId))
-            {
-                // With no case id, a UTC timestamp to the second stands in. Two imports in the
-                // same second would then get the same order id.
-                caseId = DateTime.UtcNow.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
-            }
-            prj.ImportedOrderId = ImportHelper.ITERO_ID + ImportHelper.InternalOrderIdSeparator + caseId;
-
-            warnings = sb.ToString();
-
-            // recreate importstatus
-            StringBuilder debugBuilder = new StringBuilder();
-            debugBuilder.AppendLine("ProjectFileName:" + iTeroProject.ProjectFullName);
-            debugBuilder.AppendLine("ExportFormatVersion:" + iTeroProject.ExportFormatVersion);
-            debugBuilder.AppendLine("SoftwareVersion:" + iTeroProject.TreatmentData.SoftwareVersion);
-            debugBuilder.AppendLine("ExportScheme:" + iTeroProject.TreatmentData.ExportScheme);
-            if (!string.IsNullOrEmpty(warnings))
-            {
-                debugBuilder.AppendLine("Warnings:" + warnings);
-            }
-
-            prj.ImportDebugInformation = debugBuilder.ToString();
-
-            if (someDataMissed)
-                importStatus = ImportStatus.SucessfulWithWarning;
-            else
-                importStatus = ImportStatus.Sucessful;
-            // Runs a second time because the steps after the first call add treatment parameters,
-            // notes and connectors.
-            prj.UpdateWorkParams();
-            _clog.AppendLine("Conversion finished.\r\nDebug Info: {0}\r\nWarnings: {1}", debugBuilder.ToString(), sb.Length>0?sb.ToString():"None");
-            return prj;
+            return true;
         }
-
 
         /// <summary>
         /// Parses each space-separated matrix string. It returns false if any of them fails, but
@@ -788,7 +802,7 @@ namespace SylaNex.Import.iTero
             var filesToCopy = minIndex.HasValue ? iTeroProject.GetFilesWithIndexOrWithout(minIndex.Value) : iTeroProject.Files;
             foreach (FileObject fileObject in filesToCopy)
             {
-                FileMapping mapping = fileObject.FileNameSylaNex(projectFileName, iTeroProject);
+                FileMapping mapping = fileObject.FileNameSylaNex(projectFileName, iTeroProject, Config.ApplicationSettings.ScanImport01CopyUnknownFilesToDestDir);
                 if (mapping != null)
                 {
                     var sourceFileFull = Path.Combine(sourceDir, mapping.FileNameITero);
@@ -874,7 +888,7 @@ namespace SylaNex.Import.iTero
                     //check if something is to be done
                     if (implantTooth.ImplantType >= 1)
                     {
-                        ImplantMapping implantMapping = mappingDB.GetImplantMapping(implantTooth.ImplantType);
+                        ImplantMapping implantMapping = mappingDB.GetImplantMapping(implantTooth.ImplantType.Value);
                         if (implantMapping == null) //hmmm, no mapping exists? something is wrong, this should not happen actually....
                         {
                             _clog.AppendLine("Could not store implant position for tooth {0} as no mapping for implant with id {1} could be found", scanBodyInfo.FDIId, implantTooth.ImplantType);
@@ -975,7 +989,7 @@ namespace SylaNex.Import.iTero
         /// </summary>
         /// <param name="project">The project.</param>
         /// <param name="iTeroProject">The i tero project.</param>
-        private void ProceedTreatmentParameters(Treatment project, iTeroProject iTeroProject)
+        protected virtual void ProceedTreatmentParameters(Treatment project, iTeroProject iTeroProject)
         {
             //Antagonist
             
@@ -1020,7 +1034,7 @@ namespace SylaNex.Import.iTero
         /// </summary>
         /// <param name="p">The project.</param>
         /// <param name="iTeroProject">The i tero project.</param>
-        private void CreateNotes(Treatment p, iTeroProject iTeroProject)
+        protected virtual void CreateNotes(Treatment p, iTeroProject iTeroProject)
         {
             StringBuilder noteBuilder = new StringBuilder();
             TreatmentData iTeroTreatmentData = iTeroProject.TreatmentData;
@@ -1150,11 +1164,11 @@ namespace SylaNex.Import.iTero
                 }
 
                 // implant availablility
-                if (tooth.ImplantType != 0) // 0 there is no implant
+                if ((tooth.ImplantType ?? 0) != 0) // 0 there is no implant
                 {
                     isThereImplant = true;
 
-                    ImplantType implantType = iTeroProject.WorkParamsDB.GetImplantTypeForImplantId(tooth.ImplantType);
+                    ImplantType implantType = iTeroProject.WorkParamsDB.GetImplantTypeForImplantId(tooth.ImplantType.Value);
                     if (implantType != null)
                     {
                         implantSectionBuilder.AppendLine(toothNumberOrAdjacent + ": " + implantType.Name);
@@ -1199,7 +1213,7 @@ namespace SylaNex.Import.iTero
         /// </summary>
         /// <param name="toothInfos">The anatomical infos with related teeth.</param>
         /// <param name="stringBuilder">The string builder in which to add the information.</param>
-        private void FillStringBuilderWithToothInfos(ToothInfo2ToTeethCache toothInfos, StringBuilder stringBuilder)
+        protected void FillStringBuilderWithToothInfos(ToothInfo2ToTeethCache toothInfos, StringBuilder stringBuilder)
         {
             string toothKeyWord = "Tooth";
             ConfigBase.Translation.TryTranslate("ScanImport01.Notes.Tooth", ref toothKeyWord);
@@ -1456,11 +1470,11 @@ namespace SylaNex.Import.iTero
                 // let's test in mappings if there are parameters to overwrite, this may potentially affect all following logic
                 // so be careful in selecting the right data in the construction of the ReconstructionTypeMapping class
                 // in other words, if an overwrite is defined it will always simply overwrite the parameter without further tests, so handle with care ...
-                if (rtm != null && rtm.IsParam2Overwrite(textParam.ShortName))
+                if (rtm != null && rtm.IsParam2OverwriteSpecified<TextualParamOverwriteEntry>(textParam.ShortName))
                 {
                     IList<ParamTextValue> possibleValues = textParam.ParameterList;
                     ParamTextValue param =
-                        possibleValues.FirstOrDefault(pv => pv.ShortName == rtm.Param2OverwriteValue(textParam.ShortName));
+                        possibleValues.FirstOrDefault(pv => pv.ShortName == rtm.GetParamToOverrideEntry<TextualParamOverwriteEntry>(textParam.ShortName).Value);
                     if (param != null)
                     {
                         selected = param;
@@ -1485,9 +1499,9 @@ namespace SylaNex.Import.iTero
                     string paramValueId = paramValuePair.Value;
 
                     // overwrite mapping in iTero mapping file
-                    if (rtm != null && rtm.IsParam2Overwrite(paramShortName))
+                    if (rtm != null && rtm.IsParam2OverwriteSpecified<TextualParamOverwriteEntry>(paramShortName))
                     {
-                        paramValueId = rtm.Param2OverwriteValue(paramShortName);
+                        paramValueId = rtm.GetParamToOverrideEntry<TextualParamOverwriteEntry>(paramShortName).Value;
                     }
                     TextualDependentToothWorkParameter tdtp = new TextualDependentToothWorkParameter() {ParentParameter = mainCustomWorkParamList, DependentParameterString = paramShortName, DependentParamValueString = paramValueId};
                     mainCustomWorkParamList.AddDependentParameter(tdtp);
@@ -1764,30 +1778,15 @@ namespace SylaNex.Import.iTero
         /// <returns></returns>
         private static IList<Practice> GetPracticesWithName(Laboratory lab, string practiceName)
         {
-            ISession s = HibernateUtil.Instance.GetSession();
-            ITransaction tx = null;
             IList<Practice> practices = null;
             try
             {
-                tx = s.BeginTransaction();
                 // get practice/scansetup from database
-                practices = GetPracticesWithName(lab, practiceName, s);
-                tx.Commit();
+                practices = HibernateUtil.Instance.Invoke(s => GetPracticesWithName(lab, practiceName, s));
             }
             catch (Exception e)
             {
-                try
-                {
-                    if (tx != null) tx.Rollback();
-                }
-                catch
-                {
-                }
                 ExoMessageBox.Show(e.Message);
-            }
-            finally
-            {
-                HibernateUtil.Instance.CloseSession();
             }
             return practices;
         }

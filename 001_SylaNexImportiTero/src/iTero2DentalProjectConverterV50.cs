@@ -48,6 +48,101 @@ namespace SylaNex.Import.iTero
             : base(iTeroProjectFileName, mappingDBName, queueForPracticeDelegate, queueForPracticeCreationDelegate, converterSettings) { }
 
         /// <summary>
+        /// An archive (direct mode) is unpacked first; the case is then converted from its RX file.
+        /// </summary>
+        public override DataAccess.Model.Treatment.Treatment Convert(DentalObjects.LabModel labModel, DataAccess.Model.Laboratory lab2Assign, ref DentalObjects.ImportStatus importStatus, ref string warnings, bool silentImport = false)
+        {
+            string extension = Path.GetExtension(_iTeroProjectFileName);
+            if (Config.ApplicationSettings.ScanImport01DirectModeExtensions?.Any(ext => string.Equals(extension, ext, StringComparison.InvariantCultureIgnoreCase)) ?? false)
+            {
+                UnzipIteroProject();
+            }
+            return base.Convert(labModel, lab2Assign, ref importStatus, ref warnings, silentImport);
+        }
+
+        /// <summary>
+        /// Each tooth gets the work type of GetToothAction and a material: the action's own, else
+        /// the remembered choice for the iTero material, else the only or (when allowed) the first
+        /// mapped one; a material that is not mapped falls back to the default material of the
+        /// mapping, then to the work type's first.
+        /// </summary>
+        protected override bool AddToothWorks(DataAccess.Model.Treatment.Treatment prj, Model.TreatmentData td, StringBuilder sb, string msgToothSkipped, ref bool someDataMissed, ref DentalObjects.ImportStatus importStatus, ref string warnings, bool silentImport)
+        {
+            _wpInfo2Use = prj.WorkParamsInfo;
+            var preferences = Model.Preferences.MaterialPreferenceCacheManager.GetForWorkParamsInfo(Model.Preferences.MaterialPreferenceCacheManager.BaseDir, _wpInfo2Use);
+            foreach (Tooth tooth in td.Teeth ?? new List<Tooth>())
+            {
+                string toothNumber = I18nProvider.GetToothNumberForDisplay(tooth.FDIId);
+                string toothWarning = null;
+                ToothAction ta = GetToothAction(tooth, ref toothWarning);
+                if (toothWarning != null)
+                {
+                    sb.AppendLine(toothWarning);
+                }
+                if (ta?.WorkType == null)
+                {
+                    someDataMissed = true;
+                    sb.AppendLine(string.Format(msgToothSkipped, toothNumber));
+                    continue;
+                }
+
+                Base.WorkParameters.Model.Materials.WorkDefinition wd = ta.Material != null ? ta.WorkType.GetWorkDefinition(ta.Material.ShortName) : null;
+                if (wd == null)
+                {
+                    Material material = iTeroProject.WorkParamsDB.GetMaterialForMatId(tooth.ToothMaterial);
+                    MaterialResolverResult resolved = MaterialResolverHelper.FromiTeroMaterial(mappingDB, material, ta.WorkType, _wpInfo2Use);
+                    if (resolved.NoSuitableMaterialFoundProvidedFullListInstead)
+                    {
+                        // the material is not mapped (or mapped to nothing this work type knows)
+                        someDataMissed = true;
+                        if (ForceFailConversionOnMaterialNotMapped)
+                        {
+                            sb.AppendLine(string.Format(ConfigBase.Translation["ScanImport01.WorkDefinitionMissing"], ta.WorkType.ShortName, material?.Name));
+                            warnings = sb.ToString();
+                            importStatus = DentalObjects.ImportStatus.Error;
+                            return false;
+                        }
+                        if (!string.IsNullOrEmpty(mappingDB.DefaultReconstructionMaterial))
+                        {
+                            wd = ta.WorkType.GetWorkDefinition(mappingDB.DefaultReconstructionMaterial);
+                            if (wd != null)
+                                sb.AppendLine(ConfigBase.Translation.StringFormat("ScanImport01.iteroMaterialNotDefinedOrMapped.UseDefaultInstead", toothNumber));
+                        }
+                        if (wd == null && resolved.MaterialList.Any())
+                        {
+                            wd = resolved.MaterialList[0];
+                            sb.AppendLine(ConfigBase.Translation.StringFormat("ScanImport01.iteroMaterialNotDefinedOrMapped.UseFirstAvail", toothNumber));
+                        }
+                    }
+                    else
+                    {
+                        string preferred = material == null ? null : preferences?.GetTargetMaterial(material.Id);
+                        wd = resolved.MaterialList.FirstOrDefault(m => m.Material.ShortName == preferred);
+                        if (wd == null && resolved.MaterialList.Count > 1 && !Config.ApplicationSettings.ScanImport01UseFirstMaterialIfThereIsMoreThenOneMatchingInDefaultFilter)
+                        {
+                            throw new IteroImportNonUniqueMaterialException(td.CaseId);
+                        }
+                        wd = wd ?? resolved.MaterialList.FirstOrDefault();
+                    }
+                }
+
+                if (wd == null)
+                {
+                    someDataMissed = true;
+                    sb.AppendLine(string.Format(msgToothSkipped, toothNumber));
+                    continue;
+                }
+                AddToothWork(tooth.AdaId, ta, wd, prj);
+            }
+            return true;
+        }
+
+        protected override void CreateNotes(DataAccess.Model.Treatment.Treatment t, Model.iTeroProject iTeroProject)
+        {
+            CreateNotes(t, iTeroProject, null, null);
+        }
+
+        /// <summary>
         /// Transforms the iTero work types, materials and params to the database-equivalents.
         /// </summary>
         /// <returns>Returns null if no action is created. If an error occured, warnings will hold a translated text of the occured error.</returns>
@@ -157,10 +252,10 @@ namespace SylaNex.Import.iTero
                 {
                     // -1 means no or an invalid abutment type. It is only logged; the lookup still
                     // runs with -1.
-                    int rawAbutmentType = tooth.AbutmentTypeV50;
+                    int rawAbutmentType = tooth.AbutmentType;
                     if (rawAbutmentType == -1)
                     {
-                        _clog.AppendLine("Implant based restoration with no or invalid abutment type. raw abutment type {0}. tooth {1}", tooth.AbutmentTypeRaw, tooth.FDIId);
+                        _clog.AppendLine("Implant based restoration with no or invalid abutment type. raw abutment type {0}. tooth {1}", tooth.AbutmentType, tooth.FDIId);
                     }
                     AbutmentType abutmentType = iTeroProject.WorkParamsDB.GetAbutmentTypeForId(rawAbutmentType);
                     ImplantBasedRestorationType implantBasedRestoration = iTeroProject.WorkParamsDB.GetImplantBasedRestorationTypeForId(tooth.ImplantBasedRestorationType);
@@ -548,7 +643,7 @@ namespace SylaNex.Import.iTero
         /// <summary>
         /// Additional parameters that have to be set for a treatment will be handled here.
         /// </summary>
-        private void ProceedTreatmentParameters(DataAccess.Model.Treatment.Treatment t, Model.iTeroProject iTeroProject)
+        protected override void ProceedTreatmentParameters(DataAccess.Model.Treatment.Treatment t, Model.iTeroProject iTeroProject)
         {
             /*
              * AntagonistAgainstMaxilla
@@ -804,10 +899,10 @@ namespace SylaNex.Import.iTero
                 if (restoration == RestorationType.ImplantBased)
                 {
                     ImplantBasedRestorationType implantBasedRestoration = iTeroProject.WorkParamsDB.GetImplantBasedRestorationTypeForId(tooth.ImplantBasedRestorationType);
-                    int rawAbutmentType = tooth.AbutmentTypeV50;
+                    int rawAbutmentType = tooth.AbutmentType;
                     if (rawAbutmentType == -1)
                     {
-                        _clog.AppendLine("Implant based restoration with no or invalid abutment type. raw abutment type {0}. tooth {1}", tooth.AbutmentTypeRaw, tooth.FDIId);
+                        _clog.AppendLine("Implant based restoration with no or invalid abutment type. raw abutment type {0}. tooth {1}", tooth.AbutmentType, tooth.FDIId);
                     }
                     AbutmentType abutmentType = iTeroProject.WorkParamsDB.GetAbutmentTypeForId(rawAbutmentType);
 
@@ -1015,7 +1110,7 @@ namespace SylaNex.Import.iTero
             {
                 if (!cwdCache.ContainsKey(wd))
                 {
-                    cwdCache[wd] = DAOFactory.CustomWorkDefinitionDAO.GetCustomWorkDefinition(wd.WorkType.ShortName,
+                    cwdCache[wd] = SylaNex.DataAccess.DAOFactory.CustomWorkDefinitionDAO.GetCustomWorkDefinition(wd.WorkType.ShortName,
                                                                 wd.Material.ShortName,
                                                                 practice);
                 }
@@ -1094,7 +1189,7 @@ namespace SylaNex.Import.iTero
 
                 // Scan availability is checked per jaw, so every tooth in a jaw gets the same
                 // flags.
-                exoScanManager.Jaws jaw = exoScanManager.ToothServices.GetJawForTooth(toothId);
+                solverenScanManager.Jaws jaw = solverenScanManager.ToothServices.GetJawForTooth(toothId);
 
                 if (textParam.ShortName == "ImplantType")
                 {

@@ -33,5 +33,8 @@ namespace SylaNex.Import.iTero.Model
 		public static readonly RestorationType VeneerLaminates = new RestorationType { Id = 19, Name = "Veneer/Laminates" };
 		public static readonly RestorationType Bridge = new RestorationType { Id = 20, Name = "Bridge" };
 		public static readonly RestorationType Missing = new RestorationType { Id = 21, Name = "Missing" };
+		// Eggshell provisionals and mock-ups follow the listed ids.
+		public static readonly RestorationType EggShell = new RestorationType { Id = 22, Name = "EggShell" };
+		public static readonly RestorationType MockupTooth = new RestorationType { Id = 23, Name = "Mockup tooth" };
 	}
 }

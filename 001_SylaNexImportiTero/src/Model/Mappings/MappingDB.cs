@@ -37,6 +37,18 @@ namespace SylaNex.Import.iTero.Model.Mappings
   }
 
   /// <summary>
+  /// work type to use for an iTero specification
+  /// </summary>
+  public class SpecificationMapping
+  {
+    [XmlAttribute]
+    public int SpecificationId { get; set; }
+
+    [XmlAttribute]
+    public string WorkTypeId { get; set; }
+  }
+
+  /// <summary>
   /// abstract base class
   /// </summary>
   public abstract class ParamOverwriteEntry
@@ -315,6 +327,12 @@ namespace SylaNex.Import.iTero.Model.Mappings
     /// list of mappings for bridges
     /// </summary>
     public List<BridgeConfiguration> BridgeConfigurations { get; set; }
+
+    /// <summary>
+    /// work types that replace the default work type of an iTero specification
+    /// </summary>
+    [XmlArrayItem("SpecificationMapping")]
+    public List<SpecificationMapping> SpecificationMappingOverride { get; set; }
     #endregion
 
     #region Path bound DB queries

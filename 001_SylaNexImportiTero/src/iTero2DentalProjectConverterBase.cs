@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using SylaNex.DataAccess.Model;
+using SylaNex.DentalObjects;
+
+namespace SylaNex.Import.iTero
+{
+    /// <summary>
+    /// Common part of the converters of both RX kinds: it loads the case and the mapping, finds
+    /// practice and patient, adds antagonists, bridges, treatment parameters, notes and transforms
+    /// (iTero2DentalProjectConverter) and copies the case files; the subclasses map the teeth.
+    /// </summary>
+    public abstract class iTero2DentalProjectConverterBase : iTero2DentalProjectConverter
+    {
+        protected iTero2DentalProjectConverterBase(string iTeroProjectFileName, string mappingDBName,
+            Func<Laboratory, LabModel, string, Practice> queueForPracticeDelegate,
+            Func<Laboratory, LabModel, string, string, Practice> queueForPracticeCreationDelegate,
+            iTeroConverterSettings converterSettings)
+            : base(iTeroProjectFileName, mappingDBName, null, queueForPracticeCreationDelegate)
+        {
+            if (queueForPracticeDelegate != null)
+            {
+                // the practice name of the case is handed to the selection
+                _queueForPracticeDelegate = (lab, labModel) => queueForPracticeDelegate(lab, labModel, iTeroProject?.TreatmentData?.Practice);
+            }
+            _converterSettings = converterSettings ?? new iTeroConverterSettings();
+            _iTeroDir = Path.GetDirectoryName(iTeroProjectFileName);
+        }
+
+        /// <summary>Folder of the RX file (the extract folder once an archive is unpacked).</summary>
+        protected string _iTeroDir;
+
+        /// <summary>Set when the case was unpacked into a temporary folder.</summary>
+        protected bool _removeProjectOnCleanup;
+
+        protected WorkParamsInfo _wpInfo2Use;
+
+        protected readonly iTeroConverterSettings _converterSettings;
+
+        /// <summary>
+        /// A transformation matrix file set up for this kind of case; null when there is none.
+        /// </summary>
+        protected virtual string GetMatrixFilePathIfAvailable()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Removes the temporary folder of an unpacked archive.
+        /// </summary>
+        public void Cleanup(bool keepTempFolder)
+        {
+            if (_removeProjectOnCleanup && !keepTempFolder && Directory.Exists(_iTeroDir))
+            {
+                Directory.Delete(_iTeroDir, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Converter for case-type RX files (v24, v30): the tooth mapping of iTero2DentalProjectConverter.
+    /// </summary>
+    public class iTero2DentalProjectConverterV24 : iTero2DentalProjectConverterBase
+    {
+        public iTero2DentalProjectConverterV24(string iTeroProjectFileName, string mappingDBName,
+            Func<Laboratory, LabModel, string, Practice> queueForPracticeDelegate,
+            Func<Laboratory, LabModel, string, string, Practice> queueForPracticeCreationDelegate,
+            iTeroConverterSettings converterSettings)
+            : base(iTeroProjectFileName, mappingDBName, queueForPracticeDelegate, queueForPracticeCreationDelegate, converterSettings)
+        {
+        }
+    }
+}
