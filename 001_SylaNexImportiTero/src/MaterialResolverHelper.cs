@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SylaNex.Base.WorkParameters.Model;
 using SylaNex.Base.WorkParameters.Model.Materials;
-using SylaNex.Base.WorkParameters.Model.Params;
 using SylaNex.DataAccess.Model;
 using SylaNex.DentalObjects.Utils;
 using SylaNex.Import.iTero.Model.Mappings;

@@ -4,7 +4,6 @@ using System.Windows;
 using DentalConfig;
 using DentalConfig.Utils;
 using SylaNex.DentalObjects;
-using SylaNex.DentalObjects.Utils.Spec;
 using SylaNex.DentalObjects.WorkParams;
 using System.Linq;
 using System.Windows.Data;

@@ -1,4 +1,3 @@
-using SylaNex.DentalObjects.ToothBridge;
 using WPFToothSelectionControlv2.Utils.ToothNumbering;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.IO;
 using DentalConfig;
 using SylaNex.Base.WorkParameters.DAO;
 using SylaNex.Base.WorkParameters.Model;
-using SylaNex.Import.Tools;
 
 namespace SylaNex.Import.iTero.Model.Mappings
 {

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DentalConfig;
-using DentalConfig.Resources;
 using DentalConfig.Utils;
 using SylaNex.DentalObjects;
 using SylaNex.DentalObjects.Utils;
 using SylaNex.DentalObjects.WorkParams;
 using SylaNex.ScanImport01.Common;
-using Config = exoScanManager.Config;
 
 namespace SylaNex.Import.iTero.Model.Preferences
 {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 
-namespace SylaNex.ScanImport01.Common.Logging
+namespace SylaNex.Import.iTero.Model.Utils
 {
     /// <summary>
     /// Collects the lines of one import and writes them to the import log beside the case.
