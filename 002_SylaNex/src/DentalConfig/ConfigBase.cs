@@ -20,6 +20,10 @@ namespace DentalConfig
 
         public static I18nProvider Translation { get; } = new I18nProvider();
 
+        public static ColorProvider ColorParams { get; } = new ColorProvider();
+
+        public static IconProvider Icon { get; } = new IconProvider();
+
         public static bool Is64Bit
         {
             get { return Environment.Is64BitProcess; }

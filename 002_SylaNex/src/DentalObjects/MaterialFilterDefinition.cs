@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Xml;
@@ -5,7 +6,7 @@ using System.Xml.Serialization;
 using System.Text.RegularExpressions;
 using DentalConfig;
 using SylaNex.Base.WorkParameters.Model.Materials;
-using Config;
+using static SylaNex.Config;
 
 namespace SylaNex.DentalObjects
 {

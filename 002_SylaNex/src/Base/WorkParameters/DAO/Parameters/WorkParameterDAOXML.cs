@@ -984,11 +984,11 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
                     if (valGroup.DependentTextualParameterList.Any(p => !p.IsParamDynamicallyGenerated))
                     {
                         valueGroupXML.DependentParameterList = new DependentParameterCollection();
-                        foreach (var depParamBO in valGroup.DependentTextualParameterList)
+                        foreach (var childParamBO in valGroup.DependentTextualParameterList)
                         {
-                            if (!depParamBO.IsParamDynamicallyGenerated)
+                            if (!childParamBO.IsParamDynamicallyGenerated)
                             {
-                                valueGroupXML.DependentParameterList.Add(ConvertDependentParamBO2XML(depParamBO), depParamBO.Kind);
+                                valueGroupXML.DependentParameterList.Add(ConvertDependentParamBO2XML(childParamBO), childParamBO.Kind);
                             }
                         }
                     }

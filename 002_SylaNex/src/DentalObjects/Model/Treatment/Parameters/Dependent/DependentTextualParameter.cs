@@ -1,7 +1,5 @@
 using System;
-using DependentParamConfig;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
-using SylaNex.DentalObjects.Model.Requirements;
 using System.Collections.Generic;
 using System.Linq;
 using SylaNex.DentalObjects.Utils;

@@ -1,6 +1,5 @@
 using System;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
-using SylaNex.DentalObjects.Model.Requirements;
 using System.Collections.Generic;
 
 namespace SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent
