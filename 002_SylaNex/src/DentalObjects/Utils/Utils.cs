@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text;
 using System.Xml.Serialization;
 using DentalConfig;
@@ -10,7 +11,7 @@ namespace SylaNex.DentalObjects.Utils;
 /// Small helpers shared by the loaders, the lab model and the material lists: exception texts, XML
 /// (de)serialization of settings files and the material filter and sort order of a work params DB.
 /// </summary>
-public static class Utils
+public static partial class Utils
 {
     /// <summary>
     /// The message of the exception followed by the messages of all its inner exceptions, one a line.

@@ -264,7 +264,7 @@ namespace SylaNex.Persister.Loader
                 result.WorkParamsSHA = newWorkParamsSHA;
                 // The factory is built from the work params just read, so it has to follow
                 // ProceedWorkParams; every step below runs with it in place.
-                DAOFactory = DAOFactory.CreateFromWorkParams(newInfo);
+                DAOFactory = SylaNex.Base.WorkParameters.DAO.DAOFactory.CreateFromWorkParams(newInfo);
 
                 result.Notes = ProceedNotes(doc);
 

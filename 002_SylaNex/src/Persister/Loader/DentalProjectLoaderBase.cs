@@ -1,6 +1,4 @@
 using SylaNex.DataAccess;
-using SylaNex.DataAccess.Cache;
-using SylaNex.DataAccess.DAOFactories;
 using SylaNex.DataAccess.Model;
 using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DataAccess.Model.Treatment.MaterialParameters;

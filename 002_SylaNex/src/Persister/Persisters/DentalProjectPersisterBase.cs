@@ -59,7 +59,7 @@ namespace SylaNex.Persister.Persisters
                 }
                 catch (Exception x)
                 {
-                    return OpResult.FromError(Config.ConfigBase.Translation["SylaNex.Messages.Treatment.StoragePathCreationError"]
+                    return OpResult.FromError(ConfigBase.Translation["SylaNex.Messages.Treatment.StoragePathCreationError"]
                                             + Environment.NewLine + x.Message);
                 }
             }
@@ -97,10 +97,10 @@ namespace SylaNex.Persister.Persisters
 			}
             // Checked up front so a permissions problem gives a clear message instead of a failure
             // partway through serialization.
-            if(!Config.ConfigBase.CheckDirectoryWritePermissions(dirname))
+            if(!ConfigBase.CheckDirectoryWritePermissions(dirname))
             {
                 var message = "Insufficient user permissions to create project file in project directory {0}";
-                Config.ConfigBase.Translation.TryTranslate("SylaNex.Error.InsufficientAccessRights.Project", ref message);
+                ConfigBase.Translation.TryTranslate("SylaNex.Error.InsufficientAccessRights.Project", ref message);
                 return OpResult.FromError<string>(String.Format(message, dirname));
             }
 
@@ -155,7 +155,7 @@ namespace SylaNex.Persister.Persisters
 			catch (Exception x)
 			{
 				string message = "An error occurred storing dental project to '{0}'.\r\nError details:\r\n{1}";
-				Config.ConfigBase.Translation.TryTranslate("SylaNex.DentalProjectFileStorageError",ref message);
+				ConfigBase.Translation.TryTranslate("SylaNex.DentalProjectFileStorageError",ref message);
 				return OpResult.FromError<string>(String.Format(message, filename, x.GetExceptionMessageIncludingInnerExceptions()));
 			}
             finally
@@ -211,7 +211,7 @@ namespace SylaNex.Persister.Persisters
             catch (Exception x)
             {
                 string message = "An error occurred storing dental project to stream.\r\nError details:\r\n{0}";
-                Config.ConfigBase.Translation.TryTranslate("SylaNex.DentalProjectFileStorageError.Stream", ref message);
+                ConfigBase.Translation.TryTranslate("SylaNex.DentalProjectFileStorageError.Stream", ref message);
                 return OpResult.FromError<SerializationInfo>(string.Format(message, x.GetExceptionMessageIncludingInnerExceptions()));
             }
 

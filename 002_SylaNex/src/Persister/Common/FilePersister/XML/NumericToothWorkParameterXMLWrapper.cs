@@ -21,7 +21,7 @@ public class NumericToothWorkParameterXMLWrapper
     [XmlElement(ElementName = "Value", Order = 1)]
     public Double Value
     {
-        get { return _param.Value; }
+        get { return (double)_param.Value; }
         // A value read from a file is discarded.
         set { }
     }
