@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using DentalConfig;
 using SylaNex.DentalObjects.Utils;
-using Config;
+using static SylaNex.Config;
 
 namespace SylaNex.DentalObjects
 {
