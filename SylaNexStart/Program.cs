@@ -10,6 +10,7 @@ public static partial class Program
     {
         Console.WriteLine("SylaNex");
         LoadSettings();
+        OpenDatabase();
         return 0;
     }
 }

@@ -1010,7 +1010,8 @@ namespace SylaNex.DataAccess
             return (int)Math.Min(cappedSlice, remainingMs);
         }
 
-        private static DialogResult? _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult = null;
+        // Held as int so that loading HibernateUtil does not load WinForms (headless start and tests).
+        private static int? _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult = null;
         private static Thread _ShowTimeoutDialogAndDecideWhetherToKeepWaitingThread = null;
         private static object _ShowTimeoutDialogAndDecideWhetherToKeepWaitingLockObject = new object();
         /// <summary>
@@ -1081,7 +1082,7 @@ namespace SylaNex.DataAccess
                             // fallthrough
                         }
                         // Assert: dialogResult computed in a different thread
-                        return _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult == DialogResult.Yes;
+                        return _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult == (int)DialogResult.Yes;
                     }
                 }
 
@@ -1105,12 +1106,12 @@ namespace SylaNex.DataAccess
                                 // result starts as Yes. If Show throws, the catch also stores Yes,
                                 // so a failed dialog means keep waiting.
                                 result = System.Windows.Forms.MessageBox.Show(message, title, MessageBoxButtons.YesNo);
-                                _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult = result;
+                                _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult = (int)result;
                             }
                             catch (Exception ex)
                             {
                                 ErrorReporting.AddSessionEvent($"HibernateUtilDontWaitMessageBoxTimeOutFailed(CallIndex={callIndex}, ConcurrentWaitinngLoops={concurrentWaitingLoops}, ConcurrentMessageBoxes={concurrent}, Exception={ex})");
-                                _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult = result = DialogResult.Yes;  // No dialog; keep waiting
+                                _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult = (int)(result = DialogResult.Yes);  // No dialog; keep waiting
                             }
                             finally
                             {
