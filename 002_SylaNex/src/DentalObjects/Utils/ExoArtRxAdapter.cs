@@ -100,7 +100,8 @@ public class ExoArtRxAdapter
         var inflateResult = _toothWorkInflationService.CreateInflatedToothWorksFromTemplates(
             toothWorkTemplatesByTooth,
             treatment.WorkParamsInfo,
-            metadata: new DentalProjectMetadata(treatment.ProjectGUID, treatment.ImportedFromPath));
+            progressLog: null,
+            dentalProjectMetadata: new DentalProjectMetadata(treatment.ProjectGUID, treatment.ImportedFromPath));
 
         if (!inflateResult.Success)
         {
@@ -194,8 +195,8 @@ public class ExoArtRxAdapter
                 }
             }
             toothWorkTemplatesByTooth[rxToothIntegrity] = new ToothWorkTemplate(
-                WorkTypeShortName: workTypeId,
-                MaterialClassShortName: materialShortName,
+                WorkTypeString: workTypeId,
+                MaterialString: materialShortName,
                 MaterialParameterPresets: materialParameters,
                 ToothWorkParameterPresets: new List<AToothWorkParameter>());
         }
@@ -303,7 +304,7 @@ public class ExoArtRxAdapter
                 TreatmentParameter = new TextualParameter
                 {
                     ShortName = ParameterShortNames.ToothReductionPlanForCrown,
-                    ParameterList = new() { crownValue }
+                    ParameterList = new List<ParamTextValue> { crownValue }
                 },
                 Value = crownValue
             });
@@ -316,7 +317,7 @@ public class ExoArtRxAdapter
                 TreatmentParameter = new TextualParameter
                 {
                     ShortName = ParameterShortNames.ToothReductionPlanForVeneer,
-                    ParameterList = new() { veneerValue }
+                    ParameterList = new List<ParamTextValue> { veneerValue }
                 },
                 Value = veneerValue
             });

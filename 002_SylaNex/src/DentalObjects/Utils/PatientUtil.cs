@@ -1,4 +1,4 @@
-using SylaNex.DataAccess.DAOFactory;
+using static SylaNex.DataAccess.DAOFactory;
 using SylaNex.DataAccess.Model;
 using System;
 using System.Collections.Generic;

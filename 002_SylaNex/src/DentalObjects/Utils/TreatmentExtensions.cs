@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SylaNex.DataAccess.Model.DataBase;
 
 namespace SylaNex.DentalObjects.Utils;
 
