@@ -1,4 +1,6 @@
+using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DentalObjects.DentalCAD.Model;
+using SylaNex.DentalObjects.DentalCAD.ToothPartServices;
 using SylaNex.Utils.FTP;
 using Xunit;
 
@@ -6,7 +8,7 @@ namespace SylaNex.Tests;
 
 public class Rest002Tests
 {
-    private static string NewFolder()
+    internal static string NewFolder()
     {
         var dir = Path.Combine(Path.GetTempPath(), "rest002-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
@@ -75,5 +77,36 @@ public class Rest002Tests
         Assert.Equal("MyPlugin", plugin.Plugin);
         Assert.Equal("P", plugin.LauncherButtonTemplate.Caption);
         Assert.Equal("AnyPluginOption", Assert.Single(plugin.PluginOptions).Name.LocalName);
+    }
+
+    [Fact]
+    public void MeshFilesAreFoundPerToothInTheProjectFolder()
+    {
+        var dir = NewFolder();
+        foreach (var name in new[] { "Case1-11.stl", "Case1-11.ply", "Case1-21-22.stl", "Case1-lowerjaw.stl", "Case1-lowerjaw-antagonist.stl", "Other-36.stl" })
+        {
+            File.WriteAllText(Path.Combine(dir, name), "solid");
+        }
+        var toothWorks = new List<ToothWorkReduced>
+        {
+            new("11", "AnatomicCrown", "ZI", 1), new("22", "AnatomicPontic", "ZI", 0), new("36", "AnatomicCrown", "NP", 0), new("101", "AnatomicCrown", "NP", 0)
+        };
+
+        var result = DentalProjectFileReader.ImportJaw(dir, "Case1", toothWorks, false);
+
+        var teeth = result.Jaw.Teeth.ToDictionary(t => t.ToothNumber);
+        Assert.Equal("Case1-11.ply", Path.GetFileName(Assert.Single(teeth[11].Parts).FileName));
+        Assert.Equal(ToothPartType.UnsegmentedTooth, teeth[11].Parts[0].PartType);
+        Assert.Equal("Case1-21-22.stl", Path.GetFileName(Assert.Single(teeth[22].Parts).FileName));
+        Assert.Equal(ToothPartType.UnsegmentedJaw, teeth[22].Parts[0].PartType);
+        var lower = teeth[36].Parts.Single(p => p.PartType == ToothPartType.UnsegmentedJaw);
+        Assert.Equal("Case1-lowerjaw.stl", Path.GetFileName(lower.FileName));
+        Assert.Equal("Case1-lowerjaw-antagonist.stl", Path.GetFileName(teeth[36].Parts.Single(p => p.PartType == ToothPartType.Antagonist).FileName));
+        // A multi-die tooth without a file of its own sits on the strip and is listed as missing its scan.
+        var die = teeth[38];
+        Assert.True(die.IsMultidie);
+        Assert.Equal("1", die.ToothNumberForDisplay);
+        Assert.Contains(die, result.Jaw.MissingMeshsLowerjaw[ToothPartType.UnsegmentedJaw]);
+        Assert.Equal(ReconstructionType.AnatomicPontic, teeth[22].ReconstructionType);
     }
 }
