@@ -43,7 +43,7 @@ namespace SylaNex
         public static SQLSettings CreateDefaultSettings(string dbLocation)
         {
             // Example: dbLocation C:\Data gives "Data
-            // Source=C:\Data\SylaNex_V3.sqlite;Version=3", plus ";BusyTimeout=…" if configured. A
+            // Source=C:\Data\SylaNex_V3.sqlite;Version=3;BinaryGUID=False", plus ";BusyTimeout=…" if configured. A
             // trailing backslash in dbLocation is not removed.
             return new SQLSettings
             {
@@ -55,7 +55,8 @@ namespace SylaNex
 
         public static string GetConnectionString(string dbFilePath)
         {
-            var connectionString = string.Format("Data Source={0};Version=3", dbFilePath);
+            // GUIDs are stored as text, as the data scripts (SylaNexDataGenerator) write them.
+            var connectionString = string.Format("Data Source={0};Version=3;BinaryGUID=False", dbFilePath);
             // The dialect is passed as SQLite so this helper always applies the configured
             // timeout.
             return ApplySqliteBusyTimeout(connectionString, "NHibernate.Dialect.SQLiteDialect");

@@ -28,4 +28,34 @@ public class Rest002DatabaseTests
         Assert.Null(PatientUtil.GetPatientFromDatabaseOrGetNewFromName(practice, ""));
         Assert.Equal("Doe", PatientUtil.GenerateName("", "Doe", "fallback"));
     }
+
+    [Fact]
+    public void GeneratedDataIsInsertedAndReadBackByTheDaos()
+    {
+        var file = TestDatabase.File;
+        var sql = Path.Combine(Rest002Tests.NewFolder(), "SylaNex_V3_data.sql");
+        SylaNexDataGenerator.GenerateDatabaseData(sql, Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"), 3, 2, 2, 2);
+
+        using (var connection = new SQLiteConnection(SQLSettings.GetConnectionString(file)))
+        {
+            connection.Open();
+            // The script numbers its rows from 1 in laboratory 0: rows of earlier tests with these ids make way.
+            foreach (var table in new[] { "treatmentvaluedparameters", "toothwork", "treatment", "workparamsinfolocal", "workparamsinfo", "patients", "technicians", "clients" })
+            {
+                using var delete = new SQLiteCommand($"DELETE FROM {table}", connection);
+                delete.ExecuteNonQuery();
+            }
+            using var insert = new SQLiteCommand(File.ReadAllText(sql), connection);
+            insert.ExecuteNonQuery();
+        }
+
+        Assert.Equal(3, DAOFactory.PracticeDAO.GetPracticeList(0).Count);
+        Assert.Equal(2, DAOFactory.PatientDAO.GetPatientList(1, 0).Count);
+        Assert.Equal(2, DAOFactory.TechnicianDAO.GetTechnicianList(0).Count);
+        var treatment = DAOFactory.TreatmentDAO.GetItem(1);
+        Assert.NotEmpty(treatment.ToothList);
+        Assert.All(treatment.ToothList, tw => Assert.Contains(tw.WorkTypeString, SylaNexDataGenerator.WorkTypeSNs));
+        Assert.Equal(treatment.ToothList.Count, DAOFactory.TreatmentDAO.GetToothWorkReducedList(1).Count);
+        Assert.NotNull(DAOFactory.TreatmentDAO.GetWorkParamsInfo(1));
+    }
 }
