@@ -1,5 +1,3 @@
-using System.IO;
-using System.IO.Compression;
 using SylaNex.DentalObjects.Utils;
 
 namespace SylaNex.DataAccess.Model.Treatment
@@ -12,10 +10,13 @@ namespace SylaNex.DataAccess.Model.Treatment
     {
         protected WorkParamsData() { }
 
+        /// <summary>
+        /// The data for the given (uncompressed) content and its hash; the content is kept as an LZMA archive.
+        /// </summary>
         public WorkParamsData(string hash, byte[] content)
         {
             Hash = hash;
-            ContentRaw = content;
+            ContentRaw = StringUtils.CompressData(content, true);
         }
 
         /// <summary>
@@ -29,26 +30,16 @@ namespace SylaNex.DataAccess.Model.Treatment
         public string Hash { get; private set; }
 
         /// <summary>
-        /// The content as stored; it may be gzip-compressed.
+        /// The content as stored: an LZMA archive (StringUtils), as project files embed it in Base64.
         /// </summary>
         public byte[] ContentRaw { get; private set; }
 
         /// <summary>
-        /// The content, decompressed when it is stored gzip-compressed.
+        /// The uncompressed content.
         /// </summary>
         public byte[] ContentUnzipped
         {
-            get
-            {
-                if (ContentRaw == null || ContentRaw.Length < 2 || ContentRaw[0] != 0x1f || ContentRaw[1] != 0x8b)
-                {
-                    return ContentRaw;
-                }
-                using var input = new GZipStream(new MemoryStream(ContentRaw), CompressionMode.Decompress);
-                using var output = new MemoryStream();
-                input.CopyTo(output);
-                return output.ToArray();
-            }
+            get { return StringUtils.ConvertArchiveToBytes(ContentRaw, true); }
         }
     }
 }
