@@ -1,4 +1,3 @@
-using SylaNex.DentalObjects.Dialogs;
 using System.Collections.Generic;
 using System.Windows;
 using SylaNex.DataAccess.Model.Treatment;

@@ -25,6 +25,15 @@ namespace SylaNex.Base.WorkParameters.Model.Materials
         /// </summary>
         private static Material unknownMaterial = new Material() { ShortName = "Unknown material" };
         #endregion
+
+        /// <summary>
+        /// True for an empty material short name and for the placeholder of an unset material.
+        /// </summary>
+        public static bool IsUnknownMaterialShortNameOrEmpty(string materialShortName)
+        {
+            return string.IsNullOrEmpty(materialShortName) || materialShortName == unknownMaterial.ShortName;
+        }
+
         #region Properties
         public Material Material
         {
