@@ -4,6 +4,7 @@ using SylaNex.DataAccess.DAO.Treatment;
 using SylaNex.DataAccess.Model;
 using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DataAccess.Model.Treatment.TreatmentParameters;
+using SylaNex.DentalObjects.Utils;
 using Xunit;
 
 namespace SylaNex.Tests;
@@ -114,6 +115,25 @@ public class DatabaseTests
         var next = NewTreatment(lab, null);
         DAOFactory.TreatmentDAO.Save(next);
         Assert.Equal(treatment.TrayNo + 1, next.TrayNo);
+    }
+
+    [Fact]
+    public void TreatmentsWithTheSameWorkParamsShareOneDataRowFoundByHash()
+    {
+        var lab = TestDatabase.NewLaboratory();
+        byte[] content = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"));
+        var first = NewTreatment(lab, null);
+        first.WorkParamsInfo = WorkParamsInfoHelper.FromBytes(content);
+        var second = NewTreatment(lab, null);
+        second.WorkParamsInfo = WorkParamsInfoHelper.FromBytes(content);
+        DAOFactory.TreatmentDAO.Save(first);
+        // The same hash again: the stored data is merged, not inserted a second time.
+        DAOFactory.TreatmentDAO.Save(second);
+
+        string hash = first.WorkParamsInfo.WorkParamsData.Hash;
+        Assert.Equal(content, DAOFactory.WorkParamsDataDAO.FindByHash(hash).ContentRaw);
+        Assert.Equal(hash, DAOFactory.TreatmentDAO.GetWorkParamsInfo(second.RecordId).WorkParamsData.Hash);
+        Assert.Null(DAOFactory.WorkParamsDataDAO.FindByHash("unknown"));
     }
 
     [Fact]
