@@ -131,7 +131,7 @@ public class DatabaseTests
         DAOFactory.TreatmentDAO.Save(second);
 
         string hash = first.WorkParamsInfo.WorkParamsData.Hash;
-        Assert.Equal(content, DAOFactory.WorkParamsDataDAO.FindByHash(hash).ContentRaw);
+        Assert.Equal(content, DAOFactory.WorkParamsDataDAO.FindByHash(hash).ContentUnzipped);
         Assert.Equal(hash, DAOFactory.TreatmentDAO.GetWorkParamsInfo(second.RecordId).WorkParamsData.Hash);
         Assert.Null(DAOFactory.WorkParamsDataDAO.FindByHash("unknown"));
     }
