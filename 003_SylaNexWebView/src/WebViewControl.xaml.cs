@@ -118,17 +118,17 @@ namespace SylaNex.WebView
                 // on both this task and the WebView2 setup.
                 _isInitializedTaskCompletionSource = new TaskCompletionSource<bool>(TaskCreationOptions.AttachedToParent);
 
-                var properties = new CoreWebView2CreationProperties
+                // EnsureCoreWebView2Async creates the environment from these properties.
+                webView.CreationProperties = new CoreWebView2CreationProperties
                 {
                     AdditionalBrowserArguments = "--disable-features=RendererCodeIntegrity",
                     // Keeps the browser profile under the user path rather than next to the executable.
                     UserDataFolder = Path.Combine(ConfigBase.ApplicationSettings.UserPath, "webview2")
                 };
-                var env = await properties.CreateEnvironmentAsync();
 
                 // The queue is not flushed until this reports IsCompleted through
                 // OnInitializedCompletion.
-                _notifyInitializedCompletion = NotifyTaskCompletion.ConditionalAwaitResult(webView.EnsureCoreWebView2Async(env), _isInitializedTaskCompletionSource.Task);
+                _notifyInitializedCompletion = NotifyTaskCompletion.ConditionalAwaitResult(webView.EnsureCoreWebView2Async(), _isInitializedTaskCompletionSource.Task);
                 _notifyInitializedCompletion.PropertyChanged += OnInitializedCompletion;
             }
             catch (Exception ex)
