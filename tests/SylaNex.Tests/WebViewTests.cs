@@ -1,5 +1,5 @@
 using DentalConfig;
-using System.Xml.Serialization;
+using DentalConfig.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SylaNex.WebView;
@@ -22,8 +22,7 @@ public class WebViewTests
     private static _3DPreviewConfigurationHelper ShippedConfiguration()
     {
         var path = Path.Combine(AppContext.BaseDirectory, "config", "3dpreview-configuration.xml");
-        using var file = File.OpenRead(path);
-        return new _3DPreviewConfigurationHelper((_3DPreviewConfiguration)new XmlSerializer(typeof(_3DPreviewConfiguration)).Deserialize(file), new KeywordColors());
+        return new _3DPreviewConfigurationHelper(XmlHelper.DeserializeFromXml<_3DPreviewConfiguration>(path).Result, new KeywordColors());
     }
 
     private static JObject Json(WebViewMessage message) => JObject.Parse(JsonConvert.SerializeObject(message));
