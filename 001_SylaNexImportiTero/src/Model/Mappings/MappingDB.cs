@@ -6,7 +6,6 @@ using System.IO;
 using DentalConfig;
 using SylaNex.Base.WorkParameters.DAO;
 using SylaNex.Base.WorkParameters.Model;
-using SylaNex.Import.Tools;
 
 namespace SylaNex.Import.iTero.Model.Mappings
 {
@@ -34,6 +33,18 @@ namespace SylaNex.Import.iTero.Model.Mappings
     /// </summary>
     [XmlElement("MaterialClass")]
     public List<string> MaterialClass { get; set; }
+  }
+
+  /// <summary>
+  /// work type to use for an iTero specification
+  /// </summary>
+  public class SpecificationMapping
+  {
+    [XmlAttribute]
+    public int SpecificationId { get; set; }
+
+    [XmlAttribute]
+    public string WorkTypeId { get; set; }
   }
 
   /// <summary>
@@ -315,6 +326,12 @@ namespace SylaNex.Import.iTero.Model.Mappings
     /// list of mappings for bridges
     /// </summary>
     public List<BridgeConfiguration> BridgeConfigurations { get; set; }
+
+    /// <summary>
+    /// work types that replace the default work type of an iTero specification
+    /// </summary>
+    [XmlArrayItem("SpecificationMapping")]
+    public List<SpecificationMapping> SpecificationMappingOverride { get; set; }
     #endregion
 
     #region Path bound DB queries
