@@ -13,16 +13,11 @@ namespace SylaNex.Tests;
 /// </summary>
 public class WebViewTests
 {
-    /// <summary>Answers each keyword with a colour named after it.</summary>
-    private class KeywordColors : IColorProvider
-    {
-        public ColorDefinition GetColorDefinition(string keyword) => new ColorDefinition { Color = keyword, Opacity = 0.5 };
-    }
-
+    /// <summary> The colour configuration as the control joins it, with the program's colour params. </summary>
     private static _3DPreviewConfigurationHelper ShippedConfiguration()
     {
-        var path = Path.Combine(AppContext.BaseDirectory, "config", "3dpreview-configuration.xml");
-        return new _3DPreviewConfigurationHelper(XmlHelper.DeserializeFromXml<_3DPreviewConfiguration>(path).Result, new KeywordColors());
+        var path = Path.Combine(Config.ApplicationSettings.ConfigDir, "3dpreview-configuration.xml");
+        return new _3DPreviewConfigurationHelper(XmlHelper.DeserializeFromXml<_3DPreviewConfiguration>(path).Result, ConfigBase.ColorParams);
     }
 
     private static JObject Json(WebViewMessage message) => JObject.Parse(JsonConvert.SerializeObject(message));
@@ -47,9 +42,9 @@ public class WebViewTests
         var sent = json["files"].Select(f => ((string)f["filePath"], (string)f["meshProperties"]["color"], (double?)f["meshProperties"]["opacity"])).ToList();
         Assert.Equal(new (string, string, double?)[]
         {
-            ("file:///" + Path.Combine(dir, "Case1-lowerjaw.stl"), "3DPreview.Jaw", 0.2),
-            ("file:///" + Path.Combine(dir, "Case1-upperjaw.stl"), "3DPreview.Jaw", 0.5),
-            ("file:///" + Path.Combine(dir, "Case1-11-margin.xyz"), "3DPreview.MarginLine", 0.5),
+            ("file:///" + Path.Combine(dir, "Case1-lowerjaw.stl"), "#E8DCC8", 0.2),
+            ("file:///" + Path.Combine(dir, "Case1-upperjaw.stl"), "#E8DCC8", null),
+            ("file:///" + Path.Combine(dir, "Case1-11-margin.xyz"), "#FF0000", null),
             ("file:///" + Path.Combine(dir, "Case1-11-12-prep.stl"), null, null),
         }, sent);
     }
@@ -91,7 +86,7 @@ public class WebViewTests
     {
         var config = ShippedConfiguration();
 
-        Assert.Equal("3DPreview.MarginLine", config.GetData("Case1-11-21-margin.xyz", ["Case1-upperjaw.stl", "Case1-11-21-22-prep.stl"]).Color);
+        Assert.Equal("#FF0000", config.GetData("Case1-11-21-margin.xyz", ["Case1-upperjaw.stl", "Case1-11-21-22-prep.stl"]).Color);
         Assert.Null(config.GetData("Case1-11-21-margin.xyz", ["Case1-11-22-prep.stl"]));
         Assert.Null(config.GetData("Case1-11-21-margin.xyz", ["Case1-11-21-22-scan.stl"]));
         Assert.Null(config.GetData("Case1-11-21-margin.xyz", null));

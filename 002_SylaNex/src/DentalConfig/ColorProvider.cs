@@ -9,7 +9,7 @@ namespace DentalConfig
     /// The colours configured for keywords in &lt;ConfigDir&gt;/ColorParams.xml, read on first use:
     /// &lt;ColorParams&gt;&lt;Color Keyword="Crown" Value="#D4AF37" /&gt;...&lt;/ColorParams&gt; (HTML colour forms).
     /// </summary>
-    public class ColorProvider
+    public class ColorProvider : IColorProvider
     {
         private Dictionary<string, System.Drawing.Color> _colors;
 
@@ -42,6 +42,17 @@ namespace DentalConfig
         public System.Drawing.Color GetColor(string keyword)
         {
             return Colors[keyword];
+        }
+
+        /// <summary> The keyword's colour as "#RRGGBB", with its alpha as opacity when not opaque; null when none is configured. </summary>
+        public ColorDefinition GetColorDefinition(string keyword)
+        {
+            if (!ColorAvailable(keyword))
+            {
+                return null;
+            }
+            var color = GetColor(keyword);
+            return new ColorDefinition { Color = $"#{color.R:X2}{color.G:X2}{color.B:X2}", Opacity = color.A < 255 ? color.A / 255.0 : null };
         }
     }
 }
