@@ -144,7 +144,7 @@ namespace SylaNex.ToothWorkSelection.Helpers
 
         private static WorkTypeParameterViewConfigurationLocalType LoadDefaultParameterViewConfiguration()
         {
-            var filename = Config.ApplicationSettings.ConfigDir + "\\worktypeParamViewConfig.xml";
+            var filename = Path.Combine(Config.ApplicationSettings.ConfigDir, "worktypeParamViewConfig.xml");
 
             var ser = new XmlSerializer(typeof(WorkTypeParameterViewConfigurationLocalType), new XmlRootAttribute("WorkTypeParameterViewConfiguration"));
             using var fs = File.OpenRead(filename);
