@@ -4,6 +4,7 @@ using SylaNex.DentalObjects.Model;
 using SylaNex.DentalObjects.Model.Treatment.Parameters;
 using SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent;
 using SylaNex.ToothWorkSelection.Helpers;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
@@ -45,7 +46,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             // The value's own options are passed first and the parameter-wide ones second; since
             // the later non-null background wins, the parameter-wide background overrides the
             // per-value one.
-            ApplyDisplayOptions(value.Metadata == null ? null : value.Metadata.DisplayOptions, value.Parameter.ValueDisplayOptions);
+            ApplyDisplayOptionsIfAny(value.Metadata == null ? null : value.Metadata.DisplayOptions, value.Parameter.ValueDisplayOptions);
         }
 
         public SimpleTextParamValueViewModel(DependentParamTextValue value, bool visible, string parameterID, string categoryName, IMaterialConfigurationHelper configurationHelper)
@@ -59,7 +60,19 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             _toolTip = configurationHelper.TranslateToolTip(value);
             _isRestricted = IsValueRestricted(value.Metadata);
             RestrictionInfo = configurationHelper.Translate((object)(parameterID + "." + value.ShortName + ".restricted"));
-            ApplyDisplayOptions(value.Metadata == null ? null : value.Metadata.DisplayOptions, value.Parameter.ValueDisplayOptions);
+            ApplyDisplayOptionsIfAny(value.Metadata == null ? null : value.Metadata.DisplayOptions, value.Parameter.ValueDisplayOptions);
+        }
+
+        /// <summary>
+        /// Values without display options never reach ApplyDisplayOptions, which handles brushes,
+        /// so they are built without the WPF media types loaded.
+        /// </summary>
+        private void ApplyDisplayOptionsIfAny(params ValueDisplayOptions[] options)
+        {
+            if (options.Any(o => (object)o != null))
+            {
+                ApplyDisplayOptions(options);
+            }
         }
 
         /// <summary>

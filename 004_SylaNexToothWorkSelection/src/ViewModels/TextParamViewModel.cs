@@ -157,10 +157,13 @@ namespace SylaNex.ToothWorkSelection.ViewModels
                 // selects normally. This is queued on the current thread's dispatcher.
                 if (newValue != value)
                 {
-                    Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
+                    // In a local function, so the setter itself runs without the WPF dispatcher
+                    // type loaded.
+                    void AssignLater() => Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                     {
                         Value = newValue;
                     })); //prevent the null value
+                    AssignLater();
                     _value = value;
                 }
                 else
