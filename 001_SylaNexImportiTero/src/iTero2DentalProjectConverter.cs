@@ -267,7 +267,7 @@ namespace SylaNex.Import.iTero
             }
             // Any skipped tooth may break a bridge, since ProceedBriges needs every bridge tooth
             // to be in the project.
-            if (someDataMissed && iTeroProject.TreatmentData.Bridges.Count > 0)
+            if (someDataMissed && iTeroProject.TreatmentData.HasBridges)
             {
                 string bridgesMissedWarning = "One or multiple bridges may be missed due to incomplete data!";
                 ConfigBase.Translation.TryTranslate("ScanImport01.Bridges.IncompleteData", ref bridgesMissedWarning);
@@ -1584,7 +1584,7 @@ namespace SylaNex.Import.iTero
 
                 List<string> adjacentTeeth = new List<string>();
 
-                if (iTeroProject.TreatmentData.ScanRange.LowerRange != null)
+                if (iTeroProject.TreatmentData.ScanRange?.LowerRange != null)
                 {
                     adjacentTeeth = iTeroProject.TreatmentData.ScanRange.LowerRange.GetTeethInRangeFDI().ToList();
                     //Lowerjaw or Fulldenture?
@@ -1603,7 +1603,7 @@ namespace SylaNex.Import.iTero
                     }
                 }
 
-                if (iTeroProject.TreatmentData.ScanRange.UpperRange != null)
+                if (iTeroProject.TreatmentData.ScanRange?.UpperRange != null)
                 {
                     adjacentTeeth = iTeroProject.TreatmentData.ScanRange.UpperRange.GetTeethInRangeFDI().ToList();
 
