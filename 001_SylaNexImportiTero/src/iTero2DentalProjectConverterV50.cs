@@ -64,7 +64,9 @@ namespace SylaNex.Import.iTero
         protected override bool AddToothWorks(DataAccess.Model.Treatment.Treatment prj, Model.TreatmentData td, StringBuilder sb, string msgToothSkipped, ref bool someDataMissed, ref DentalObjects.ImportStatus importStatus, ref string warnings, bool silentImport)
         {
             _wpInfo2Use = prj.WorkParamsInfo;
-            var preferences = Model.Preferences.MaterialPreferenceCacheManager.GetForWorkParamsInfo(Model.Preferences.MaterialPreferenceCacheManager.BaseDir, _wpInfo2Use);
+            // remembered material choices exist only for definitions with a history
+            var preferences = _wpInfo2Use?.HistoryId == null ? null
+                : Model.Preferences.MaterialPreferenceCacheManager.GetForWorkParamsInfo(Model.Preferences.MaterialPreferenceCacheManager.BaseDir, _wpInfo2Use);
             foreach (Tooth tooth in td.Teeth ?? new List<Tooth>())
             {
                 string toothNumber = I18nProvider.GetToothNumberForDisplay(tooth.FDIId);
