@@ -10,6 +10,7 @@ public static partial class Program
     {
         Console.WriteLine("SylaNex");
         LoadSettings();
+        LoadWorkParams();
         return 0;
     }
 }
