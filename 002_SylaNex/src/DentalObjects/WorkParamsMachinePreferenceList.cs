@@ -1,8 +1,9 @@
+using System.IO;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using DentalConfig;
 using SylaNex.DentalObjects.Utils;
-using Config;
+using static SylaNex.Config;
 
 namespace SylaNex.DentalObjects
 {
