@@ -25,7 +25,7 @@ public static partial class Program
         }
         catch (Exception ex)
         {
-            Console.WriteLine("Work parameters could not be read from " + file + ": " + ex.ToString());
+            Console.WriteLine("Work parameters could not be read from " + file + ": " + ex.GetExceptionMessageIncludingInnerExceptions());
         }
     }
 }

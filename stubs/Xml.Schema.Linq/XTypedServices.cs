@@ -168,7 +168,7 @@ public abstract class XListBase<T> : IList<T>
 
     public void Clear() => Elements.ForEach(e => e.Remove());
 
-    public void CopyTo(T[] array, int arrayIndex) => this.ToList().CopyTo(array, arrayIndex);
+    public void CopyTo(T[] array, int arrayIndex) => Elements.Select(FromElement).ToArray().CopyTo(array, arrayIndex);
 
     public IEnumerator<T> GetEnumerator() => Elements.Select(FromElement).GetEnumerator();
 
