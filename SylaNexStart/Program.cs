@@ -11,6 +11,7 @@ public static partial class Program
         Console.WriteLine("SylaNex");
         LoadSettings();
         OpenDatabase();
+        LoadWorkParams();
         return 0;
     }
 }
