@@ -1,3 +1,4 @@
+using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
 using SylaNex.DentalObjects.Model.Treatment.Parameters;
 using SylaNex.ToothWorkSelection.Helpers;
 using System;
@@ -10,7 +11,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
         private string _name;
         private string _description;
 
-        public ParameterValueOption(object parameter, T value)
+        public ParameterValueOption(AParameter parameter, T value)
         {
             // The parameter is required because every option is tied to the parameter that owns
             // it.
@@ -19,7 +20,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             Value = value;
         }
 
-        public object Parameter { get; private set; }
+        public AParameter Parameter { get; private set; }
 
         public T Value { get; private set; }
 
