@@ -85,8 +85,8 @@ namespace SylaNex.Import.iTero.Model.Utils
 						// The sign comes from t1's quadrant only. An even tens digit keeps the
 						// order ascending, and an odd one reverses it, so names follow the
 						// displayed order.
-						return ((t1.FDIId / 10 % 2 == 0) ? 1 : -1) * exoScanManager.ToothServices.TOOTH_NUMBER_TO_EXTENDED(t1.FDIId).CompareTo(
-							exoScanManager.ToothServices.TOOTH_NUMBER_TO_EXTENDED(t2.FDIId));
+						return ((t1.FDIId / 10 % 2 == 0) ? 1 : -1) * solverenScanManager.ToothServices.TOOTH_NUMBER_TO_EXTENDED(t1.FDIId).CompareTo(
+							solverenScanManager.ToothServices.TOOTH_NUMBER_TO_EXTENDED(t2.FDIId));
 					};
 				}
 				// This sorts the stored list in place, so reading the name reorders TeethInBridge.

@@ -38,6 +38,29 @@ namespace SylaNex.DentalObjects.Utils
             return XMLSignatures.XMLSignatureCheckWithRef(content, WorkParamsInfo._marker);
         }
 
+        /// <summary>
+        /// Reads the history id from a uri of WorkParamsInfo.ToUriString: the user of a
+        /// "dentalshare://user?hash=..&amp;description=..." uri, else the name of the local file.
+        /// </summary>
+        public static WorkParams.WorkParamsDescriptorMeta GetWorkParamsInfoHistoryId(string uri)
+        {
+            if (uri != null && uri.StartsWith("dentalshare://", StringComparison.OrdinalIgnoreCase))
+            {
+                string rest = uri.Substring("dentalshare://".Length);
+                int q = rest.IndexOf('?');
+                string user = q < 0 ? rest : rest.Substring(0, q);
+                string description = null;
+                foreach (var part in (q < 0 ? "" : rest.Substring(q + 1)).Split('&'))
+                {
+                    if (part.StartsWith("description="))
+                        description = Uri.UnescapeDataString(part.Substring("description=".Length));
+                }
+                return new WorkParams.WorkParamsDescriptorDentalShareMeta { HistoryId = user, Username = user, Description = string.IsNullOrEmpty(description) ? null : description };
+            }
+            string historyId = WorkParamsInfoLocal.GetHistoryId(uri);
+            return new WorkParams.WorkPamsDescriptorLocalMeta { HistoryId = historyId, Description = historyId };
+        }
+
         /// <summary> Throws when the content is no work-parameter document. </summary>
         public static void VerifyContent(byte[] content)
         {
