@@ -24,6 +24,8 @@ namespace DentalConfig
 
         public static IconProvider Icon { get; } = new IconProvider();
 
+        public static CultureProvider CultureProvider { get; } = new CultureProvider();
+
         public static bool Is64Bit
         {
             get { return Environment.Is64BitProcess; }

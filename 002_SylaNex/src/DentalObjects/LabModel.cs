@@ -7,31 +7,17 @@ using SylaNex.DataAccess;
 using SylaNex.DataAccess.DAO;
 using SylaNex.DataAccess.Model;
 using SylaNex.DataAccess.Model.Treatment;
-using SylaNex.DentalObjects.CaseAdapterNet;
-using SylaNex.DentalObjects.Rules;
-using SylaNex.DentalObjects.Scanner;
-using SylaNex.DentalObjects.Throatscan;
 using SylaNex.DentalObjects.Utils;
-using SylaNex.Service.RPC;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Config = SylaNex.DataAccess.Config;
-using ConfigT = SylaNex.DentalObjects.Config;
 using DataAccessFactory = SylaNex.DataAccess.DAOFactory;
 using DAOFactory = SylaNex.Base.WorkParameters.DAO.DAOFactory;
 using System.Windows.Media;
-using SylaNex.DataAccess.DTO;
-using SylaNex.DentalObjects.CaseAdapterNet.Exceptions;
-using SylaNex.DentalObjects.HyperDent;
 using GalaSoft.MvvmLight.Messaging;
-using SylaNex.DentalObjects.Scanner003;
-using SylaNex.DentalObjects.Exa2d;
-using SylaNex.DentalObjects.Ceramill;
-using HyperDent;
 
 namespace SylaNex.DentalObjects
 {
@@ -213,9 +199,6 @@ namespace SylaNex.DentalObjects
         {
             try
             {
-                // Session reuse is switched on only for the bulk loads below and reset at the end;
-                // if any load throws, the rethrow skips the reset and ReuseSession stays true.
-                HibernateUtil.Instance.ReuseSession = true;
                 LabList = new ObservableCollection<Laboratory>(DataAccessFactory.LaboratoryDAO.GetItems());
                 FilteredLabList = new ObservableCollection<Laboratory>(LabList);           
                 
@@ -228,7 +211,6 @@ namespace SylaNex.DentalObjects
                 IList<JobCustomInfoField> jCustomFields = _daoFactory.JobCustomInfoFieldDAO.GetItems().ToList();
                 CustomInfoFields = new ObservableCollection<JobCustomInfoField>(jCustomFields);
 
-                HibernateUtil.Instance.ReuseSession = false;
             }
             catch (Exception)
             {
