@@ -5,7 +5,6 @@ using SylaNex.DataAccess.Model.Treatment;
 using System.Windows;
 using System.Windows.Controls;
 using DentalConfig;
-using SylaNex.DentalObjects.Dialogs;
 using SylaNex.DataAccess.Model;
 using SylaNex.Base.WorkParameters.Model.Materials;
 using SylaNex.Base.WorkParameters.DAO;

@@ -1,7 +1,6 @@
 using SylaNex.Base.WorkParameters.DAO;
 using SylaNex.Base.WorkParameters.Model;
 using SylaNex.Base.WorkParameters.Model.Materials;
-using SylaNex.Configuration;
 using SylaNex.DataAccess.Model.Treatment;
 using System;
 using System.Collections.Generic;

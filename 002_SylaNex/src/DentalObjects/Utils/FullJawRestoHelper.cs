@@ -2,7 +2,7 @@ using DentalConfig;
 using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DataAccess.Model.Treatment.MaterialParameters;
 using SylaNex.DataAccess.Model.Treatment.Parameters;
-using exoScanManager;
+using solverenScanManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
