@@ -2,6 +2,8 @@ using System.Data.SQLite;
 using SylaNex.DataAccess;
 using SylaNex.DataAccess.Model;
 using SylaNex.DentalObjects.Utils;
+using SylaNex.DentalObjects.Utils.ToothWorkConfiguration;
+using static SylaNex.DentalObjects.Utils.ToothWorkConfiguration.ToothWorkInflationService;
 using Xunit;
 
 namespace SylaNex.Tests;
@@ -57,5 +59,40 @@ public class Rest002DatabaseTests
         Assert.All(treatment.ToothList, tw => Assert.Contains(tw.WorkTypeString, SylaNexDataGenerator.WorkTypeSNs));
         Assert.Equal(treatment.ToothList.Count, DAOFactory.TreatmentDAO.GetToothWorkReducedList(1).Count);
         Assert.NotNull(DAOFactory.TreatmentDAO.GetWorkParamsInfo(1));
+    }
+
+    private static WorkParamsInfo LoadWorkParams(string file = null)
+    {
+        _ = TestDatabase.File;
+        return WorkParamsInfoHelper.FromFile(file ?? Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"), false, false);
+    }
+
+    [Fact]
+    public void InflationFillsToothWorkParametersFromWorkTypeAndMaterial()
+    {
+        var workParams = LoadWorkParams();
+        IToothWorkInflationService service = new ToothWorkInflationService(log4net.LogManager.GetLogger(typeof(Rest002DatabaseTests)));
+        var templates = new Dictionary<string, ToothWorkTemplate>
+        {
+            ["11"] = new ToothWorkTemplate("Crown", "Zirconia", new List<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedAbstractMaterialParameter>(), new List<SylaNex.DataAccess.Model.Treatment.Parameters.AToothWorkParameter>()),
+            ["12"] = new ToothWorkTemplate("Crown", "CoCr", new List<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedAbstractMaterialParameter>(), new List<SylaNex.DataAccess.Model.Treatment.Parameters.AToothWorkParameter>()),
+        };
+
+        var result = service.CreateInflatedToothWorksFromTemplates(templates, workParams, null, new DentalProjectMetadata(null, null));
+
+        Assert.True(result.Success, result.GetErrorMessage());
+        var zirconia = result.Result.Single(tw => tw.ToothId == "11");
+        Assert.Equal(("Crown", "Zirconia"), (zirconia.WorkTypeString, zirconia.MaterialString));
+        // The material's values win over the work type's, unset parameters get their defaults.
+        Assert.Equal(0.05, (double)zirconia.GetNumericParameter("CementGap").Value, 6);
+        Assert.Equal("Shoulder", zirconia.GetTextualParameter("MarginType").ValueString);
+        Assert.Equal(0.5, (double)zirconia.GetNumericParameter("MinThickness").Value, 6);
+        Assert.Equal("A2", zirconia.MaterialParameterList.OfType<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedTextualMaterialParameter>().Single().ValueString);
+        var cocr = result.Result.Single(tw => tw.ToothId == "12");
+        Assert.Equal(0.04, (double)cocr.GetNumericParameter("CementGap").Value, 6);
+        Assert.Equal("Chamfer", cocr.GetTextualParameter("MarginType").ValueString);
+
+        templates["13"] = new ToothWorkTemplate("Veneer", "Zirconia", new List<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedAbstractMaterialParameter>(), new List<SylaNex.DataAccess.Model.Treatment.Parameters.AToothWorkParameter>());
+        Assert.False(service.CreateInflatedToothWorksFromTemplates(templates, workParams, null, new DentalProjectMetadata(null, null)).Success);
     }
 }
