@@ -1,6 +1,9 @@
 using System.Data.SQLite;
 using SylaNex.DataAccess;
+using System.Xml.Linq;
+using DentalConfig.RxForm.JsonSerialization.Model;
 using SylaNex.DataAccess.Model;
+using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DentalObjects.Utils;
 using SylaNex.DentalObjects.Utils.ToothWorkConfiguration;
 using static SylaNex.DentalObjects.Utils.ToothWorkConfiguration.ToothWorkInflationService;
@@ -94,5 +97,59 @@ public class Rest002DatabaseTests
 
         templates["13"] = new ToothWorkTemplate("Veneer", "Zirconia", new List<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedAbstractMaterialParameter>(), new List<SylaNex.DataAccess.Model.Treatment.Parameters.AToothWorkParameter>());
         Assert.False(service.CreateInflatedToothWorksFromTemplates(templates, workParams, null, new DentalProjectMetadata(null, null)).Success);
+    }
+
+    [Fact]
+    public void PrescriptionJsonIsAppliedToATreatment()
+    {
+        // The sample work parameters with the work types and materials that a prescription names.
+        var doc = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"));
+        var root = doc.Root;
+        foreach (var (workType, material) in new[] { ("HealthyTooth", "Healthy"), ("SmilePlanningTooth", "PMMA"), ("SmilePlanningPontic", "PMMA") })
+        {
+            root.Element("WorkTypes").Element("WorkTypeList").Add(new XElement("WorkType", new XElement("ShortName", workType),
+                new XElement("ConnectorPossible", true), new XElement("AutoConnector", false), new XElement("SeparateGingivaScanPossible", false),
+                new XElement("ExcludeInMultiDieMode", false), new XElement("MaterialList", new XElement("Material", new XAttribute("Id", material)))));
+        }
+        root.Element("TreatmentParameterList").Add(new XElement("TreatmentParameter", new XElement("ShortName", "OrthoArchTreatmentType"),
+            new XElement("TreatmentParameterValues", new XElement("Values", new XElement("Value", "TreatmentOnBothArches"), new XElement("Value", "TreatmentOnOnlyUpper"))),
+            new XElement("DefaultValue", "TreatmentOnBothArches")));
+        var materials = root.Element("Materials");
+        materials.Element("MaterialProperties").Add(new XElement("MaterialProperty", new XElement("ShortName", "Color"), new XElement("DisplayHint", "ColorTiles")));
+        materials.Element("MaterialList").Add(new XElement("Material", new XElement("ShortName", "Healthy")),
+            new XElement("Material", new XElement("ShortName", "PMMA"), new XElement("MaterialParameters", new XElement("MaterialParameter", new XAttribute("MatPropId", "Color"),
+                new XElement("MaterialParameterValues", new XElement("Values", new XElement("Value", "A2"), new XElement("Value", "---"))), new XElement("DefaultValue", "---")))));
+        var file = Path.Combine(Rest002Tests.NewFolder(), "WorkParamsDB.xml");
+        doc.Save(file);
+        var json = """
+            { "ExoArtRx": { "Created": "2024-03-05T10:00:00",
+                "General": { "Arch": "UpperOnly", "Video": "request_initial_plan", "ToothShade": "A2", "PlannedRestorativeMaterial": "PMMA" },
+                "Jaw": { "Upper": { "11": { "ToothIntegrity": "SmilePlanningTooth", "Crown": true },
+                                    "12": { "ToothIntegrity": "HealthyTooth", "Unmovable": true },
+                                    "21": { "ToothIntegrity": "SmilePlanningPontic", "Extracted": true } } },
+                "Patient": { "DateOfBirth": "1980-01-31" } } }
+            """;
+        var treatment = new Treatment { WorkParamsInfo = LoadWorkParams(file), Patient = new Patient { FirstName = "Jane", LastName = "Doe" }, Notes = "call first" };
+        var adapter = new ExoArtRxAdapter(log4net.LogManager.GetLogger(typeof(Rest002DatabaseTests)));
+
+        var result = adapter.ApplyRxFormToTreatment(treatment, RxFormRoot.Parse(json));
+
+        Assert.True(result.Success, result.GetErrorMessage());
+        Assert.Equal(json, System.Text.Encoding.UTF8.GetString(treatment.OrthoRxData));
+        Assert.Equal(new DateTime(1980, 1, 31), treatment.Patient.DateOfBirth);
+        var teeth = treatment.ToothList.ToDictionary(tw => tw.ToothId);
+        Assert.Equal(("SmilePlanningTooth", "PMMA"), (teeth["11"].WorkTypeString, teeth["11"].MaterialString));
+        Assert.Equal("A2", teeth["11"].MaterialParameterList.OfType<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedTextualMaterialParameter>().Single().ValueString);
+        Assert.Equal("true", teeth["11"].GetTextualParameter("ToothReductionPlanForCrown").ValueString);
+        Assert.Equal(("HealthyTooth", "Healthy"), (teeth["12"].WorkTypeString, teeth["12"].MaterialString));
+        Assert.Equal(-1d, (double)teeth["12"].GetNumericParameter("OrthoMoveableToothMode").Value);
+        Assert.Equal(2d, (double)teeth["21"].GetNumericParameter("ToothAlignmentSimulateExtraction").Value);
+        Assert.Equal("TreatmentOnOnlyUpper", treatment.GetTreatmentParam("OrthoArchTreatmentType").ValueString);
+        Assert.StartsWith("call first", treatment.Notes);
+        Assert.Contains("RequestTruSmileVideo: TruSmileVideoForInitialPlan", treatment.Notes);
+
+        // A second import replaces the prescription block of the notes.
+        Assert.True(adapter.ApplyRxFormToTreatment(treatment, RxFormRoot.Parse(json)).Success);
+        Assert.Equal(2, treatment.Notes.Split("--- exocad ART Rx Form ---").Length - 1);
     }
 }
