@@ -7,7 +7,7 @@ namespace SylaNex.DentalObjects.Utils;
 /// Finds the bridges of a treatment: runs of tooth works that are joined to their mesial neighbour by a mesial
 /// connector.
 /// </summary>
-public static class BridgeHelper
+public static partial class BridgeHelper
 {
     /// <summary>
     /// The bridges of the treatment, each with at least two teeth. With removeNoToothUsedBridges, bridges that hold
