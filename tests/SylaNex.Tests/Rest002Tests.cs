@@ -1,6 +1,7 @@
 using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DentalObjects.DentalCAD.Model;
 using SylaNex.DentalObjects.DentalCAD.ToothPartServices;
+using SylaNex.DentalObjects.Utils;
 using SylaNex.Utils.FTP;
 using Xunit;
 
@@ -108,5 +109,36 @@ public class Rest002Tests
         Assert.Equal("1", die.ToothNumberForDisplay);
         Assert.Contains(die, result.Jaw.MissingMeshsLowerjaw[ToothPartType.UnsegmentedJaw]);
         Assert.Equal(ReconstructionType.AnatomicPontic, teeth[22].ReconstructionType);
+    }
+
+    private class ToothChart(params ToothWork[] toothWorks) : IToothWorkContainer
+    {
+        public IList<ToothWork> ToothList { get; } = toothWorks.ToList();
+        public SylaNex.DataAccess.Model.WorkParamsInfo WorkParamsInfo => null;
+        public ToothWork GetToothWork(string toothId) => ToothList.FirstOrDefault(tw => tw.ToothId == toothId);
+        public void ReplaceToothWork(ToothWork tw) => throw new NotSupportedException();
+        public void AddToothWork(ToothWork tw) => ToothList.Add(tw);
+        public bool ContainsToothWork(string toothId) => GetToothWork(toothId) != null;
+        public bool ContainsToothWorkInSameJaw(string toothId) => throw new NotSupportedException();
+    }
+
+    [Fact]
+    public void BridgesFollowMesialConnectorsAlongTheArch()
+    {
+        Assert.Equal(new[] { "12", "21", "22", "17", "31", "42" }, new[] { "13", "11", "23", "18", "32", "43" }.Select(ArchHelper.GetMesialToothIdForTooth));
+        Assert.Equal(new[] { "14", "12", "24", null }, new[] { "13", "11", "23", "28" }.Select(ArchHelper.GetDistalToothIdForTooth));
+
+        // 13-12-11-21 is one bridge across the midline, 23 and 46 stand alone.
+        var chart = new ToothChart(new[] { ("13", true), ("12", true), ("11", true), ("21", false), ("23", false), ("46", true) }
+            .Select(t => new ToothWork { ToothId = t.Item1, MesialConnector = t.Item2 }).ToArray());
+        var bridge = BridgeHelper.GetTeethInBridge(chart, "21", false);
+        Assert.Equal(new[] { "11", "12", "13", "21" }, bridge.ToothIdList.OrderBy(id => id));
+        Assert.False(BridgeHelper.IsToothInBridge(chart, "46"));
+        Assert.Equal(new[] { "23", "46" }, BridgeHelper.GetLooseTeeth(chart).Select(tw => tw.ToothId));
+
+        bridge.Single(tw => tw.ToothId == "21").MesialConnector = true;
+        bridge.Single(tw => tw.ToothId == "12").MesialConnector = false;
+        BridgeHelper.ProceedConnectorsInBridge(bridge);
+        Assert.Equal(new[] { true, true, true, false }, new[] { "13", "12", "11", "21" }.Select(id => chart.GetToothWork(id).MesialConnector));
     }
 }

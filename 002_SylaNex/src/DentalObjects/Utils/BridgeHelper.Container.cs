@@ -30,13 +30,21 @@ public static partial class BridgeHelper
         return container.ToothList.Where(toothWork => !bridged.Contains(toothWork.ToothId)).ToList();
     }
 
-    /// <summary> Joins the teeth of the bridge: a tooth gets a mesial connector when its mesial neighbour is in the bridge. </summary>
+    /// <summary>
+    /// Joins the teeth of the bridge: a tooth gets a mesial connector when its mesial neighbour is in the bridge, except
+    /// across the midline, where the connector belongs to the tooth that comes first along the arch (11, 31).
+    /// </summary>
     public static void ProceedConnectorsInBridge(ToothBridge bridge)
     {
-        foreach (var toothWork in bridge)
+        var connectedTo = new HashSet<string>();
+        foreach (var toothWork in bridge.OrderBy(tw => int.TryParse(tw.ToothId, out int n) ? solverenScanManager.ToothServices.TOOTH_NUMBER_TO_EXTENDED(n) : 0))
         {
             var mesialId = ArchHelper.GetMesialToothIdForTooth(toothWork.ToothId);
-            toothWork.MesialConnector = mesialId != null && bridge.GetToothWork(mesialId) != null;
+            toothWork.MesialConnector = mesialId != null && bridge.GetToothWork(mesialId) != null && !connectedTo.Contains(mesialId + "-" + toothWork.ToothId);
+            if (toothWork.MesialConnector)
+            {
+                connectedTo.Add(toothWork.ToothId + "-" + mesialId);
+            }
         }
     }
 }
