@@ -70,7 +70,7 @@ namespace SylaNex.ToothWorkSelection.Helpers
         public ParameterDisplayMode GetMaterialParameterDisplayType(string parameterName, string materialName, IEnumerable<string> parameterValues)
         {
             // Any display type string not listed below, including null, maps to Default.
-            switch (Utils.GetMaterialParameterDisplayType(parameterName, materialName, parameterValues, _materialParameterViewConfiguration))
+            switch (SylaNex.DentalObjects.Utils.Utils.GetMaterialParameterDisplayType(parameterName, materialName, parameterValues, _materialParameterViewConfiguration))
             {
                 case "Dropdown":
                     return ParameterDisplayMode.Dropdown;
@@ -102,7 +102,7 @@ namespace SylaNex.ToothWorkSelection.Helpers
             // it; otherwise it keeps its input order.
             return presenters.GroupBy(ExtractParameterSortGroup)
                 .OrderBy(x => x.Key, _parameterSortGroupComparer)
-                .SelectMany(x => _parameterComparers.TryGetValue(x.Key, out var comparer) ? x.OrderBy(p => p.ParameterID, comparer) : x);
+                .SelectMany(x => _parameterComparers.TryGetValue(x.Key, out var comparer) ? x.OrderBy(p => p.ParameterID, comparer) : x.AsEnumerable());
         }
 
         /// <summary>

@@ -402,38 +402,4 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             return obj.ParameterID.GetHashCode();
         }
     }
-
-    public class ParamValueChanged
-    {
-        public ParamValueChanged(string parameterId, string value, string valueGroupName, bool isActive, string parameterPath = null)
-        {
-            ParameterID = parameterId;
-            // A null value becomes an empty string, and a missing path falls back to the parameter
-            // ID.
-            Value = value ?? "";
-            ValueGroupName = valueGroupName;
-            IsActive = isActive;
-            ParameterPath = parameterPath ?? parameterId;
-        }
-
-        public string ParameterID { get; private set; }
-
-        public string Value { get; private set; }
-
-        public string ValueGroupName { get; private set; }
-
-        public bool IsActive { get; private set; }
-
-        public string ParameterPath { get; set; }
-    }
-
-    internal class ParamValueVisibilityChanged
-    {
-        public ParamValueVisibilityChanged(AbstractTextParamValue paramValue)
-        {
-            ParamValue = paramValue;
-        }
-
-        public AbstractTextParamValue ParamValue { get; private set; }
-    }
 }
