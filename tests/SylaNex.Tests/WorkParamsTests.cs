@@ -73,6 +73,23 @@ public class WorkParamsTests : IDisposable
     }
 
     [Fact]
+    public void TreatmentParametersJobFieldsAndTranslationsComeFromTheFile()
+    {
+        var file = CopyShippedFile();
+        var wpInfo = WorkParamsInfoHelper.FromFile(file, false, false);
+        var daos = DAOFactory.CreateFromWorkParams(wpInfo);
+
+        var scanMode = daos.TreatmentParameterDAO.GetItem("ScanMode");
+        Assert.Equal(new[] { "Standard", "Bite" }, scanMode.ParameterValueList.Select(v => v.ShortName));
+        Assert.Equal("Standard", scanMode.DefaultValue.ShortName);
+        var orderNumber = daos.JobCustomInfoFieldDAO.GetItem("OrderNumber");
+        Assert.True(orderNumber.IsRequired);
+        Assert.Equal(Config.ApplicationSettings.JobCustomInfoFieldHistorySize, orderNumber.HistorySize);
+        Assert.Equal("Zirconia", wpInfo.TranslateOrNull("Zirconia.MaterialDescription"));
+        Assert.Null(wpInfo.TranslateOrNull("Unknown.MaterialDescription"));
+    }
+
+    [Fact]
     public void SavedWorkTypeIsReadBackFromTheFile()
     {
         var file = CopyShippedFile();
