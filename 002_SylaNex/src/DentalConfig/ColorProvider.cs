@@ -44,6 +44,46 @@ namespace DentalConfig
             return Colors[keyword];
         }
 
+        /// <summary>
+        /// The brush of the application resource named by the keyword, else the keyword's configured
+        /// colour; null when there is neither.
+        /// </summary>
+        public System.Windows.Media.Brush GetBrushFromXamlOrConfig(string keyword)
+        {
+            if (System.Windows.Application.Current?.TryFindResource(keyword) is System.Windows.Media.Brush brush)
+            {
+                return brush;
+            }
+            var color = default(System.Windows.Media.Color);
+            return TryGetColorFromXamlOrConfig(keyword, ref color) ? new System.Windows.Media.SolidColorBrush(color) : null;
+        }
+
+        /// <summary>
+        /// Sets color to the application resource (a colour or a solid brush) named by the keyword,
+        /// else to the keyword's configured colour; false, leaving color as it is, when there is neither.
+        /// </summary>
+        public bool TryGetColorFromXamlOrConfig(string keyword, ref System.Windows.Media.Color color)
+        {
+            var resource = System.Windows.Application.Current?.TryFindResource(keyword);
+            if (resource is System.Windows.Media.Color resourceColor)
+            {
+                color = resourceColor;
+                return true;
+            }
+            if (resource is System.Windows.Media.SolidColorBrush resourceBrush)
+            {
+                color = resourceBrush.Color;
+                return true;
+            }
+            if (!ColorAvailable(keyword))
+            {
+                return false;
+            }
+            var configured = GetColor(keyword);
+            color = System.Windows.Media.Color.FromArgb(configured.A, configured.R, configured.G, configured.B);
+            return true;
+        }
+
         /// <summary> The keyword's colour as "#RRGGBB", with its alpha as opacity when not opaque; null when none is configured. </summary>
         public ColorDefinition GetColorDefinition(string keyword)
         {

@@ -375,7 +375,7 @@ namespace SylaNex.ToothWorkSelection.Views
 
             // The display type is empty when the saved value has no definition. The view
             // configuration may be absent, in which case null is passed on.
-            var displayType = p.Parameter == null ? "" : Utils.GetMaterialParameterDisplayType(p.Parameter.ShortName, p.Parameter.Material.ShortName, p.Parameter.Values.Select(v => v.ShortName).ToList(), wpInfo.XmlDocument.WorkParameterDB.ParameterViewConfiguration == null ? null : wpInfo.XmlDocument.WorkParameterDB.ParameterViewConfiguration.MaterialParameterViewConfiguration);
+            var displayType = p.Parameter == null ? "" : SylaNex.DentalObjects.Utils.Utils.GetMaterialParameterDisplayType(p.Parameter.ShortName, p.Parameter.Material.ShortName, p.Parameter.Values.Select(v => v.ShortName).ToList(), wpInfo.XmlDocument.WorkParameterDB.ParameterViewConfiguration == null ? null : wpInfo.XmlDocument.WorkParameterDB.ParameterViewConfiguration.MaterialParameterViewConfiguration);
 
             // Only these two display types get a colour view model; every other type, including
             // empty, gets a MaterialParamController.
