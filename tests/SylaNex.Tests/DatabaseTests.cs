@@ -118,6 +118,22 @@ public class DatabaseTests
     }
 
     [Fact]
+    public void PracticePatientAndTechnicianOfATreatmentCannotBeRemoved()
+    {
+        var lab = TestDatabase.NewLaboratory();
+        var treatment = NewTreatment(lab, null);
+        DAOFactory.TreatmentDAO.Save(treatment);
+        var idle = new Technician("Ida", "Idle");
+        DAOFactory.TechnicianDAO.Save(lab, idle);
+
+        Assert.False(DAOFactory.TreatmentDAO.CanRemove(treatment.Practice));
+        Assert.False(DAOFactory.TreatmentDAO.CanRemove(treatment.Patient));
+        Assert.False(DAOFactory.TreatmentDAO.CanRemove(treatment.Technician));
+        Assert.True(DAOFactory.TreatmentDAO.CanRemove(idle));
+        Assert.True(DAOFactory.TreatmentDAO.CanRemove(NewPractice(lab, "Empty practice")));
+    }
+
+    [Fact]
     public void TreatmentsWithTheSameWorkParamsShareOneDataRowFoundByHash()
     {
         var lab = TestDatabase.NewLaboratory();
