@@ -3,7 +3,9 @@ using SylaNex.DataAccess.DAO;
 using SylaNex.DataAccess.DAO.Treatment;
 using SylaNex.DataAccess.Model;
 using SylaNex.DataAccess.Model.Treatment;
+using SylaNex.DataAccess.Model.Treatment.Parameters;
 using SylaNex.DataAccess.Model.Treatment.TreatmentParameters;
+using SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent;
 using SylaNex.DentalObjects.Utils;
 using Xunit;
 
@@ -80,7 +82,12 @@ public class DatabaseTests
         var technician = new Technician("Tom", "Tech");
         DAOFactory.TechnicianDAO.Save(lab, technician);
         treatment.Technician = technician;
-        treatment.AddToothWork(new ToothWork { ToothId = "11", WorkTypeString = "Crown", MaterialString = "Zirconia", MesialConnector = true });
+        var crown = new ToothWork { ToothId = "11", WorkTypeString = "Crown", MaterialString = "Zirconia", MesialConnector = true };
+        var shade = new TextualToothWorkParameter { ParameterString = "Shade", ValueString = "A2" };
+        shade.AddDependentParameter(new TextualDependentToothWorkParameter(shade, "Shade.Incisal", "B1", DependentParameterKind.Textual));
+        crown.AddItem(shade);
+        crown.AddItem(new NumericToothWorkParameter { ParameterString = "Thickness", Value = 0.5 });
+        treatment.AddToothWork(crown);
         treatment.AddToothWork(new ToothWork { ToothId = "21", WorkTypeString = "Crown", MaterialString = "Zirconia" });
         treatment.TreatmentParameterList.Add(new ValuedTextualTreatmentParameter { ParameterString = "ToothColor", ValueString = "A2" });
         return treatment;
@@ -98,6 +105,10 @@ public class DatabaseTests
         Assert.Equal(treatment.RecordId, byGuid.RecordId);
         Assert.Equal(new[] { "11", "21" }, byGuid.ToothList.Select(t => t.ToothId).OrderBy(t => t));
         Assert.True(byGuid.GetToothWork("11").MesialConnector);
+        var shade = byGuid.GetToothWork("11").GetTextualParameter("Shade");
+        Assert.Equal("A2", shade.ValueString);
+        Assert.Equal("B1", Assert.Single(shade.DependentParameterList).DependentParamValueString);
+        Assert.Equal(0.5, byGuid.GetToothWork("11").GetNumericParameter("Thickness").Value);
         Assert.Equal("Zirconia", byGuid.GetToothWork("21").MaterialString);
         Assert.Equal("A2", byGuid.GetTreatmentParam("ToothColor").ValueString);
         Assert.Equal("Example, Eva", byGuid.Patient.Name);
