@@ -12,6 +12,10 @@ public static partial class Program
         LoadSettings();
         OpenDatabase();
         LoadWorkParams();
+        if (args.Length > 0)
+        {
+            return ImportDentalProject(args[0]);
+        }
         return 0;
     }
 }

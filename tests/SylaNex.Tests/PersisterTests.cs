@@ -19,6 +19,17 @@ public class PersisterTests : IDisposable
 {
     private readonly string _dir = Directory.CreateTempSubdirectory("persister").FullName;
 
+    /// <summary>
+    /// The program's laboratory repository, set up as the start does.
+    /// </summary>
+    private static readonly Lazy<LabModel> LabModel = new(() =>
+    {
+        var labModel = new LabModel();
+        labModel.UpdateWorkParams(WorkParamsInfo.Default);
+        labModel.InitDefault();
+        return labModel;
+    });
+
     public PersisterTests()
     {
         _ = TestDatabase.File;
@@ -69,31 +80,15 @@ public class PersisterTests : IDisposable
 
     private static DentalProjectLoader Loader(string file, MaterialConfigurationSelectorDelegate materialConfiguration)
     {
-        var lab = SylaNex.DataAccess.DAOFactory.LaboratoryDAO.GetItem(0);
+        var lab = LabModel.Value.DefaultLaboratory;
         return new DentalProjectLoaderBuilder()
-            .SetLaboratoryRepository(new Repository())
+            .SetLaboratoryRepository(LabModel.Value)
             .SetDentalProjectPath(file)
             .IsBackgroundCall(true)
             .SetDefaultLab(lab)
             .SetLabSelectorDelegate(infos => lab)
             .SetMaterialConfigurationSelectorDelegate(materialConfiguration)
             .Build();
-    }
-
-    private class Repository : ILaboratoryRepository
-    {
-        public void AddLaboratory(Laboratory lab, out string exception) => throw new NotSupportedException();
-        public void AddPractice(Laboratory lab, Practice p, out string exception) { exception = ""; SylaNex.DataAccess.DAOFactory.PracticeDAO.Save(lab, p); }
-        public void RemovePractice(Laboratory lab, Practice p) => throw new NotSupportedException();
-        public void AddTechnician(Laboratory lab, Technician t, out string exception) => throw new NotSupportedException();
-        public void RemoveTechnician(Laboratory lab, Technician t) => throw new NotSupportedException();
-        public Patient AddPatient(Practice p, string firstName, string lastName, out string exception) => throw new NotSupportedException();
-        public Patient AddPatient(Practice p, string firstName, string lastName, DateTime? dateOfBirth, out string exception) => throw new NotSupportedException();
-        public Patient AddPatient(Practice p, int customId, string firstName, string lastName, out string exception) => throw new NotSupportedException();
-        public Patient AddPatient(Practice p, int customId, string firstName, string lastName, DateTime? dateOfBirth, out string exception)
-        { exception = ""; return SylaNex.DataAccess.DAOFactory.PatientDAO.AddPatient(p, customId, firstName, lastName, dateOfBirth); }
-        public void UpdatePatient(Patient pat) => SylaNex.DataAccess.DAOFactory.PatientDAO.Update(pat);
-        public void RemovePatient(Practice practice, Patient patient) => throw new NotSupportedException();
     }
 
     [Fact]
@@ -149,7 +144,9 @@ public class PersisterTests : IDisposable
         doc.Root.Element("TrayNo").Remove();
         doc.Save(file);
 
-        Assert.Null(Loader(file, WorkParamsInfo.GetDefaultCopy).LoadTreatment());
+        var loader = Loader(file, WorkParamsInfo.GetDefaultCopy);
+        Assert.Null(loader.LoadTreatment());
+        Assert.Equal(DentalProjectLoaderError.UnknownGetTrayNo, loader.ProgressLog.Errors.Single().Meta);
     }
 
     [Fact]

@@ -238,7 +238,10 @@ namespace SylaNex.Persister.Loader
 
                 if (nullableNum == null)
                 {
-                    return null; // error already logged when parsing the tag
+                    string msg = "Cannot resolve tray number. <TrayNo> tag is not present or not a number!";
+                    ConfigBase.Translation.TryTranslate("SylaNex.Import.Error.TrayNoTagMissing", ref msg);
+                    progressLog.Error(msg, DentalProjectLoaderError.UnknownGetTrayNo);
+                    return null;
                 }
 
                 result.TrayNo = nullableNum.Value;

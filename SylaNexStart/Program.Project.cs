@@ -1,0 +1,104 @@
+using System.IO;
+using System.Linq;
+using SylaNex.DataAccess.Model;
+using SylaNex.DataAccess.Model.Treatment;
+using SylaNex.DataAccess.Model.Treatment.MaterialParameters;
+using SylaNex.DataAccess.Model.Treatment.Parameters;
+using SylaNex.DentalObjects;
+using SylaNex.Persister.Common.DBPersister;
+using SylaNex.Persister.Loader;
+using DataAccessFactory = SylaNex.DataAccess.DAOFactory;
+
+namespace SylaNexStart;
+
+public static partial class Program
+{
+    /// <summary>
+    /// Imports a .dentalProject file handed to the program, as it does for a file opened without a dialog: loads it
+    /// with the loader that DentalProjectLoadHelper picks, stores the treatment with TreatmentDBWriter and prints
+    /// what was stored. Returns 1 when the loader refuses the file, with the loader's messages.
+    /// </summary>
+    private static int ImportDentalProject(string path)
+    {
+        var labModel = new LabModel();
+        labModel.UpdateWorkParams(WorkParamsInfo.Default);
+        labModel.InitDefault();
+        if (!labModel.DefaultLabExists() && !labModel.CreateDefaultLab(out var labError))
+        {
+            Console.WriteLine(labError);
+            return 1;
+        }
+        var lab = labModel.DefaultLaboratory ?? DataAccessFactory.LaboratoryDAO.GetItem(0);
+
+        string log = null;
+        Treatment treatment;
+        if (DentalProjectLoadHelper.IsUseRecipientMaterialConfiguration(path))
+        {
+            var loader = new DentalProjectReducedLoader { RecipientWorkParamsInfo = WorkParamsInfo.Default, SilentMode = true };
+            treatment = loader.LoadTreatment(path, ref log);
+        }
+        else
+        {
+            var loader = new DentalProjectLoaderBuilder()
+                .SetLaboratoryRepository(labModel)
+                .SetDentalProjectPath(path)
+                .IsBackgroundCall(true)
+                .SetDefaultLab(lab)
+                .SetLabSelectorDelegate(importInfos => lab)
+                .SetTreatmentSelectorDelegate(FindTreatment)
+                .SetMaterialConfigurationSelectorDelegate(WorkParamsInfo.GetDefaultCopy)
+                .Build();
+            try
+            {
+                treatment = loader.LoadTreatment(ref log);
+            }
+            catch (Exception ex)
+            {
+                // a background import ends with an exception where it would otherwise ask the user
+                Console.WriteLine("Project " + path + " not loaded: " + ex.Message);
+                return 1;
+            }
+        }
+        if (treatment == null)
+        {
+            Console.WriteLine("Project " + path + " not loaded:");
+            Console.WriteLine(log);
+            return 1;
+        }
+
+        var stored = treatment.ProjectGUID.HasValue ? DataAccessFactory.TreatmentDAO.GetTreatmentByProjectGUID(treatment.ProjectGUID.Value) : null;
+        if (stored != null)
+        {
+            Console.WriteLine("Project " + path + " is already stored as treatment " + stored.RecordId + "; storing it again.");
+        }
+        TreatmentDBWriter.GetInstance().Save(treatment);
+
+        Console.WriteLine("Stored treatment " + treatment.RecordId + " from " + path);
+        Console.WriteLine("  tray number: " + treatment.TrayNo + ", date " + treatment.Date.ToString("yyyy-MM-dd HH:mm"));
+        Console.WriteLine("  practice:    " + treatment.Practice?.PracticeId + " " + treatment.Practice?.PracticeName);
+        Console.WriteLine("  patient:     " + treatment.Patient?.PatientId + " " + treatment.Patient?.FirstName + " " + treatment.Patient?.LastName);
+        foreach (var toothWork in treatment.ToothList)
+        {
+            Console.WriteLine("  tooth " + toothWork.ToothId + ": " + toothWork.WorkTypeString + ", " + toothWork.MaterialString
+                              + string.Concat(toothWork.Items.Select(p => ", " + p.ShortName + "=" + (p is TextualToothWorkParameter t ? t.ValueString : p.Value)))
+                              + string.Concat(toothWork.MaterialParameterList.OfType<ValuedTextualMaterialParameter>().Select(p => ", " + p.ShortName + "=" + p.ValueString)));
+        }
+        if (!string.IsNullOrWhiteSpace(log))
+        {
+            Console.WriteLine(log);
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// The stored treatment of the laboratory with that date and tray number, for a project imported into the local
+    /// laboratory.
+    /// </summary>
+    private static Treatment FindTreatment(DateTime treatmentDate, PracticeIdentifier practiceId, long trayNo)
+    {
+        long treatmentId = 0;
+        return DataAccessFactory.TreatmentDAO.TreatmentExists(treatmentDate, trayNo, practiceId.LaboratoryId, ref treatmentId)
+            ? DataAccessFactory.TreatmentDAO.GetItem(treatmentId)
+            : null;
+    }
+}
