@@ -36,6 +36,11 @@ public static partial class Program
         {
             var loader = new DentalProjectReducedLoader { RecipientWorkParamsInfo = WorkParamsInfo.Default, SilentMode = true };
             treatment = loader.LoadTreatment(path, ref log);
+            if (treatment != null && !AddReducedProjectPeople(treatment, labModel, lab))
+            {
+                Console.WriteLine("Project " + path + " (reduced form) not stored: it names no practice of the laboratory.");
+                return 1;
+            }
         }
         else
         {
@@ -88,6 +93,42 @@ public static partial class Program
             Console.WriteLine(log);
         }
         return 0;
+    }
+
+    /// <summary>
+    /// The reduced loader leaves the practice and patient of the project unsaved: takes the practice of the default
+    /// laboratory with that id, adding it when missing, and adds the patient to it. False without a practice.
+    /// </summary>
+    private static bool AddReducedProjectPeople(Treatment treatment, LabModel labModel, Laboratory lab)
+    {
+        if (treatment.Practice == null || treatment.Practice.PracticeId < 0)
+        {
+            return false;
+        }
+        string error;
+        var practice = DataAccessFactory.PracticeDAO.GetItem(new PracticeIdentifier(lab.LaboratoryId, treatment.Practice.PracticeId));
+        if (practice == null)
+        {
+            practice = treatment.Practice;
+            labModel.AddPractice(lab, practice, out error);
+            if (!string.IsNullOrEmpty(error))
+            {
+                Console.WriteLine(error);
+                return false;
+            }
+        }
+        treatment.Practice = practice;
+        var patient = treatment.Patient;
+        if (patient != null)
+        {
+            treatment.Patient = labModel.AddPatient(practice, patient.FirstName, patient.LastName, patient.DateOfBirth, out error);
+            if (treatment.Patient == null)
+            {
+                Console.WriteLine(error);
+                return false;
+            }
+        }
+        return true;
     }
 
     /// <summary>
