@@ -2,6 +2,8 @@ using System.Data.SQLite;
 using SylaNex.DataAccess;
 using SylaNex.DataAccess.Model;
 using SylaNex.DentalObjects.Utils;
+using SylaNex.DentalObjects.Utils.ToothWorkConfiguration;
+using static SylaNex.DentalObjects.Utils.ToothWorkConfiguration.ToothWorkInflationService;
 using Xunit;
 
 namespace SylaNex.Tests;
@@ -27,5 +29,70 @@ public class Rest002DatabaseTests
         Assert.Equal(("Max", "Muster", practice), (unknown.FirstName, unknown.LastName, unknown.Practice));
         Assert.Null(PatientUtil.GetPatientFromDatabaseOrGetNewFromName(practice, ""));
         Assert.Equal("Doe", PatientUtil.GenerateName("", "Doe", "fallback"));
+    }
+
+    [Fact]
+    public void GeneratedDataIsInsertedAndReadBackByTheDaos()
+    {
+        var file = TestDatabase.File;
+        var sql = Path.Combine(Rest002Tests.NewFolder(), "SylaNex_V3_data.sql");
+        SylaNexDataGenerator.GenerateDatabaseData(sql, Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"), 3, 2, 2, 2);
+
+        using (var connection = new SQLiteConnection(SQLSettings.GetConnectionString(file)))
+        {
+            connection.Open();
+            // The script numbers its rows from 1 in laboratory 0: rows of earlier tests with these ids make way.
+            foreach (var table in new[] { "treatmentvaluedparameters", "toothwork", "treatment", "workparamsinfolocal", "workparamsinfo", "patients", "technicians", "clients" })
+            {
+                using var delete = new SQLiteCommand($"DELETE FROM {table}", connection);
+                delete.ExecuteNonQuery();
+            }
+            using var insert = new SQLiteCommand(File.ReadAllText(sql), connection);
+            insert.ExecuteNonQuery();
+        }
+
+        Assert.Equal(3, DAOFactory.PracticeDAO.GetPracticeList(0).Count);
+        Assert.Equal(2, DAOFactory.PatientDAO.GetPatientList(1, 0).Count);
+        Assert.Equal(2, DAOFactory.TechnicianDAO.GetTechnicianList(0).Count);
+        var treatment = DAOFactory.TreatmentDAO.GetItem(1);
+        Assert.NotEmpty(treatment.ToothList);
+        Assert.All(treatment.ToothList, tw => Assert.Contains(tw.WorkTypeString, SylaNexDataGenerator.WorkTypeSNs));
+        Assert.Equal(treatment.ToothList.Count, DAOFactory.TreatmentDAO.GetToothWorkReducedList(1).Count);
+        Assert.NotNull(DAOFactory.TreatmentDAO.GetWorkParamsInfo(1));
+    }
+
+    private static WorkParamsInfo LoadWorkParams(string file = null)
+    {
+        _ = TestDatabase.File;
+        return WorkParamsInfoHelper.FromFile(file ?? Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"), false, false);
+    }
+
+    [Fact]
+    public void InflationFillsToothWorkParametersFromWorkTypeAndMaterial()
+    {
+        var workParams = LoadWorkParams();
+        IToothWorkInflationService service = new ToothWorkInflationService(log4net.LogManager.GetLogger(typeof(Rest002DatabaseTests)));
+        var templates = new Dictionary<string, ToothWorkTemplate>
+        {
+            ["11"] = new ToothWorkTemplate("Crown", "Zirconia", new List<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedAbstractMaterialParameter>(), new List<SylaNex.DataAccess.Model.Treatment.Parameters.AToothWorkParameter>()),
+            ["12"] = new ToothWorkTemplate("Crown", "CoCr", new List<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedAbstractMaterialParameter>(), new List<SylaNex.DataAccess.Model.Treatment.Parameters.AToothWorkParameter>()),
+        };
+
+        var result = service.CreateInflatedToothWorksFromTemplates(templates, workParams, null, new DentalProjectMetadata(null, null));
+
+        Assert.True(result.Success, result.GetErrorMessage());
+        var zirconia = result.Result.Single(tw => tw.ToothId == "11");
+        Assert.Equal(("Crown", "Zirconia"), (zirconia.WorkTypeString, zirconia.MaterialString));
+        // The material's values win over the work type's, unset parameters get their defaults.
+        Assert.Equal(0.05, (double)zirconia.GetNumericParameter("CementGap").Value, 6);
+        Assert.Equal("Shoulder", zirconia.GetTextualParameter("MarginType").ValueString);
+        Assert.Equal(0.5, (double)zirconia.GetNumericParameter("MinThickness").Value, 6);
+        Assert.Equal("A2", zirconia.MaterialParameterList.OfType<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedTextualMaterialParameter>().Single().ValueString);
+        var cocr = result.Result.Single(tw => tw.ToothId == "12");
+        Assert.Equal(0.04, (double)cocr.GetNumericParameter("CementGap").Value, 6);
+        Assert.Equal("Chamfer", cocr.GetTextualParameter("MarginType").ValueString);
+
+        templates["13"] = new ToothWorkTemplate("Veneer", "Zirconia", new List<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedAbstractMaterialParameter>(), new List<SylaNex.DataAccess.Model.Treatment.Parameters.AToothWorkParameter>());
+        Assert.False(service.CreateInflatedToothWorksFromTemplates(templates, workParams, null, new DentalProjectMetadata(null, null)).Success);
     }
 }
