@@ -12,6 +12,7 @@ public static partial class Program
         LoadSettings();
         OpenDatabase();
         LoadWorkParams();
+        RunITeroImport();
         return 0;
     }
 }

@@ -30,6 +30,7 @@ using SylaNex.Import.iTero.Model.Utils;
 using SylaNex.Import.iTero.UI;
 using SylaNex.ToothWorkSelection.Views;
 using NHibernate;
+using solverenScanManager;
 using Patient = SylaNex.DataAccess.Model.Patient;
 using Treatment = SylaNex.DataAccess.Model.Treatment.Treatment;
 using Material = SylaNex.Import.iTero.Model.Material;
@@ -1490,7 +1491,7 @@ namespace SylaNex.Import.iTero
 
                 // get results out of the generated text parameter controller
                 TextualToothWorkParameter mainCustomWorkParamList = new TextualToothWorkParameter();
-                mainCustomWorkParamList.TextParameter = textParam.Parameter;
+                mainCustomWorkParamList.TreatmentParameter = textParam.Parameter;
                 mainCustomWorkParamList.Value = tpc.CurrentValue;
                 mainCustomWorkParamList.DependentParameterList = new List<TextualDependentToothWorkParameter>();
                 foreach (KeyValuePair<string, string> paramValuePair in tpc.DependentParameterValues)

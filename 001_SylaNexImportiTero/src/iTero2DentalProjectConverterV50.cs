@@ -17,6 +17,7 @@ using SylaNex.ScanImport01.Plugin;
 using SylaNex.ToothWorkSelection;
 using WPFToothSelectionControlv2.Utils.ToothNumbering;
 using GalaSoft.MvvmLight.Ioc;
+using SylaNex.Import.Common;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -1127,7 +1128,7 @@ namespace SylaNex.Import.iTero
                     NumericToothWorkParameter cwdNumParam = CustomWorkDefinition.FindNumericParameter(numericWP.ShortName, cwd.ParamList);
                     if (cwdNumParam != null)
                     {
-                        double newValue = cwdNumParam.Value;
+                        double newValue = (double)cwdNumParam.Value;
                         // Bounds are inclusive. An out-of-range custom value is dropped and the
                         // default kept: with Min 0.0 and Max 2.0, a custom 2.5 leaves the default.
                         if (numericWP.MinValue <= newValue && newValue <= numericWP.MaxValue)
@@ -1157,7 +1158,7 @@ namespace SylaNex.Import.iTero
                     if (cwdParam != null)
                     {
                         // Enum values from the custom definition have no range check.
-                        val = cwdParam.Value;
+                        val = (double?)cwdParam.Value;
                     }
                 }
 
