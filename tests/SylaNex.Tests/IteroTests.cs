@@ -80,4 +80,104 @@ public class IteroTests
         watcher.Tick();
         Assert.Equal(new[] { Path.Combine(caseDir, "C1_itero_export_2_v50.xml") }, arrived);
     }
+
+    private const string Definitions = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<WorkParameterDB>
+  <WorkTypes>
+    <WorkTypeList>
+      <WorkType><ShortName>AnatomicCrown</ShortName><ConnectorPossible>true</ConnectorPossible><AutoConnector>false</AutoConnector><SeparateGingivaScanPossible>false</SeparateGingivaScanPossible><ExcludeInMultiDieMode>false</ExcludeInMultiDieMode><MaterialList><Material Id=""Zirconia"" /><Material Id=""CoCr"" /></MaterialList></WorkType>
+      <WorkType><ShortName>AnatomicPontic</ShortName><ConnectorPossible>true</ConnectorPossible><AutoConnector>false</AutoConnector><SeparateGingivaScanPossible>false</SeparateGingivaScanPossible><ExcludeInMultiDieMode>false</ExcludeInMultiDieMode><MaterialList><Material Id=""Zirconia"" /><Material Id=""CoCr"" /></MaterialList></WorkType>
+    </WorkTypeList>
+  </WorkTypes>
+  <TreatmentParameterList>
+    <TreatmentParameter><ShortName>ScanMode</ShortName><TreatmentParameterValues><Values><Value>Standard</Value><Value>Bite</Value></Values></TreatmentParameterValues><DefaultValue>Standard</DefaultValue></TreatmentParameter>
+  </TreatmentParameterList>
+  <Materials><MaterialList><Material><ShortName>Zirconia</ShortName></Material><Material><ShortName>CoCr</ShortName></Material></MaterialList></Materials>
+</WorkParameterDB>";
+
+    private const string Mapping = @"<ImportMappings>
+  <MaterialMappings><MaterialMapping><MaterialImport label=""Metal"">2</MaterialImport><Material>CoCr</Material></MaterialMapping></MaterialMappings>
+  <DefaultReconstructionMaterial>Zirconia</DefaultReconstructionMaterial>
+  <AntagonistSettings id=""ScanMode""><Antagonist type=""SingleJaw"">Standard</Antagonist><Antagonist type=""BothJaws"">Bite</Antagonist></AntagonistSettings>
+</ImportMappings>";
+
+    /// <summary>A case with a crown on 16 and a bridge 24-26 (pontic 25); material of 16 is given as singleMaterial.</summary>
+    private static string WriteCase(string dir, int singleMaterial)
+    {
+        string rx = Path.Combine(dir, "C1_itero_export_2_v50.xml");
+        File.WriteAllText(rx, $@"<iTeroProject ExportFormatVersion=""50"">
+  <TreatmentData>
+    <CaseId>C1</CaseId><Patient>Jane Doe</Patient><Doctor>Dr Who</Doctor><Notes>rush</Notes><Procedure>4</Procedure><ProcedureType>1</ProcedureType>
+    <Teeth>
+      <Tooth AdaId=""3"" RestorationType=""2"" ToothMaterial=""{singleMaterial}"" Specification=""1"" />
+      <Tooth AdaId=""12"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""1"" BridgeID=""1"" />
+      <Tooth AdaId=""13"" RestorationType=""21"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""4"" BridgeID=""1"" />
+      <Tooth AdaId=""14"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""1"" BridgeID=""1"" />
+    </Teeth>
+    <Bridges><Bridge Id=""1"" Type=""1"" FromAdaId=""12"" ToAdaId=""14"" /></Bridges>
+  </TreatmentData>
+  <WorkParams>
+    <RestorationTypes><Type Id=""2"" Name=""Crown"" /><Type Id=""21"" Name=""Missing"" /></RestorationTypes>
+    <ToothInBridgeTypes><Type Id=""1"" Name=""Abutment"" /><Type Id=""4"" Name=""Pontic"" /></ToothInBridgeTypes>
+    <Materials><Type Id=""2"" Name=""Metal"" /><Type Id=""7"" Name=""Lithium disilicate"" /></Materials>
+    <Specification><Type Id=""1"" Name=""Full Contour"" /></Specification>
+    <Procedure><Type Id=""4"" Name=""Fixed Restorative"" /></Procedure>
+  </WorkParams>
+  <Files><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Upper"" FileName=""upper.stl"" /></Files>
+</iTeroProject>");
+        File.WriteAllText(Path.Combine(dir, "upper.stl"), "solid upper\nendsolid upper\n");
+        return rx;
+    }
+
+    private static (SylaNex.DataAccess.Model.Treatment.Treatment, iTero2DentalProjectConverterBase, string) Convert(int singleMaterial)
+    {
+        ScanImport01Plugin.Initialize();
+        string dir = NewFolder();
+        string definitions = Path.Combine(dir, "WorkParamsDB.xml");
+        File.WriteAllText(definitions, Definitions);
+        string mapping = Path.Combine(dir, "ScanImport01.config");
+        File.WriteAllText(mapping, Mapping);
+        string caseDir = Directory.CreateDirectory(Path.Combine(dir, "C1")).FullName;
+        string rx = WriteCase(caseDir, singleMaterial);
+
+        var converter = iTero2DentalProjectConverterHelper.GetConverter(rx, mapping, null, null, new iTeroConverterSettings());
+        converter.SkipPracticeAddingAndLookup = true;
+        converter.DoNotUseDatabase = true;
+        converter.EnforcedWorkParamsInfo = SylaNex.DentalObjects.Utils.WorkParamsInfoHelper.FromFile(definitions, false, false);
+        var status = SylaNex.DentalObjects.ImportStatus.Undefined;
+        string warnings = null;
+        var treatment = converter.Convert(null, null, ref status, ref warnings, true);
+        return (treatment, converter, warnings);
+    }
+
+    [Fact]
+    public void ProcedureRxCaseBecomesATreatmentWithItsTeethWorkTypesAndMaterials()
+    {
+        var (treatment, converter, warnings) = Convert(2);
+
+        Assert.IsType<iTero2DentalProjectConverterV50>(converter);
+        Assert.Equal(new[] { "16:AnatomicCrown:CoCr", "24:AnatomicCrown:CoCr", "25:AnatomicPontic:CoCr", "26:AnatomicCrown:CoCr" },
+            treatment.ToothList.Select(tw => tw.ToothId + ":" + tw.WorkTypeString + ":" + tw.MaterialString).OrderBy(s => s));
+        Assert.Equal("ScanImport01@C1", treatment.ImportedOrderId);
+        Assert.Equal("Jane", treatment.Patient.FirstName);
+        Assert.Contains("C1", treatment.Notes);
+        Assert.True(string.IsNullOrEmpty(warnings), warnings);
+
+        string target = Directory.CreateDirectory(Path.Combine(NewFolder(), "C1")).FullName;
+        Assert.True(converter.CopyProjectFiles(Path.Combine(target, "C1.dentalProject"), out _, out var copied, out var missed));
+        Assert.Empty(missed);
+        Assert.True(File.Exists(Path.Combine(target, "C1-upperjaw.stl")));
+        Assert.True(File.Exists(Path.Combine(target, "C1_itero_export_2_v50.xml")));
+    }
+
+    [Fact]
+    public void AToothWhoseMaterialIsNotMappedGetsTheMappingsDefaultMaterialWithAWarning()
+    {
+        var (treatment, _, warnings) = Convert(7);
+
+        var crown = treatment.ToothList.Single(tw => tw.ToothId == "16");
+        Assert.Equal("Zirconia", crown.MaterialString);
+        Assert.All(treatment.ToothList.Where(tw => tw.ToothId != "16"), tw => Assert.Equal("CoCr", tw.MaterialString));
+        Assert.False(string.IsNullOrEmpty(warnings));
+    }
 }
