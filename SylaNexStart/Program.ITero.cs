@@ -16,6 +16,7 @@ public static partial class Program
     {
         ScanImport01Plugin.Initialize();
         var labModel = new LabModel();
+        labModel.UpdateWorkParams(SylaNex.DataAccess.Model.WorkParamsInfo.Default);
         labModel.InitDefault();
         using var service = new ScanImport01ImportService(labModel, labModel.DefaultLaboratory);
         if (!service.Start())
@@ -29,7 +30,7 @@ public static partial class Program
 
     static void WaitForEnterOrCtrlC()
     {
-        using var stop = new ManualResetEventSlim();
+        var stop = new ManualResetEventSlim();
         Console.CancelKeyPress += (s, e) =>
         {
             e.Cancel = true;
