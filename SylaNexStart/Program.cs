@@ -16,6 +16,7 @@ public static partial class Program
         {
             return ImportDentalProject(args[0]);
         }
+        RunITeroImport();
         return 0;
     }
 }
