@@ -12,6 +12,11 @@ public static partial class Program
         LoadSettings();
         OpenDatabase();
         LoadWorkParams();
+        if (args.Length > 0)
+        {
+            return ImportDentalProject(args[0]);
+        }
+        RunITeroImport();
         return 0;
     }
 }
