@@ -7,7 +7,7 @@ namespace DentalConfig
     public static partial class MultiMessageBox
     {
         /// <summary> Returns the index of the option clicked, or -1 when the box was closed without a choice. </summary>
-        public static int Show(string message, string[] options)
+        public static int Show(string message, params string[] options)
         {
             return Show(null, message, null, options);
         }

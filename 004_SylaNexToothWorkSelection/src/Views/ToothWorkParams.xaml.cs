@@ -40,8 +40,10 @@ namespace SylaNex.ToothWorkSelection.Views
     using SylaNex.ToothWorkSelection.ViewModels;
     using DentalGUIHelper;
     using log4net;
+    using GalaSoft.MvvmLight.Command;
     using DataAccess.Model;
     using SylaNex.DataAccess.Model.Treatment.MaterialParameters;
+    using SylaNex.DataAccess.Model.Treatment.Parameters;
     using SylaNex.DentalObjects.Behavior;
     using Helpers;
     using Model = Base.WorkParameters.Model;
@@ -286,6 +288,9 @@ namespace SylaNex.ToothWorkSelection.Views
         private DAOFactory _daoFactory;
 
         private MaterialLayoutHelper _mlHelper;
+
+        // The imported DentalConfig namespace holds a class of this name; this points the form at the texts.
+        private static I18nProvider Translation => ConfigBase.Translation;
         #region Construction
 
     /// <summary>
@@ -370,7 +375,7 @@ namespace SylaNex.ToothWorkSelection.Views
         SolverenMessageBox.Show(string.Format(msg,exMessage), "", MessageBoxButton.OK, MessageBoxImage.Error);
       }
 
-      ShowMaterialInfoPageCommand = new RelayCommand(x => WebBrowserHelper.OpenURL(x.ToString()));
+      ShowMaterialInfoPageCommand = new RelayCommand<object>(x => WebBrowserHelper.OpenURL(x.ToString()));
     }
 
     #region IncludeLargeWorkMaterial Window
@@ -811,11 +816,11 @@ namespace SylaNex.ToothWorkSelection.Views
       ListCollectionView lccv = (ListCollectionView)CollectionViewSource.GetDefaultView(this.lbWorkMaterial.ItemsSource);
         switch (Config.ApplicationSettings.MaterialSortOrder)
       {
-        case MaterialSortOrder.Alphabetical:
+        case MaterialSortOrder.Name:
         
           lccv.SortDescriptions.Add(new System.ComponentModel.SortDescription("Material.FullName", System.ComponentModel.ListSortDirection.Ascending));
           break;
-        case MaterialSortOrder.UserDefined:
+        case MaterialSortOrder.Custom:
 
           // The sort order defined in the work params takes precedence over material.sort. With
           // neither, the items keep their insertion order.
@@ -849,10 +854,10 @@ namespace SylaNex.ToothWorkSelection.Views
       ListCollectionView lccv = (ListCollectionView)CollectionViewSource.GetDefaultView(this.lbWorkType.ItemsSource);
         switch (Config.ApplicationSettings.WorkTypeSortOrder)
       {
-        case WorkTypeSortOrder.Alphabetical:
+        case WorkTypeSortOrder.Name:
           lccv.SortDescriptions.Add(new SortDescription("WorkName", ListSortDirection.Ascending));
           break;
-        case WorkTypeSortOrder.UserDefined:
+        case WorkTypeSortOrder.Custom:
           if (File.Exists(Config.ApplicationSettings.ConfigDir + "\\worktype.sort"))
           {
             lccv.CustomSort = new WorkTypeCustomSort(Config.ApplicationSettings.ConfigDir + "\\worktype.sort");
@@ -1144,7 +1149,7 @@ namespace SylaNex.ToothWorkSelection.Views
 
       var firstParamSortOrder = Config.ApplicationSettings.TeethWorkParamsSortOrder;
 
-      this.viewMaterialParams.SortOrderType = Config.ApplicationSettings.MaterialParamsSortOrder;
+      this.viewMaterialParams.SortOrderType = (MaterialParamSortOrder)Config.ApplicationSettings.MaterialParamsSortOrder;
 
       var activeWD = this.lbWorkMaterial.SelectedItem as WorkDefinition;
       if (activeWD == null)
@@ -1289,7 +1294,7 @@ namespace SylaNex.ToothWorkSelection.Views
       }
 
       // Advanced filtering 
-      if (Controller.CurrentProductionMode == ProductionModes.SingleItem)
+      if (Controller.CurrentProductionMode == ProductionModes.Patient)
         return Config.ApplicationSettings.HideAdvancedWorkTypes ? !worktype.RequiresAdvancedModule : true;
       else
         return Config.ApplicationSettings.HideAdvancedWorkTypes ? !worktype.ExcludeInMultiDieMode && !worktype.RequiresAdvancedModule : !worktype.ExcludeInMultiDieMode;
@@ -1757,7 +1762,7 @@ namespace SylaNex.ToothWorkSelection.Views
 
     private void PersistProductionType(string productionTypeKeyword)
     {
-      var regAccessor = new RegistryEditorBase(@"Software\DentalCAD\SylaNex");
+      var regAccessor = new RegistryEditorDB();
 
       try
       {
@@ -1772,7 +1777,7 @@ namespace SylaNex.ToothWorkSelection.Views
 
     private string GetPersistedProductionType()
     {
-      var regAccessor = new RegistryEditorBase(@"Software\DentalCAD\SylaNex");
+      var regAccessor = new RegistryEditorDB();
 
       return regAccessor.GetString(ProductionTypeString, null);
     }
