@@ -14,6 +14,11 @@ public static partial class Program
     /// </summary>
     static void RunITeroImport()
     {
+        // the import logs each case to the console (log4net, warnings and up from other loggers)
+        var logs = (log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository(System.Reflection.Assembly.GetEntryAssembly());
+        log4net.Config.BasicConfigurator.Configure(logs);
+        logs.Root.Level = log4net.Core.Level.Warn;
+        ((log4net.Repository.Hierarchy.Logger)logs.GetLogger("ScanImport01")).Level = log4net.Core.Level.Info;
         ScanImport01Plugin.Initialize();
         var labModel = new LabModel();
         labModel.UpdateWorkParams(SylaNex.DataAccess.Model.WorkParamsInfo.Default);

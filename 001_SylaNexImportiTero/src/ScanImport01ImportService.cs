@@ -145,9 +145,20 @@ namespace SylaNex.Import.iTero
             }
         }
 
-        private static void Store(iTero2DentalProjectConverterBase converter, Treatment treatment, ImportInfo info)
+        private void Store(iTero2DentalProjectConverterBase converter, Treatment treatment, ImportInfo info)
         {
             var settings = Config.ApplicationSettings;
+            var patient = treatment.Patient;
+            if (patient != null && !treatment.Practice.PatientList.Contains(patient))
+            {
+                // the converter names a patient the practice does not know yet: store it first
+                string error;
+                treatment.Patient = patient.PatientId > 0
+                    ? _labModel.AddPatient(treatment.Practice, patient.PatientId, patient.FirstName, patient.LastName, out error)
+                    : _labModel.AddPatient(treatment.Practice, patient.FirstName, patient.LastName, out error);
+                if (treatment.Patient == null)
+                    throw new iTeroException("ErrorStoringPatient " + error);
+            }
             TreatmentDBWriter.GetInstance().Save(treatment);
 
             string caseId = converter.iTeroProject.TreatmentData.CaseId;

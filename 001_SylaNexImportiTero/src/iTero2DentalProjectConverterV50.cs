@@ -864,16 +864,16 @@ namespace SylaNex.Import.iTero
                 }
 
                 //Note: margin design
-                if (tooth.MarginDesignInt != string.Empty || tooth.MarginDesignExt != string.Empty)
+                if (!string.IsNullOrEmpty(tooth.MarginDesignInt) || !string.IsNullOrEmpty(tooth.MarginDesignExt))
                 {
                     string value = "";
-                    if (tooth.MarginDesignInt != string.Empty)
+                    if (!string.IsNullOrEmpty(tooth.MarginDesignInt))
                     {
                         translation = "internal";
                         ConfigBase.Translation.TryTranslate("ScanImport01.Notes.MarginDesign.Int", ref translation);
                         value += $" {translation}={tooth.MarginDesignInt}";
                     }
-                    if (tooth.MarginDesignExt != string.Empty)
+                    if (!string.IsNullOrEmpty(tooth.MarginDesignExt))
                     {
                         translation = "vestibular";
                         ConfigBase.Translation.TryTranslate("ScanImport01.Notes.MarginDesign.Ext", ref translation);

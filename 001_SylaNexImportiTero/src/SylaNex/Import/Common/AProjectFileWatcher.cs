@@ -87,7 +87,8 @@ namespace SylaNex.Import.Common
                 List<string> files;
                 lock (_changed)
                 {
-                    files = _changed.ToList();
+                    // a folder that arrived stands for the files in it (their own events may be missed)
+                    files = _changed.SelectMany(f => Directory.Exists(f) ? Directory.EnumerateFiles(f, Wildcard, SearchOption.AllDirectories) : new[] { f }).ToList();
                     _changed.Clear();
                 }
                 if (DateTime.UtcNow - _lastFullScan >= FullScanPeriod && Directory.Exists(WatchDir))
