@@ -17,8 +17,6 @@ namespace SylaNex.DataAccess.Model.Treatment
     /// </summary>
     public class Treatment
     {
-        public const string DentalProjectExtension = ".dentalProject";
-
         private readonly Bitmask _flags = new SampleTreatmentBitmask();
         private IList<ToothWork> _toothList = new List<ToothWork>();
 
@@ -190,7 +188,7 @@ namespace SylaNex.DataAccess.Model.Treatment
 
         public string GetProjectFullName()
         {
-            return Path.Combine(GetProjectAbsolutePath(), GetProjectId() + DentalProjectExtension);
+            return Path.Combine(GetProjectAbsolutePath(), GetProjectId() + SylaNex.Persister.Persisters.DentalProjectPersisterBase.DENTAL_PROJECT_EXTENSION);
         }
 
         public override string ToString()
