@@ -74,11 +74,15 @@ public static partial class Program
         var stored = treatment.ProjectGUID.HasValue ? DataAccessFactory.TreatmentDAO.GetTreatmentByProjectGUID(treatment.ProjectGUID.Value) : null;
         if (stored != null)
         {
-            Console.WriteLine("Project " + path + " is already stored as treatment " + stored.RecordId + "; storing it again.");
+            // the loader found the project's job by its GUID; storing it again would give the GUID a second row
+            Console.WriteLine("Project " + path + " is already stored as treatment " + stored.RecordId + ".");
+            treatment = stored;
         }
-        TreatmentDBWriter.GetInstance().Save(treatment);
-
-        Console.WriteLine("Stored treatment " + treatment.RecordId + " from " + path);
+        else
+        {
+            TreatmentDBWriter.GetInstance().Save(treatment);
+            Console.WriteLine("Stored treatment " + treatment.RecordId + " from " + path);
+        }
         Console.WriteLine("  tray number: " + treatment.TrayNo + ", date " + treatment.Date.ToString("yyyy-MM-dd HH:mm"));
         Console.WriteLine("  practice:    " + treatment.Practice?.PracticeId + " " + treatment.Practice?.PracticeName);
         Console.WriteLine("  patient:     " + treatment.Patient?.PatientId + " " + treatment.Patient?.FirstName + " " + treatment.Patient?.LastName);
