@@ -9,9 +9,10 @@ public static partial class Program
     public static int Main(string[] args)
     {
         Console.WriteLine("SylaNex");
-        LoadSettings();
-        OpenDatabase();
-        LoadWorkParams();
+        if (!LoadSettings() || !SylaNex.Config.VerifyAccessRightsCADDataDir() || !OpenDatabase() || !LoadWorkParams())
+        {
+            return 1;
+        }
         if (args.Length > 0)
         {
             return ImportDentalProject(args[0]);

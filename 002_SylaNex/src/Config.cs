@@ -108,8 +108,8 @@ namespace SylaNex
             if (!CADDataDirExists)
             {
                 // Directory.GetParent returns null for a root such as C:\, which cannot be created
-                // here.
-                var parentSitePath = Directory.GetParent(siteDataStoragePath);
+                // here; an empty path has no parent either (GetParent would throw).
+                var parentSitePath = string.IsNullOrEmpty(siteDataStoragePath) ? null : Directory.GetParent(siteDataStoragePath);
 
                 if (parentSitePath == null)
                 {
