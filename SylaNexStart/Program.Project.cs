@@ -32,15 +32,21 @@ public static partial class Program
 
         string log = null;
         Treatment treatment;
-        if (DentalProjectLoadHelper.IsUseRecipientMaterialConfiguration(path))
+        bool reduced;
+        try
+        {
+            reduced = DentalProjectLoadHelper.IsUseRecipientMaterialConfiguration(path);
+        }
+        catch (Exception ex)
+        {
+            // as the loaders report a file they cannot open or read as XML (DocumentFileAccessOrSyntax)
+            Console.WriteLine("Project " + path + " not loaded: " + SylaNex.DentalObjects.Utils.Utils.ExpandExceptionMessage(ex));
+            return 1;
+        }
+        if (reduced)
         {
             var loader = new DentalProjectReducedLoader { RecipientWorkParamsInfo = WorkParamsInfo.Default, SilentMode = true };
             treatment = loader.LoadTreatment(path, ref log);
-            if (treatment != null && !AddReducedProjectPeople(treatment, labModel, lab))
-            {
-                Console.WriteLine("Project " + path + " (reduced form) not stored: it names no practice of the laboratory.");
-                return 1;
-            }
         }
         else
         {
@@ -77,6 +83,11 @@ public static partial class Program
             // the loader found the project's job by its GUID; storing it again would give the GUID a second row
             Console.WriteLine("Project " + path + " is already stored as treatment " + stored.RecordId + ".");
             treatment = stored;
+        }
+        else if (reduced && !AddReducedProjectPeople(treatment, labModel, lab))
+        {
+            Console.WriteLine("Project " + path + " (reduced form) not stored: it names no practice of the laboratory.");
+            return 1;
         }
         else
         {

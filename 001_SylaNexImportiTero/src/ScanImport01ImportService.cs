@@ -174,7 +174,7 @@ namespace SylaNex.Import.iTero
             if (missed.Any())
                 _log.WarnFormat("Case files missing: {0}", string.Join(", ", missed));
 
-            var result = new DentalProjectPersister(treatment).Save(dentalProjectFile);
+            var result = new DentalProjectPersister(treatment) { StorePatientInfos = settings.StorePatientInfos, StorePracticeInfos = settings.StorePracticeInfos }.Save(dentalProjectFile);
             if (!result.Success)
                 _log.ErrorFormat("Could not write {0}: {1}", dentalProjectFile, result.GetErrorMessage());
 

@@ -7,6 +7,7 @@ using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DataAccess.Model.Treatment.MaterialParameters;
 using SylaNex.DataAccess.Model.Treatment.Parameters;
 using SylaNex.DentalObjects;
+using SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent;
 using SylaNex.DentalObjects.Utils;
 using SylaNex.Persister.Loader;
 using SylaNex.Persister.Persisters;
@@ -119,6 +120,8 @@ public class PersisterTests : IDisposable
     {
         var treatment = NewTreatment(4);
         treatment.GetToothWork("11").ToothShade = "A2";
+        var marginType = treatment.GetToothWork("11").GetTextualParameter("MarginType");
+        marginType.DependentParameterList.Add(new TextualDependentToothWorkParameter(marginType, "ShoulderWidth", "Wide", DependentParameterKind.Textual));
         var file = Path.Combine(_dir, "reduced.dentalProject");
         var saved = new DentalProjectReducedPersister(treatment, "Scanner", "1.0") { EnforceUseRicipientMaterialConfigurationFlag = true }.Save(file);
         Assert.True(saved.Success, saved.GetErrorMessage());
@@ -134,6 +137,28 @@ public class PersisterTests : IDisposable
         Assert.Equal(("Jane", "Doe"), (loaded.Patient.FirstName, loaded.Patient.LastName));
         Assert.Equal(new[] { "11:Crown:Zirconia", "12:Pontic:Zirconia" }, loaded.ToothList.Select(t => t.ToothId + ":" + t.WorkTypeString + ":" + t.MaterialString).OrderBy(s => s));
         Assert.True(loaded.GetToothWork("12").MesialConnector);
+        // the file's textual value and its sub-value, not the material's defaults (Shoulder, Narrow)
+        var loadedMarginType = loaded.GetToothWork("11").GetTextualParameter("MarginType");
+        Assert.Equal("Shoulder", loadedMarginType.ValueString);
+        Assert.Equal("Wide", loadedMarginType.DependentParameterList.Single(p => p.ShortName == "ShoulderWidth").DependentParamValueString);
+    }
+
+    [Fact]
+    public void ProjectWithAPatientGuidLoadsASecondTimeOntoTheStoredTreatmentAndPatient()
+    {
+        var treatment = NewTreatment(8);
+        treatment.Patient.PatientGuid = Guid.NewGuid();
+        var file = Save(treatment);
+        var first = Loader(file, WorkParamsInfo.GetDefaultCopy).LoadTreatment();
+        SylaNex.Persister.Common.DBPersister.TreatmentDBWriter.GetInstance().Save(first);
+
+        var second = Loader(file, WorkParamsInfo.GetDefaultCopy);
+        var again = second.LoadTreatment();
+
+        Assert.True(again != null, second.ProgressLog.ToString());
+        Assert.Equal(first.Patient.Id, again.Patient.Id);
+        Assert.Equal(first.RecordId, SylaNex.DataAccess.DAOFactory.TreatmentDAO.GetTreatmentByProjectGUID(treatment.ProjectGUID.Value).RecordId);
+        Assert.Single(SylaNex.DataAccess.DAOFactory.PatientDAO.GetPatientList(5008, 0));
     }
 
     [Fact]

@@ -396,12 +396,18 @@ namespace SylaNex.Persister.Loader
                             if (patientIsNewEntry)
                             {
                                 // result.Patient is replaced with the entry the repository
-                                // returns.
+                                // returns. That entry has no Guid yet: the file's Guid is set on it
+                                // and stored by the update below, so a later import matches it.
+                                var patientGuid = result.Patient.PatientGuid;
                                 result.Patient = _repository.AddPatient(result.Practice, result.Patient.PatientId, result.Patient.FirstName, result.Patient.LastName, result.Patient.DateOfBirth, out message);
+                                if (result.Patient != null && patientGuid.HasValue)
+                                {
+                                    result.Patient.PatientGuid = patientGuid;
+                                    patientSholdBeUpdated = true;
+                                }
                             }
-                            // updateEntry is only set for an existing patient and
-                            // patientIsNewEntry only for a new one, so at most one of these two
-                            // blocks runs.
+                            // updateEntry is only set for an existing patient; for a new one this
+                            // block stores the Guid set above.
                             if (patientSholdBeUpdated && result.Patient != null)
                             {
                                 _repository.UpdatePatient(result.Patient);

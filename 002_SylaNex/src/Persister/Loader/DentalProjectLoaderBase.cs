@@ -1097,7 +1097,8 @@ namespace SylaNex.Persister.Loader
                         else if (textualParameter != null)
                             {
                             TextualToothWorkParameter textualTempParam = new TextualToothWorkParameter();
-                            textualTempParam.ParameterString = toothChild.Name;
+                            // with its definition, so that its value resolves before UpdateWorkParams
+                            textualTempParam.TreatmentParameter = textualParameter;
                             textualTempParam.ValueString = toothChild.InnerText;
                             textualTempParam.DependentParameterList = new List<TextualDependentToothWorkParameter>();
                             newTw.AddItem(textualTempParam);

@@ -98,8 +98,8 @@ namespace SylaNex.Persister.Loader
 			}
 			bool flag = true;
 			XmlNodeList elementsByTagName = xmlDocument.GetElementsByTagName("Treatment");
-			// Only the first Treatment element is used. If there is none, null is returned and
-			// nothing is logged.
+			// Only the first Treatment element is used. If there is none, null is returned with
+			// DocumentFileAccessOrSyntax.
 			if (elementsByTagName.Count > 0 && elementsByTagName[0].NodeType == XmlNodeType.Element)
 			{
 				XmlElement xmlElement = elementsByTagName[0] as XmlElement;
@@ -278,6 +278,7 @@ namespace SylaNex.Persister.Loader
 				treatment.ImportedFromPath = Path.GetFileName(dentalProjectUri);
 				return treatment;
 			}
+			progressLog.Error("Cannot read project. <Treatment> tag is not present!", DentalProjectLoaderError.DocumentFileAccessOrSyntax);
 			return null;
 		}
 
