@@ -4,7 +4,9 @@ using SylaNex.Base.WorkParameters.Model;
 using SylaNex.Base.WorkParameters.Model.Materials;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
 using SylaNex.DataAccess.Model;
+using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DataAccess.Model.Treatment.Parameters;
+using SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent;
 using SylaNex.DentalObjects.Utils;
 using SylaNex.ToothWorkSelection;
 using SylaNex.ToothWorkSelection.Controllers;
@@ -51,6 +53,17 @@ public class ToothWorkSelectionTests
         public ParamValueHighlightColorResolver GetColorResolver(TextualWorkTypeParameter param, WorkDefinition wd, Practice p, ref ParamTextValue defValue) => null;
         public ParamValueHighlightColorResolver GetColorResolver(TextualToothWorkParameter param, WorkType wt, Material mat, Practice p, ref ParamTextValue defValue) => null;
         public ParamValueHighlightColorResolver GetColorResolver(TextualToothWorkParameter param, WorkDefinition wd, Practice p, ref ParamTextValue defValue) => null;
+    }
+
+    /// <summary> A tooth work in Zirconia stored with MarginType Shoulder (ShoulderWidth Wide) only. </summary>
+    private ToothWork StoredWork(string workType)
+    {
+        var crown = new ToothWork { ToothId = "11", WorkTypeString = workType, MaterialString = "Zirconia" };
+        var margin = new TextualToothWorkParameter { ParameterString = "MarginType", ValueString = "Shoulder", DependentParameterList = new List<TextualDependentToothWorkParameter>() };
+        margin.AddDependentParameter(new TextualDependentToothWorkParameter(margin, "ShoulderWidth", "Wide", DependentParameterKind.Textual));
+        crown.AddItem(margin);
+        crown.UpdateWorkParams(DAOFactory.CreateFromWorkParams(WpInfo));
+        return crown;
     }
 
     private ToothWorkPropertyEditorViewModel Editor(WorkDefinition wd, Recorder recorder, out string warnings)
@@ -146,5 +159,14 @@ public class ToothWorkSelectionTests
         var chamfer = Helper.ConvertTextualWorkTypeParameter(marginType, wd, marginType.FindValueById("Chamfer"), (id, value) => value, WpInfo);
         Assert.Equal("Chamfer", chamfer.ValueString);
         Assert.Empty(chamfer.DependentParameterList);
+    }
+
+    [Fact]
+    public void ToothWorkOfAnUnknownWorkTypeShowsItsStoredParameters()
+    {
+        var editor = ToothWorkPropertyEditorViewModel.CreateFromToothWorkWithMissingMaterialOrWorkType(StoredWork("Veneer"), MaterialConfigurationHelper.Create(WpInfo));
+
+        var margin = (ReadOnlyTextParamViewModel)editor.Params.Single();
+        Assert.Equal(("MarginType", "Shoulder", "Wide"), (margin.ParameterID, margin.Value, margin.DependentParams.Single().Value));
     }
 }

@@ -20,8 +20,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             ParameterID = param.ShortName;
             IsAdvancedParameter = param.IsAdvancedParameter();
             DependentParams = dependentParams.Select(dp => new DependentReadOnlyTextParamViewModel(dp.Item1, dp.Item2)).ToList();
-            // The flag is stored negated here; IsVisible then negates it again.
-            IsHiddenFromUser = !param.IsHiddenFromUser();
+            IsHiddenFromUser = param.IsHiddenFromUser();
         }
 
         public ReadOnlyTextParamViewModel(NumericToothWorkParameter param, IMaterialConfigurationHelper configurationHelper) 
@@ -34,7 +33,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             DependentParams = new List<DependentReadOnlyTextParamViewModel>();
             // When the application is set to scanning only, this flag is always false, whatever
             // the parameter says.
-            IsHiddenFromUser = !Config.ApplicationSettings.UseForScanningOnly && !param.IsHiddenFromUser(); //if the param is to be hidden, then there is a some reason for it (only for scanning etc.)
+            IsHiddenFromUser = !Config.ApplicationSettings.UseForScanningOnly && param.IsHiddenFromUser(); //if the param is to be hidden, then there is a some reason for it (only for scanning etc.)
         }
 
         public string Description { get; private set; }
