@@ -1,3 +1,4 @@
+using System.Reflection;
 using DentalConfig;
 using SylaNex.Base.WorkParameters.DAO;
 using SylaNex.Base.WorkParameters.Model;
@@ -53,6 +54,12 @@ public class ToothWorkSelectionTests
         public ParamValueHighlightColorResolver GetColorResolver(TextualWorkTypeParameter param, WorkDefinition wd, Practice p, ref ParamTextValue defValue) => null;
         public ParamValueHighlightColorResolver GetColorResolver(TextualToothWorkParameter param, WorkType wt, Material mat, Practice p, ref ParamTextValue defValue) => null;
         public ParamValueHighlightColorResolver GetColorResolver(TextualToothWorkParameter param, WorkDefinition wd, Practice p, ref ParamTextValue defValue) => null;
+    }
+
+    /// <summary> A controller that resolves no colours, as the stored tooth work's presenters ask it to. </summary>
+    public class NoController : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo targetMethod, object[] args) => null;
     }
 
     /// <summary> A tooth work in Zirconia stored with MarginType Shoulder (ShoulderWidth Wide) only. </summary>
@@ -168,5 +175,27 @@ public class ToothWorkSelectionTests
 
         var margin = (ReadOnlyTextParamViewModel)editor.Params.Single();
         Assert.Equal(("MarginType", "Shoulder", "Wide"), (margin.ParameterID, margin.Value, margin.DependentParams.Single().Value));
+    }
+
+    [Fact]
+    public void StoredToothWorkIsShownWithItsOwnParametersAndWarnedOfNewOnes()
+    {
+        var wd = CrownInZirconia();
+        var helper = MaterialConfigurationHelper.Create(WpInfo);
+        var presenters = InputToViewModelTransformer.CreateParameterPresentersFromToothWork(StoredWork("Crown"), wd,
+            new DelegatedFallbackParameterValueCategoryProvider(new ParameterValueCategoryProvider(new List<Material>()), v => v.Category),
+            helper, DispatchProxy.Create<IToothWorkSelectionController, NoController>(), null, new Recorder());
+        var editor = new ToothWorkPropertyEditorViewModel(presenters, new List<TextualToothWorkParameter>(), new List<NumericToothWorkParameter>(),
+            wd, false, TothWorkParamSortOrder.ParamTypeThenDB, helper, out var warnings);
+        try
+        {
+            Assert.Contains("new numeric parameters were added", warnings);
+            Assert.Equal(new[] { "MarginType", "ShoulderWidth" }, editor.Params.Select(p => p.ParameterID));
+            Assert.Equal("Wide", editor.TextualItems.Single().DependentParameterList.Single().DependentParamValueString);
+        }
+        finally
+        {
+            editor.Cleanup();
+        }
     }
 }
