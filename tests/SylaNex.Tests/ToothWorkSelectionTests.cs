@@ -198,4 +198,20 @@ public class ToothWorkSelectionTests
             editor.Cleanup();
         }
     }
+
+    [Fact]
+    public void NumericKindDependentParameterComesBackAsNumeric()
+    {
+        var wd = CrownInZirconia();
+        wd.GetTextualParams().Single(p => p.ShortName == "MarginType").Parameter.DependentParameterList.Single().Kind = DependentParameterKind.Numeric;
+        var editor = Editor(wd, new Recorder(), out _);
+        try
+        {
+            Assert.Equal(DependentParameterKind.Numeric, editor.TextualItems.Single().DependentParameterList.Single().DependentParameterKind);
+        }
+        finally
+        {
+            editor.Cleanup();
+        }
+    }
 }

@@ -54,7 +54,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
         {
             foreach (var dependent in parent.Dependants.OfType<DependentTextParamViewModel>().Where(d => d.IsActive && d.Value != null))
             {
-                param.AddDependentParameter(new TextualDependentToothWorkParameter(param, dependent.UniqueId, dependent.Value.LogicalShortName, DependentParameterKind.Textual));
+                param.AddDependentParameter(new TextualDependentToothWorkParameter(param, dependent.UniqueId, dependent.Value.LogicalShortName, dependent.ValueGroup.DependentParameter.Kind));
                 AddDependents(param, dependent);
             }
         }
