@@ -50,6 +50,17 @@ public class WebViewTests
     }
 
     [Fact]
+    public void FileIsNotCountedAmongItsOwnOthers()
+    {
+        var preps = new _3DPreviewConfiguration { ColorMappings = [new ColorMapping { FileNameRegex = "-prep$", ColorKeyword = "3DPreview.MarginLine", RequiresAnotherFileNameWithAtLeastTheSameTeethRegex = "-prep$" }] };
+        var files = new[] { "Case1-11-prep.stl" }.Select(f => new FileInfo(Path.Combine(Path.GetTempPath(), f)));
+
+        var message = (AddFilesMessage)WebViewMessageFactory.CreateLoadProjectMessage(files, new _3DPreviewConfigurationHelper(preps, ConfigBase.ColorParams));
+
+        Assert.Null(message.Files.Single().MeshProperties.Color);
+    }
+
+    [Fact]
     public void SceneCommandsCarryOnlyTheirName()
     {
         AssertCommand(Json(WebViewMessageFactory.CreateResetSceneMessage()), "resetScene");

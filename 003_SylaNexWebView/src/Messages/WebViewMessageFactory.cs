@@ -16,6 +16,7 @@ namespace SylaNex.WebView.Messages
         {
             var msg = new AddFilesMessage();
             msg.Files = new List<FileDescription>();
+            files = files.ToList();
             foreach (var file in files)
             {
                 var meshFile = new FileDescription(file.FullName);
