@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Xml.Linq;
 using DentalConfig;
 using SylaNex.Base.WorkParameters.DAO;
 using SylaNex.Base.WorkParameters.Model;
@@ -25,7 +26,7 @@ namespace SylaNex.Tests;
 /// </summary>
 public class ToothWorkSelectionTests
 {
-    private readonly WorkParamsInfo WpInfo;
+    private WorkParamsInfo WpInfo;
 
     public ToothWorkSelectionTests()
     {
@@ -208,6 +209,43 @@ public class ToothWorkSelectionTests
         try
         {
             Assert.Equal(DependentParameterKind.Numeric, editor.TextualItems.Single().DependentParameterList.Single().DependentParameterKind);
+        }
+        finally
+        {
+            editor.Cleanup();
+        }
+    }
+
+    [Fact]
+    public void WrapperValuesFollowTheirConditionsAndASelectedValueSetPassesItsValueOn()
+    {
+        var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+        var xml = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"));
+        xml.Descendants("WorkTypeParameterViewConfiguration").Single().Add(XElement.Parse(
+            @"<Parameter Name=""Preparation"" Ordinal=""5"" DisplayAs=""Default""><Values>
+                <Value Name=""Chamfer""><VisibleWhen Parameter=""MinThickness""><PossibleValues><Value>0.8</Value></PossibleValues></VisibleWhen></Value>
+                <ValueSet Name=""ByThickness"">
+                  <Value Name=""Shoulder""><ActiveWhen Parameter=""MinThickness"" ValueString=""0.5"" /></Value>
+                  <Value Name=""Chamfer""><ActiveWhen Parameter=""MinThickness"" ValueString=""0.3"" /></Value>
+                </ValueSet></Values><WrappedParameterShortName>MarginType</WrappedParameterShortName></Parameter>"));
+        xml.Save(file);
+        WpInfo = WorkParamsInfoHelper.FromFile(file, false, false);
+        var editor = Editor(CrownInZirconia(), new Recorder(), out _);
+        try
+        {
+            var wrapper = editor.Params.OfType<WrapperTextParamViewModel>().Single();
+            var (chamfer, byThickness) = (wrapper.Values[0], (ValueSetViewModel)wrapper.Values[1]);
+            var minThickness = editor.Params.OfType<EnumParamViewModel>().Single();
+            Assert.False(chamfer.IsVisible);
+            Assert.Equal("Shoulder", byThickness.DisplayShortName);
+
+            wrapper.Value = byThickness;
+            minThickness.SelectedOption = minThickness.ValueOptions.Single(o => o.Value == 0.3);
+            Assert.Equal("Chamfer", editor.TextualItems.Single().ValueString);
+
+            minThickness.SelectedOption = minThickness.ValueOptions.Single(o => o.Value == 0.8);
+            Assert.True(chamfer.IsVisible);
+            Assert.False(byThickness.IsVisible);
         }
         finally
         {
