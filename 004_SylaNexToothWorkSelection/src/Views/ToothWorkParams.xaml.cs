@@ -539,6 +539,10 @@ namespace SylaNex.ToothWorkSelection.Views
         parentWindow.StateChanged += w_StateChanged;
         w_StateChanged(parentWindow, null);
       }
+      if (parentWindow != null)
+      {
+        parentWindow.Closing += Window_Closing;
+      }
 
       // Sorting, grouping and filtering are set up before any item is selected below, so selected
       // work types are looked up in the final view.
@@ -884,6 +888,7 @@ namespace SylaNex.ToothWorkSelection.Views
         // Existing groups are cleared first so that repeated calls do not stack group
         // descriptions.
         lccv.GroupDescriptions.Clear();
+        this.lbWorkType.GroupStyle.Clear();
       
         string filename = Config.ApplicationSettings.WorkTypeGroupDefFileFullName;
         if (System.IO.File.Exists(filename))
@@ -895,6 +900,7 @@ namespace SylaNex.ToothWorkSelection.Views
           // group. A missing or unreadable file leaves the list ungrouped.
           var groupDescr = new PropertyGroupDescription("ShortName", groupDef);
           lccv.GroupDescriptions.Add(groupDescr);
+          this.lbWorkType.GroupStyle.Add(WorkTypeGroupStyle);
         }
       }
     }
@@ -1847,6 +1853,11 @@ namespace SylaNex.ToothWorkSelection.Views
         {
           // Unsubscribing keeps the parent window from holding this view after it closes.
           parentWindow.StateChanged -= w_StateChanged;
+        }
+        if (parentWindow != null)
+        {
+          // Closing is reported once, below, and not again by the window's own Closing.
+          parentWindow.Closing -= Window_Closing;
         }
 
         this.RequestClosing(this);
