@@ -1,10 +1,14 @@
+using System.Reflection;
+using System.Xml.Linq;
 using DentalConfig;
 using SylaNex.Base.WorkParameters.DAO;
 using SylaNex.Base.WorkParameters.Model;
 using SylaNex.Base.WorkParameters.Model.Materials;
 using SylaNex.Base.WorkParameters.Model.Treatment.Parameters;
 using SylaNex.DataAccess.Model;
+using SylaNex.DataAccess.Model.Treatment;
 using SylaNex.DataAccess.Model.Treatment.Parameters;
+using SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent;
 using SylaNex.DentalObjects.Utils;
 using SylaNex.ToothWorkSelection;
 using SylaNex.ToothWorkSelection.Controllers;
@@ -22,7 +26,7 @@ namespace SylaNex.Tests;
 /// </summary>
 public class ToothWorkSelectionTests
 {
-    private readonly WorkParamsInfo WpInfo;
+    private WorkParamsInfo WpInfo;
 
     public ToothWorkSelectionTests()
     {
@@ -51,6 +55,23 @@ public class ToothWorkSelectionTests
         public ParamValueHighlightColorResolver GetColorResolver(TextualWorkTypeParameter param, WorkDefinition wd, Practice p, ref ParamTextValue defValue) => null;
         public ParamValueHighlightColorResolver GetColorResolver(TextualToothWorkParameter param, WorkType wt, Material mat, Practice p, ref ParamTextValue defValue) => null;
         public ParamValueHighlightColorResolver GetColorResolver(TextualToothWorkParameter param, WorkDefinition wd, Practice p, ref ParamTextValue defValue) => null;
+    }
+
+    /// <summary> A controller that resolves no colours, as the stored tooth work's presenters ask it to. </summary>
+    public class NoController : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo targetMethod, object[] args) => null;
+    }
+
+    /// <summary> A tooth work in Zirconia stored with MarginType Shoulder (ShoulderWidth Wide) only. </summary>
+    private ToothWork StoredWork(string workType)
+    {
+        var crown = new ToothWork { ToothId = "11", WorkTypeString = workType, MaterialString = "Zirconia" };
+        var margin = new TextualToothWorkParameter { ParameterString = "MarginType", ValueString = "Shoulder", DependentParameterList = new List<TextualDependentToothWorkParameter>() };
+        margin.AddDependentParameter(new TextualDependentToothWorkParameter(margin, "ShoulderWidth", "Wide", DependentParameterKind.Textual));
+        crown.AddItem(margin);
+        crown.UpdateWorkParams(DAOFactory.CreateFromWorkParams(WpInfo));
+        return crown;
     }
 
     private ToothWorkPropertyEditorViewModel Editor(WorkDefinition wd, Recorder recorder, out string warnings)
@@ -146,5 +167,89 @@ public class ToothWorkSelectionTests
         var chamfer = Helper.ConvertTextualWorkTypeParameter(marginType, wd, marginType.FindValueById("Chamfer"), (id, value) => value, WpInfo);
         Assert.Equal("Chamfer", chamfer.ValueString);
         Assert.Empty(chamfer.DependentParameterList);
+    }
+
+    [Fact]
+    public void ToothWorkOfAnUnknownWorkTypeShowsItsStoredParameters()
+    {
+        var editor = ToothWorkPropertyEditorViewModel.CreateFromToothWorkWithMissingMaterialOrWorkType(StoredWork("Veneer"), MaterialConfigurationHelper.Create(WpInfo));
+
+        var margin = (ReadOnlyTextParamViewModel)editor.Params.Single();
+        Assert.Equal(("MarginType", "Shoulder", "Wide"), (margin.ParameterID, margin.Value, margin.DependentParams.Single().Value));
+    }
+
+    [Fact]
+    public void StoredToothWorkIsShownWithItsOwnParametersAndWarnedOfNewOnes()
+    {
+        var wd = CrownInZirconia();
+        var helper = MaterialConfigurationHelper.Create(WpInfo);
+        var presenters = InputToViewModelTransformer.CreateParameterPresentersFromToothWork(StoredWork("Crown"), wd,
+            new DelegatedFallbackParameterValueCategoryProvider(new ParameterValueCategoryProvider(new List<Material>()), v => v.Category),
+            helper, DispatchProxy.Create<IToothWorkSelectionController, NoController>(), null, new Recorder());
+        var editor = new ToothWorkPropertyEditorViewModel(presenters, new List<TextualToothWorkParameter>(), new List<NumericToothWorkParameter>(),
+            wd, false, TothWorkParamSortOrder.ParamTypeThenDB, helper, out var warnings);
+        try
+        {
+            Assert.Contains("new numeric parameters were added", warnings);
+            Assert.Equal(new[] { "MarginType", "ShoulderWidth" }, editor.Params.Select(p => p.ParameterID));
+            Assert.Equal("Wide", editor.TextualItems.Single().DependentParameterList.Single().DependentParamValueString);
+        }
+        finally
+        {
+            editor.Cleanup();
+        }
+    }
+
+    [Fact]
+    public void NumericKindDependentParameterComesBackAsNumeric()
+    {
+        var wd = CrownInZirconia();
+        wd.GetTextualParams().Single(p => p.ShortName == "MarginType").Parameter.DependentParameterList.Single().Kind = DependentParameterKind.Numeric;
+        var editor = Editor(wd, new Recorder(), out _);
+        try
+        {
+            Assert.Equal(DependentParameterKind.Numeric, editor.TextualItems.Single().DependentParameterList.Single().DependentParameterKind);
+        }
+        finally
+        {
+            editor.Cleanup();
+        }
+    }
+
+    [Fact]
+    public void WrapperValuesFollowTheirConditionsAndASelectedValueSetPassesItsValueOn()
+    {
+        var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+        var xml = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"));
+        xml.Descendants("WorkTypeParameterViewConfiguration").Single().Add(XElement.Parse(
+            @"<Parameter Name=""Preparation"" Ordinal=""5"" DisplayAs=""Default""><Values>
+                <Value Name=""Chamfer""><VisibleWhen Parameter=""MinThickness""><PossibleValues><Value>0.8</Value></PossibleValues></VisibleWhen></Value>
+                <ValueSet Name=""ByThickness"">
+                  <Value Name=""Shoulder""><ActiveWhen Parameter=""MinThickness"" ValueString=""0.5"" /></Value>
+                  <Value Name=""Chamfer""><ActiveWhen Parameter=""MinThickness"" ValueString=""0.3"" /></Value>
+                </ValueSet></Values><WrappedParameterShortName>MarginType</WrappedParameterShortName></Parameter>"));
+        xml.Save(file);
+        WpInfo = WorkParamsInfoHelper.FromFile(file, false, false);
+        var editor = Editor(CrownInZirconia(), new Recorder(), out _);
+        try
+        {
+            var wrapper = editor.Params.OfType<WrapperTextParamViewModel>().Single();
+            var (chamfer, byThickness) = (wrapper.Values[0], (ValueSetViewModel)wrapper.Values[1]);
+            var minThickness = editor.Params.OfType<EnumParamViewModel>().Single();
+            Assert.False(chamfer.IsVisible);
+            Assert.Equal("Shoulder", byThickness.DisplayShortName);
+
+            wrapper.Value = byThickness;
+            minThickness.SelectedOption = minThickness.ValueOptions.Single(o => o.Value == 0.3);
+            Assert.Equal("Chamfer", editor.TextualItems.Single().ValueString);
+
+            minThickness.SelectedOption = minThickness.ValueOptions.Single(o => o.Value == 0.8);
+            Assert.True(chamfer.IsVisible);
+            Assert.False(byThickness.IsVisible);
+        }
+        finally
+        {
+            editor.Cleanup();
+        }
     }
 }
