@@ -27,11 +27,11 @@ namespace SylaNex.Import.iTero
             _iTeroDir = Path.GetDirectoryName(iTeroProjectFileName);
         }
 
-        /// <summary>Folder of the RX file (the extract folder once an archive is unpacked).</summary>
+        /// <summary>Folder of the RX file (inside the extract once an archive is unpacked).</summary>
         protected string _iTeroDir;
 
-        /// <summary>Set when the case was unpacked into a temporary folder.</summary>
-        protected bool _removeProjectOnCleanup;
+        /// <summary>The temporary folder the case was unpacked into; null when it was not unpacked.</summary>
+        protected string _extractDir;
 
         protected WorkParamsInfo _wpInfo2Use;
 
@@ -50,9 +50,9 @@ namespace SylaNex.Import.iTero
         /// </summary>
         public void Cleanup(bool keepTempFolder)
         {
-            if (_removeProjectOnCleanup && !keepTempFolder && Directory.Exists(_iTeroDir))
+            if (!keepTempFolder && Directory.Exists(_extractDir))
             {
-                Directory.Delete(_iTeroDir, true);
+                Directory.Delete(_extractDir, true);
             }
         }
     }

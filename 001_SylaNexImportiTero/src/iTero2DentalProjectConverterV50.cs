@@ -573,7 +573,7 @@ namespace SylaNex.Import.iTero
                 }
                 // Set whenever the archive opened, including the encrypted case, so cleanup
                 // removes the temp folder.
-                _removeProjectOnCleanup = true;
+                _extractDir = tmpProjectPath;
             }
             catch (Exception readException)
             {

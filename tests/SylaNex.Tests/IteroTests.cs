@@ -81,6 +81,26 @@ public class IteroTests
         Assert.Equal(new[] { Path.Combine(caseDir, "C1_itero_export_2_v50.xml") }, arrived);
     }
 
+    [Fact]
+    public void AnArchiveWithoutAnRxFileLeavesTheWatchDirInPlaceAndItsExtractIsGone()
+    {
+        ScanImport01Plugin.Initialize();
+        string watchDir = NewFolder();
+        File.WriteAllText(Path.Combine(watchDir, "other.txt"), "kept");
+        string name = "C" + Guid.NewGuid().ToString("N");
+        string zip = Path.Combine(watchDir, name + ".zip");
+        // the folder, not the file, is named like an RX file
+        using (var archive = System.IO.Compression.ZipFile.Open(zip, System.IO.Compression.ZipArchiveMode.Create))
+            archive.CreateEntry("C1_itero_export_2/scan_v50.xml");
+
+        new ScanImport01ImportService(null, null).Import(zip);
+
+        Assert.True(File.Exists(Path.Combine(watchDir, "other.txt")));
+        Assert.True(File.Exists(zip));
+        string extract = Path.Combine(Path.GetTempPath(), $"welnodor\\sylanex\\scanimport01\\{name}-");
+        Assert.DoesNotContain(Directory.GetDirectories(Path.GetDirectoryName(extract)), d => d.StartsWith(extract));
+    }
+
     private const string Definitions = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <WorkParameterDB>
   <WorkTypes>
