@@ -717,9 +717,9 @@ namespace SylaNex.Import.iTero
         /// <summary>
         /// Extracts the archive into a fresh temp subfolder named with a timestamp down to 1/10000
         /// s, so repeated imports of the same file do not collide. It returns the first file that
-        /// matches the watch filter.
+        /// matches the watch filter; extractPath is that subfolder.
         /// </summary>
-        public static string UnzipIteroProject(string fileName)
+        public static string UnzipIteroProject(string fileName, out string extractPath)
         {
             //deploy zip file to temp directory
             string tempPath = null;
@@ -733,7 +733,7 @@ namespace SylaNex.Import.iTero
             }
             var subdir = DateTime.Now.ToString("yyyyMMddHHmmssffff", CultureInfo.InvariantCulture);
             var baseFileName = Path.GetFileNameWithoutExtension(fileName);
-            var extractPath = Path.Combine(tempPath, string.Format("welnodor\\sylanex\\scanimport01\\{0}-{1}\\", baseFileName, subdir));
+            extractPath = Path.Combine(tempPath, string.Format("welnodor\\sylanex\\scanimport01\\{0}-{1}\\", baseFileName, subdir));
 
             try
             {

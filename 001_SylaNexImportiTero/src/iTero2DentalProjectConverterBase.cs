@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using SylaNex.DataAccess.Model;
 using SylaNex.DentalObjects;
 
@@ -68,6 +69,20 @@ namespace SylaNex.Import.iTero
             iTeroConverterSettings converterSettings)
             : base(iTeroProjectFileName, mappingDBName, queueForPracticeDelegate, queueForPracticeCreationDelegate, converterSettings)
         {
+        }
+
+        /// <summary>
+        /// An archive (direct mode) is unpacked first; the case is then converted from its RX file.
+        /// </summary>
+        public override DataAccess.Model.Treatment.Treatment Convert(LabModel labModel, Laboratory lab2Assign, ref ImportStatus importStatus, ref string warnings, bool silentImport = false)
+        {
+            string extension = Path.GetExtension(_iTeroProjectFileName);
+            if (Config.ApplicationSettings.ScanImport01DirectModeExtensions?.Any(ext => string.Equals(extension, ext, StringComparison.InvariantCultureIgnoreCase)) ?? false)
+            {
+                _iTeroProjectFileName = UnzipIteroProject(_iTeroProjectFileName, out _extractDir);
+                _iTeroDir = Path.GetDirectoryName(_iTeroProjectFileName);
+            }
+            return base.Convert(labModel, lab2Assign, ref importStatus, ref warnings, silentImport);
         }
     }
 }
