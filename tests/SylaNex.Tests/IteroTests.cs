@@ -158,8 +158,11 @@ public class IteroTests
         string mapping = Path.Combine(dir, "ScanImport01.config");
         File.WriteAllText(mapping, Mapping);
         string caseDir = Directory.CreateDirectory(Path.Combine(dir, "C1")).FullName;
-        string rx = WriteCase(caseDir, singleMaterial);
+        return Convert(WriteCase(caseDir, singleMaterial), mapping, definitions);
+    }
 
+    private static (SylaNex.DataAccess.Model.Treatment.Treatment, iTero2DentalProjectConverterBase, string) Convert(string rx, string mapping, string definitions)
+    {
         var converter = iTero2DentalProjectConverterHelper.GetConverter(rx, mapping, null, null, new iTeroConverterSettings());
         converter.SkipPracticeAddingAndLookup = true;
         converter.DoNotUseDatabase = true;
@@ -188,6 +191,37 @@ public class IteroTests
         Assert.Empty(missed);
         Assert.True(File.Exists(Path.Combine(target, "C1-upperjaw.stl")));
         Assert.True(File.Exists(Path.Combine(target, "C1_itero_export_2_v50.xml")));
+    }
+
+    [Fact]
+    public void ATwoJawCaseStoresItsAntagonistsAndHealthyTeethWithWorkTypesTheShippedDefinitionsHold()
+    {
+        ScanImport01Plugin.Initialize();
+        string config = Path.Combine(AppContext.BaseDirectory, "config");
+        string rx = Path.Combine(NewFolder(), "C2_itero_export_2_v50.xml");
+        File.WriteAllText(rx, @"<iTeroProject ExportFormatVersion=""50"">
+  <TreatmentData>
+    <CaseId>C2</CaseId><Doctor>Dr Who</Doctor><Procedure>4</Procedure><ProcedureType>1</ProcedureType>
+    <ScanRange><UpperRange FromAdaId=""1"" ToAdaId=""16"" /><LowerRange FromAdaId=""17"" ToAdaId=""32"" /></ScanRange>
+    <Teeth><Tooth AdaId=""3"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" /><Tooth AdaId=""4"" RestorationType=""1"" /></Teeth>
+  </TreatmentData>
+  <WorkParams>
+    <RestorationTypes><Type Id=""1"" Name=""Regular"" /><Type Id=""2"" Name=""Crown"" /></RestorationTypes>
+    <Materials><Type Id=""2"" Name=""Metal"" /></Materials>
+    <Specification><Type Id=""1"" Name=""Full Contour"" /></Specification>
+    <Procedure><Type Id=""4"" Name=""Fixed Restorative"" /></Procedure>
+  </WorkParams>
+  <Files><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Upper"" FileName=""upper.stl"" /><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Lower"" FileName=""lower.stl"" /></Files>
+</iTeroProject>");
+        string definitions = Path.Combine(config, "WorkParamsDB.xml");
+
+        var (treatment, _, _) = Convert(rx, Path.Combine(config, "ScanImport01.config"), definitions);
+
+        var workTypes = SylaNex.Base.WorkParameters.DAO.DAOFactory.CreateFromWorkParams(SylaNex.DentalObjects.Utils.WorkParamsInfoHelper.FromFile(definitions, false, false)).WorkTypeDAO;
+        Assert.Equal(32, treatment.ToothList.Count);
+        Assert.All(treatment.ToothList, tw => Assert.NotNull(workTypes.GetItem(tw.WorkTypeString)?.GetWorkDefinition(tw.MaterialString)));
+        Assert.Equal(new[] { "15:HealthyTooth", "16:Crown", "46:Antagonist" },
+            treatment.ToothList.Where(tw => tw.ToothId is "15" or "16" or "46").Select(tw => tw.ToothId + ":" + tw.WorkTypeString).OrderBy(s => s));
     }
 
     [Fact]

@@ -102,7 +102,7 @@ public class WorkParamsTests : IDisposable
         var reread = Open(file).WorkTypeDAO.GetItem("Inlay");
         Assert.True(reread.ConnectorPossible);
         Assert.Equal(new[] { "Wax", "Zirconia" }, reread.UsedMaterials.Select(wd => wd.Material.ShortName));
-        Assert.Equal(4, Open(file).WorkTypeDAO.GetItems().Count);
+        Assert.Equal(6, Open(file).WorkTypeDAO.GetItems().Count);
     }
 
     [Fact]
