@@ -25,15 +25,15 @@ namespace SylaNex.Import.iTero
         private readonly LabModel _labModel;
         private readonly Laboratory _laboratory;
         private ProjectWatcherBase _watcher;
+        private readonly AImportNotificationController _notifications;
 
-        public ScanImport01ImportService(LabModel labModel, Laboratory laboratory)
+        /// <param name="notifications">Shows each import with its conflicts (the WPF program's); null keeps the log lines only.</param>
+        public ScanImport01ImportService(LabModel labModel, Laboratory laboratory, AImportNotificationController notifications = null)
         {
             _labModel = labModel;
             _laboratory = laboratory;
+            _notifications = notifications;
         }
-
-        /// <summary>The imports done so far, with their conflicts.</summary>
-        public List<ImportInfo> Projects { get; } = new List<ImportInfo>();
 
         /// <summary>
         /// Subscribes to the watcher of the configured watch dir and import mode; false when the
@@ -66,7 +66,7 @@ namespace SylaNex.Import.iTero
         }
 
         /// <summary>
-        /// Converts and stores one case; the result (or the conflict) is added to Projects.
+        /// Converts and stores one case; the result (or the conflict) is handed to the notification controller.
         /// </summary>
         public ImportInfo Import(string projectFile)
         {
@@ -121,7 +121,7 @@ namespace SylaNex.Import.iTero
                     if (cleanup)
                         converter?.Cleanup(settings.ScanImport01KeepTempFolderWhenExtractedFromArchive);
                 }
-                Projects.Add(info);
+                _notifications?.Projects.Add(info);
                 return info;
             }
         }
