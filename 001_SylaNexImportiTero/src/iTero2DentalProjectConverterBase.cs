@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using SylaNex.DataAccess.Model;
 using SylaNex.DentalObjects;
 
@@ -27,11 +28,11 @@ namespace SylaNex.Import.iTero
             _iTeroDir = Path.GetDirectoryName(iTeroProjectFileName);
         }
 
-        /// <summary>Folder of the RX file (the extract folder once an archive is unpacked).</summary>
+        /// <summary>Folder of the RX file (inside the extract once an archive is unpacked).</summary>
         protected string _iTeroDir;
 
-        /// <summary>Set when the case was unpacked into a temporary folder.</summary>
-        protected bool _removeProjectOnCleanup;
+        /// <summary>The temporary folder the case was unpacked into; null when it was not unpacked.</summary>
+        protected string _extractDir;
 
         protected WorkParamsInfo _wpInfo2Use;
 
@@ -50,9 +51,9 @@ namespace SylaNex.Import.iTero
         /// </summary>
         public void Cleanup(bool keepTempFolder)
         {
-            if (_removeProjectOnCleanup && !keepTempFolder && Directory.Exists(_iTeroDir))
+            if (!keepTempFolder && Directory.Exists(_extractDir))
             {
-                Directory.Delete(_iTeroDir, true);
+                Directory.Delete(_extractDir, true);
             }
         }
     }
@@ -68,6 +69,20 @@ namespace SylaNex.Import.iTero
             iTeroConverterSettings converterSettings)
             : base(iTeroProjectFileName, mappingDBName, queueForPracticeDelegate, queueForPracticeCreationDelegate, converterSettings)
         {
+        }
+
+        /// <summary>
+        /// An archive (direct mode) is unpacked first; the case is then converted from its RX file.
+        /// </summary>
+        public override DataAccess.Model.Treatment.Treatment Convert(LabModel labModel, Laboratory lab2Assign, ref ImportStatus importStatus, ref string warnings, bool silentImport = false)
+        {
+            string extension = Path.GetExtension(_iTeroProjectFileName);
+            if (Config.ApplicationSettings.ScanImport01DirectModeExtensions?.Any(ext => string.Equals(extension, ext, StringComparison.InvariantCultureIgnoreCase)) ?? false)
+            {
+                _iTeroProjectFileName = UnzipIteroProject(_iTeroProjectFileName, out _extractDir);
+                _iTeroDir = Path.GetDirectoryName(_iTeroProjectFileName);
+            }
+            return base.Convert(labModel, lab2Assign, ref importStatus, ref warnings, silentImport);
         }
     }
 }
