@@ -225,6 +225,40 @@ public class IteroTests
     }
 
     [Fact]
+    public void ATwoJawCaseWithoutAScanRangeGetsAnAntagonistOnEachOpposingTooth()
+    {
+        ScanImport01Plugin.Initialize();
+        string config = Path.Combine(AppContext.BaseDirectory, "config");
+        string rx = Path.Combine(NewFolder(), "C3_itero_export_2_v50.xml");
+        File.WriteAllText(rx, @"<iTeroProject ExportFormatVersion=""50"">
+  <TreatmentData>
+    <CaseId>C3</CaseId><Doctor>Dr Who</Doctor><Procedure>4</Procedure><ProcedureType>1</ProcedureType>
+    <Teeth>
+      <Tooth AdaId=""5"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" />
+      <Tooth AdaId=""12"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""1"" BridgeID=""1"" />
+      <Tooth AdaId=""13"" RestorationType=""21"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""4"" BridgeID=""1"" />
+      <Tooth AdaId=""14"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""1"" BridgeID=""1"" />
+    </Teeth>
+    <Bridges><Bridge Id=""1"" Type=""1"" FromAdaId=""12"" ToAdaId=""14"" /></Bridges>
+  </TreatmentData>
+  <WorkParams>
+    <RestorationTypes><Type Id=""2"" Name=""Crown"" /><Type Id=""21"" Name=""Missing"" /></RestorationTypes>
+    <ToothInBridgeTypes><Type Id=""1"" Name=""Abutment"" /><Type Id=""4"" Name=""Pontic"" /></ToothInBridgeTypes>
+    <Materials><Type Id=""2"" Name=""Metal"" /></Materials>
+    <Specification><Type Id=""1"" Name=""Full Contour"" /></Specification>
+    <Procedure><Type Id=""4"" Name=""Fixed Restorative"" /></Procedure>
+  </WorkParams>
+  <Files><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Upper"" FileName=""upper.stl"" /><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Lower"" FileName=""lower.stl"" /></Files>
+</iTeroProject>");
+
+        var (treatment, _, _) = Convert(rx, Path.Combine(config, "ScanImport01.config"), Path.Combine(config, "WorkParamsDB.xml"));
+
+        Assert.Equal(new[] { "14:Crown:CoCr", "24:Crown:CoCr", "25:AnatomicPontic:CoCr", "26:Crown:CoCr",
+                "34:Antagonist:Healthy", "35:Antagonist:Healthy", "36:Antagonist:Healthy", "44:Antagonist:Healthy" },
+            treatment.ToothList.Select(tw => tw.ToothId + ":" + tw.WorkTypeString + ":" + tw.MaterialString).OrderBy(s => s));
+    }
+
+    [Fact]
     public void AToothWhoseMaterialIsNotMappedGetsTheMappingsDefaultMaterialWithAWarning()
     {
         var (treatment, _, warnings) = Convert(7);

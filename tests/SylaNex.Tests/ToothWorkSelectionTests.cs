@@ -23,7 +23,9 @@ namespace SylaNex.Tests;
 /// The tooth-work editor's view models on the shipped definitions (config/WorkParamsDB.xml and
 /// config/worktypeParamViewConfig.xml): Crown in Zirconia, whose MarginType defaults to Shoulder,
 /// under which ShoulderWidth (Narrow, Wide) depends.
+/// Not run beside the iTero tests: the converter's presenters send their values on the same Messenger.Default.
 /// </summary>
+[Collection("ScanImport01")]
 public class ToothWorkSelectionTests
 {
     private WorkParamsInfo WpInfo;
