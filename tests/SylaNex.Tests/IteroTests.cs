@@ -121,15 +121,16 @@ public class IteroTests
   <AntagonistSettings id=""ScanMode""><Antagonist type=""SingleJaw"">Standard</Antagonist><Antagonist type=""BothJaws"">Bite</Antagonist></AntagonistSettings>
 </ImportMappings>";
 
-    /// <summary>A case with a crown on 16 and a bridge 24-26 (pontic 25); material of 16 is given as singleMaterial.</summary>
-    private static string WriteCase(string dir, int singleMaterial)
+    /// <summary>A case with a crown on 16 (or the tooth of crownAdaId) and a bridge 24-26 (pontic 25); material of the crown is
+    /// given as singleMaterial; the lower jaw is scanned too with bothJaws.</summary>
+    private static string WriteCase(string dir, int singleMaterial, int crownAdaId = 3, bool bothJaws = false)
     {
         string rx = Path.Combine(dir, "C1_itero_export_2_v50.xml");
         File.WriteAllText(rx, $@"<iTeroProject ExportFormatVersion=""50"">
   <TreatmentData>
     <CaseId>C1</CaseId><Patient>Jane Doe</Patient><Doctor>Dr Who</Doctor><Notes>rush</Notes><Procedure>4</Procedure><ProcedureType>1</ProcedureType>
     <Teeth>
-      <Tooth AdaId=""3"" RestorationType=""2"" ToothMaterial=""{singleMaterial}"" Specification=""1"" />
+      <Tooth AdaId=""{crownAdaId}"" RestorationType=""2"" ToothMaterial=""{singleMaterial}"" Specification=""1"" />
       <Tooth AdaId=""12"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""1"" BridgeID=""1"" />
       <Tooth AdaId=""13"" RestorationType=""21"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""4"" BridgeID=""1"" />
       <Tooth AdaId=""14"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""1"" BridgeID=""1"" />
@@ -143,7 +144,7 @@ public class IteroTests
     <Specification><Type Id=""1"" Name=""Full Contour"" /></Specification>
     <Procedure><Type Id=""4"" Name=""Fixed Restorative"" /></Procedure>
   </WorkParams>
-  <Files><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Upper"" FileName=""upper.stl"" /></Files>
+  <Files><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Upper"" FileName=""upper.stl"" />{(bothJaws ? @"<Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Lower"" FileName=""lower.stl"" />" : "")}</Files>
 </iTeroProject>");
         File.WriteAllText(Path.Combine(dir, "upper.stl"), "solid upper\nendsolid upper\n");
         return rx;
@@ -229,27 +230,7 @@ public class IteroTests
     {
         ScanImport01Plugin.Initialize();
         string config = Path.Combine(AppContext.BaseDirectory, "config");
-        string rx = Path.Combine(NewFolder(), "C3_itero_export_2_v50.xml");
-        File.WriteAllText(rx, @"<iTeroProject ExportFormatVersion=""50"">
-  <TreatmentData>
-    <CaseId>C3</CaseId><Doctor>Dr Who</Doctor><Procedure>4</Procedure><ProcedureType>1</ProcedureType>
-    <Teeth>
-      <Tooth AdaId=""5"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" />
-      <Tooth AdaId=""12"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""1"" BridgeID=""1"" />
-      <Tooth AdaId=""13"" RestorationType=""21"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""4"" BridgeID=""1"" />
-      <Tooth AdaId=""14"" RestorationType=""2"" ToothMaterial=""2"" Specification=""1"" TypeInBridge=""1"" BridgeID=""1"" />
-    </Teeth>
-    <Bridges><Bridge Id=""1"" Type=""1"" FromAdaId=""12"" ToAdaId=""14"" /></Bridges>
-  </TreatmentData>
-  <WorkParams>
-    <RestorationTypes><Type Id=""2"" Name=""Crown"" /><Type Id=""21"" Name=""Missing"" /></RestorationTypes>
-    <ToothInBridgeTypes><Type Id=""1"" Name=""Abutment"" /><Type Id=""4"" Name=""Pontic"" /></ToothInBridgeTypes>
-    <Materials><Type Id=""2"" Name=""Metal"" /></Materials>
-    <Specification><Type Id=""1"" Name=""Full Contour"" /></Specification>
-    <Procedure><Type Id=""4"" Name=""Fixed Restorative"" /></Procedure>
-  </WorkParams>
-  <Files><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Upper"" FileName=""upper.stl"" /><Object ObjectType=""Surface"" SubType=""Jaw"" JawId=""Lower"" FileName=""lower.stl"" /></Files>
-</iTeroProject>");
+        string rx = WriteCase(NewFolder(), 2, crownAdaId: 5, bothJaws: true);
 
         var (treatment, _, _) = Convert(rx, Path.Combine(config, "ScanImport01.config"), Path.Combine(config, "WorkParamsDB.xml"));
 
