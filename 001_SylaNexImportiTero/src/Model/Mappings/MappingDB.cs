@@ -462,9 +462,8 @@ namespace SylaNex.Import.iTero.Model.Mappings
     /// <returns></returns>
     public ImplantMapping GetImplantMapping(int implantId)
     {
-      // Unlike the other lookups there is no null check, so a config without ImplantMappings
-      // throws.
-      return this.ImplantMappings.FirstOrDefault(e => e.Id == implantId);
+      // Like the other lookups, a config without ImplantMappings yields null.
+      return this.ImplantMappings?.FirstOrDefault(e => e.Id == implantId);
     }
 
     /// <summary>
@@ -509,8 +508,9 @@ namespace SylaNex.Import.iTero.Model.Mappings
       if (this.BridgeConfigurations == null)
         return fallback;
 
-      // Unlike TreatAsPillarInBridge, this does not fall back to the type-0 configuration.
-      var pos = this.BridgeConfigurations.FirstOrDefault(bc => bc.BridgeType == t.Bridge.Type);
+      // Like TreatAsPillarInBridge, this falls back to the type-0 configuration.
+      var pos = this.BridgeConfigurations.FirstOrDefault(bc => bc.BridgeType == t.Bridge.Type)
+        ?? this.BridgeConfigurations.FirstOrDefault(bc => bc.IsFallback);
       if (pos == null || pos.PillarRestorationConfig == null)
         return fallback; // don't know
 
