@@ -328,8 +328,8 @@ namespace SylaNex.Import.iTero.Model.Preferences
           if (System.IO.File.Exists(entryFile))
           {
             var opLoad = XmlHelper.DeserializeFromXml<MaterialPreferenceCache>(entryFile);
-            // When the file fails to load, entry stays null and null is returned (after the filter
-            // update step below).
+            // When the file fails to load, entry stays null and null is returned (the filter
+            // update step below is skipped).
             if (opLoad.Success == true)
             {
               entry = opLoad.Result;
@@ -342,8 +342,8 @@ namespace SylaNex.Import.iTero.Model.Preferences
             _dict.Add(id, entry);
           }
 
-          // Runs on every cache miss, including when entry is null from a failed load.
-          if (Config.ApplicationSettings.ScanImport01ForceUseDefaultMaterialFilter)
+          // Runs on every cache miss, except when entry is null from a failed load.
+          if (entry != null && Config.ApplicationSettings.ScanImport01ForceUseDefaultMaterialFilter)
             MaterialPreferenceCacheManager.UpdateMatererialPreference(wpInfo, entry, baseDir);
         }
         return entry;
