@@ -52,8 +52,8 @@ namespace SylaNex.Import.iTero.Model.Utils
 				int bridgeId = tooth.BridgeID;
 				BridgeConstruction bc = null;
 				// The first tooth of a bridge creates the bridge with that tooth's materials and
-				// flag. Later teeth only join it, so their materials and flag are not applied to
-				// the bridge.
+				// flag. Later teeth join it; their flag is not applied to the bridge, and their
+				// materials are added when their own material group is left empty.
 				if(!bridges.ContainsKey(bridgeId))
 				{
 					bc = new BridgeConstruction();
@@ -70,7 +70,7 @@ namespace SylaNex.Import.iTero.Model.Utils
                 if(!cg.AtomicItemList.Any())
 				{
 					groups.Remove(m);
-					bc.AvailableMaterials.Union(materials);
+					bc.AvailableMaterials = bc.AvailableMaterials.Union(materials).ToList();
 				}
 			}
 			else // Tooth NOT in bridge
