@@ -313,7 +313,7 @@ namespace SylaNex.Import.iTero
                                                                                         .Select(a => a.ValueList)
                                                                                         .FirstOrDefault();
 
-                        if (dependentMaterials != null && dependentMaterials.Count > 0)
+                        if (material != null && dependentMaterials != null && dependentMaterials.Count > 0)
                         {
                             //map abutment material to SylaNex classes
                             List<string> materialClassesThatShouldBePreselected = mappingDB.GetMaterialClassListForiTeroMaterial(material.Id)
