@@ -52,10 +52,10 @@ public class JobCustomInfoFieldDAO : GenericXMLDAO<JobCustomInfoField, string>, 
         if (DataBase.WorkParameterDB.JobCustomInfoFields==null || DataBase.WorkParameterDB.JobCustomInfoFields.JobCustomInfoField == null)
             return;
 
-        // Removing from the list while enumerating its Where filter changes the list during
-        // iteration; a match modifies the enumerated collection.
+        // Matches are copied to a separate list first, so removing them from the store list
+        // does not change the collection being enumerated.
         foreach (JobCustomInfoFieldXML field in DataBase.WorkParameterDB.JobCustomInfoFields.JobCustomInfoField
-            .Where(field => field.ShortName.Equals(item.ShortName)))
+            .Where(field => field.ShortName.Equals(item.ShortName)).ToList())
         {
             DataBase.WorkParameterDB.JobCustomInfoFields.JobCustomInfoField.Remove(field);
         }
