@@ -55,10 +55,10 @@ public class MaterialDAOXML : GenericXMLDAO<Material, string>, IMaterialDAO
 
     public override void DeleteItem(Material item)
     {
-        // Removing inside the enumeration of the same list's Where filter modifies the enumerated
-        // collection when a match is found.
+        // Matches are copied into a separate list first, so removing them does not modify the
+        // enumerated collection.
         foreach (MaterialXML mat in DataBase.WorkParameterDB.Materials.MaterialList.Material
-            .Where(mat => mat.ShortName.Equals(item.ShortName)))
+            .Where(mat => mat.ShortName.Equals(item.ShortName)).ToList())
         {
             DataBase.WorkParameterDB.Materials.MaterialList.Material.Remove(mat);
         }
