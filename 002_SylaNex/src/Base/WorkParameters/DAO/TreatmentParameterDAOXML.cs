@@ -166,8 +166,9 @@ namespace SylaNex.Base.WorkParameters.DAO
         {
             // Every stored entry with this ShortName is removed, not only the first. ToList is
             // needed so the collection is not changed while it is enumerated.
-            foreach (TreatmentParameterXML param in DataBase.WorkParameterDB.TreatmentParameterList.TreatmentParameter.Where(param => param.ShortName.Equals(item.ShortName)).ToList())
-                DataBase.WorkParameterDB.TreatmentParameterList.TreatmentParameter.Remove(param);
+            if (DataBase.WorkParameterDB.TreatmentParameterList != null)
+                foreach (TreatmentParameterXML param in DataBase.WorkParameterDB.TreatmentParameterList.TreatmentParameter.Where(param => param.ShortName.Equals(item.ShortName)).ToList())
+                    DataBase.WorkParameterDB.TreatmentParameterList.TreatmentParameter.Remove(param);
             Save();
         }
 
