@@ -49,7 +49,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                     && wtXML.WorkTypeNumericParameters.WorkTypeNumericParameter.Where(wpXML=> wpXML.ParamId.Equals(wp.ShortName)).Count()>0).Count();
                 result = result4WT > 0;
                
-                result4WT = DataBase.WorkParameterDB.WorkTypes.WorkTypeList.WorkType.Where(wtXML => wtXML.MaterialList.Material.Where(mat => 
+                result4WT = DataBase.WorkParameterDB.WorkTypes.WorkTypeList.WorkType.Where(wtXML => wtXML.MaterialList != null && wtXML.MaterialList.Material.Where(mat => 
                                         mat.MaterialNumericParameters != null && 
                                         mat.MaterialNumericParameters.MaterialNumericParameter.Where(paramXML=> paramXML.ParamId.Equals(wp.ShortName)).Count()>0).Count()>0).Count();
                 result |= result4WT> 0;
@@ -69,7 +69,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                     && wtXML.WorkTypeTextualParameters.WorkTypeTextualParameter.Where(wpXML => wpXML.ParamId.Equals(wp.ShortName)).Count() > 0).Count();
                 result = result4WT > 0;
 
-                result4WT = DataBase.WorkParameterDB.WorkTypes.WorkTypeList.WorkType.Where(wtXML => wtXML.MaterialList.Material.Where(mat =>
+                result4WT = DataBase.WorkParameterDB.WorkTypes.WorkTypeList.WorkType.Where(wtXML => wtXML.MaterialList != null && wtXML.MaterialList.Material.Where(mat =>
                                        mat.MaterialTextualParameters != null &&
                                        mat.MaterialTextualParameters.MaterialTextualParameter.Where(paramXML => paramXML.ParamId.Equals(wp.ShortName)).Count() > 0).Count() > 0).Count();
                 result |= result4WT > 0;
@@ -151,7 +151,7 @@ namespace SylaNex.Base.WorkParameters.DAO
         {
 
             return DataBase.WorkParameterDB.WorkTypes.WorkTypeList.WorkType.Where(wt => 
-            wt.MaterialList.Material.Where(mXML => 
+            wt.MaterialList != null && wt.MaterialList.Material.Where(mXML => 
             mXML.Id.Equals(m.ShortName)).Count() >0
             && !wt.ShortName.Equals(exlcude.ShortName)
             ).Count() >0;
@@ -560,7 +560,8 @@ namespace SylaNex.Base.WorkParameters.DAO
 
             // Drops XML material entries that no longer appear in UsedMaterials, matched by
             // material ShortName. If UsedMaterials is null, every material entry is removed.
-            xmlItem2Fill.MaterialList.Material =xmlItem2Fill.MaterialList.Material.Where(xmlMaterial => item.UsedMaterials != null && item.UsedMaterials.Any(matWDBO => matWDBO.Material.ShortName == xmlMaterial.Id)).ToList();
+            if (xmlItem2Fill.MaterialList != null)
+                xmlItem2Fill.MaterialList.Material =xmlItem2Fill.MaterialList.Material.Where(xmlMaterial => item.UsedMaterials != null && item.UsedMaterials.Any(matWDBO => matWDBO.Material.ShortName == xmlMaterial.Id)).ToList();
            
 
             return xmlItem2Fill;
