@@ -6,24 +6,6 @@ using NHibernate.Exceptions;
 
 namespace SylaNex.DataAccess.DAO
 {
-    public class NonUniqueIdentifierException : Exception
-    {
-        public NonUniqueIdentifierException(string message)
-            : base(message)
-        {
-
-        }
-    }
-
-    public class IdentifierConstraintException : Exception
-    {
-        public IdentifierConstraintException(string message)
-            : base(message)
-        {
-
-        }
-    }
-
     /// <summary>
     /// Implementazione NHibernate del generico DAO.
     /// </summary>
