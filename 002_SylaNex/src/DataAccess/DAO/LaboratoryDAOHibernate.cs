@@ -26,7 +26,7 @@ namespace SylaNex.DataAccess.DAO
             }
             catch (Exception x)
             {
-                transaction.Rollback();
+                if (transaction != null) transaction.Rollback();
                 throw new DataException("Error saving item", x);
             }
             finally
@@ -54,7 +54,7 @@ namespace SylaNex.DataAccess.DAO
             }
             catch (Exception x)
             {
-                transaction.Rollback();
+                if (transaction != null) transaction.Rollback();
                 throw new DataException("Error FindByName: " + name, x);
             }
             finally
@@ -105,7 +105,7 @@ namespace SylaNex.DataAccess.DAO
             {
                 // The NonUniqueIdentifierException reaches callers only as the inner exception of
                 // a DataAccessException.
-                transaction.Rollback();
+                if (transaction != null) transaction.Rollback();
                 throw new DataAccessException("Error adding Laboratory", x);
             }
             finally
