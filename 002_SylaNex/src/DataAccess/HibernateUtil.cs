@@ -166,9 +166,9 @@ namespace SylaNex.DataAccess
 
                 var sb = new StringBuilder();
                 sb.AppendLine("Error initializing database. Provided SQL settings seems to be corrupt:");
-                sb.AppendFormat("SQL dialect '{0}'\r\n", Config.ApplicationSettings.SQLSettings.SQLDialect);
-                sb.AppendFormat("Driver class '{0}'\r\n", Config.ApplicationSettings.SQLSettings.DriverClass);
-                sb.AppendFormat("Connection string {0}", Config.ApplicationSettings.SQLSettings.ConnectionString);
+                sb.AppendFormat("SQL dialect '{0}'\r\n", Config.ApplicationSettings.SQLSettings?.SQLDialect);
+                sb.AppendFormat("Driver class '{0}'\r\n", Config.ApplicationSettings.SQLSettings?.DriverClass);
+                sb.AppendFormat("Connection string {0}", Config.ApplicationSettings.SQLSettings?.ConnectionString);
 
                 LastError = sb.ToString();
                 return;
