@@ -117,10 +117,10 @@ namespace SylaNex.DataAccess.Model.Treatment.MaterialParameters
         {
             get
             {
-                // Falls back to the property string from the id. If ParameterId is also null, this
-                // throws.
+                // Falls back to the short name, which uses the property string from the id or a
+                // placeholder when no id is set.
                 if (Parameter == null)
-                    return ParameterId.MaterialPropertyString;
+                    return ShortName;
                 return Parameter.Description;
             }
         }
