@@ -201,6 +201,9 @@ namespace SylaNex.DataAccess.Model.Treatment
             res.WorkParams = WorkParams;
             res.WorkParamsFile = WorkParamsFile;
             res.IsOldWork = IsOldWork;
+            res.ToothShade = ToothShade;
+            res.ToothShadeIncisal = ToothShadeIncisal;
+            res.ToothShadeGingival = ToothShadeGingival;
             res.Items = new List<AToothWorkParameter>();
             // Copying the whole mask first keeps any flag bits besides the connector. The next
             // line sets bit 1 again to the same value.
