@@ -33,7 +33,7 @@ namespace SylaNex.DentalObjects.Behavior
             // The || check for TemplatedParent covers the case where this behavior is used for a
             // TextBox inside a ScrollViewer (in a control template), because the ScrollViewer is
             // not the logical parent of the control template.
-            var parent = (sender as Control).Parent as UIElement ?? (sender as Control).TemplatedParent as UIElement;
+            var parent = (sender as FrameworkElement)?.Parent as UIElement ?? (sender as FrameworkElement)?.TemplatedParent as UIElement;
             // With neither a logical nor a templated parent, the wheel event is swallowed.
             if (parent == null)
             {
