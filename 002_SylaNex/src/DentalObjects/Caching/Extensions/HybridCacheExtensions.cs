@@ -21,7 +21,7 @@ public static class HybridCacheExtensions
         TimeSpan failureTtl,
         CancellationToken ct = default)
     {
-        // The factory outcome is wrapped, so an exception is cached as a failure entry instead of
+        // The factory outcome is wrapped, so an exception other than cancellation is cached as a failure entry instead of
         // propagating. The original exception is not kept.
         var result = await cache.GetOrCreateAsync(
             key,
@@ -31,6 +31,10 @@ public static class HybridCacheExtensions
                 {
                     var realValue = await factory(token);
                     return new CacheResult<T>(true, realValue, DateTimeOffset.UtcNow, successTtl);
+                }
+                catch (OperationCanceledException) when (token.IsCancellationRequested || ct.IsCancellationRequested)
+                {
+                    throw;
                 }
                 catch
                 {
