@@ -834,10 +834,9 @@ namespace SylaNex.DentalObjects.DentalCAD.Model
             {
                 return true;
             }
-            // By operator precedence this reads (allowIgnoreMissingTeeth && t2 == MesialNeighbor)
-            // || t2 == DistalNeighbor. The distal neighbour found by skipping missing teeth counts
-            // regardless of the flag; the mesial one counts only when the flag is set.
-            if ((allowIgnoreMissingTeeth && t2 == MesialNeighbor) || t2 == DistalNeighbor)
+            // Neighbours found by skipping missing teeth, on either side, count only when the
+            // flag is set.
+            if (allowIgnoreMissingTeeth && (t2 == MesialNeighbor || t2 == DistalNeighbor))
             {
                 return true;
             }
