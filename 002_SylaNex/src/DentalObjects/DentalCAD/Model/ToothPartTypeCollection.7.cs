@@ -145,10 +145,10 @@ public partial class ToothPartTypeCollection : List<ToothPartType>
         // Maps each planned part type to the initial types it can stand in for. Dictionary.Add
         // throws on a repeated key, so each planned type appears once.
         var orthoPlannedToCorrespondingInitials = new Dictionary<ToothPartType, ToothPartTypeCollection>();
-        // OrthoPlannedTooth is listed as its own initial, next to OrthoSegmentedTooth.
+        // OrthoPlannedTooth has both segmented tooth kinds as its initials.
         orthoPlannedToCorrespondingInitials.Add(ToothPartType.OrthoPlannedTooth, new() 
         { 
-            ToothPartType.OrthoPlannedTooth,
+            ToothPartType.SegmentedTooth,
             ToothPartType.OrthoSegmentedTooth
         });
         // All four initial gingiva and jaw types map to the one planned gingiva design base.
