@@ -648,7 +648,7 @@ namespace SylaNex.DentalObjects.DentalCAD.Model
                     // reconstruction position.
                     tpc.RemoveDuplictates();
                     _ReconstructionsIncludingMergedParts = tpc;
-                    return tpc;
+                    return new ToothPartTypeCollection(tpc);
                 }
                 else
                     return new ToothPartTypeCollection(_ReconstructionsIncludingMergedParts);
