@@ -432,10 +432,12 @@ namespace SylaNex.DentalObjects
                 {
                     exception = dataAccessException.Message;
                 }
+                return;
             }
             catch (Exception ex)
             {
                 exception = ex.Message;
+                return;
             }
 
             // Without a filter every lab joins the filtered list; with one only labs from the
