@@ -84,7 +84,7 @@ namespace SylaNex.DentalObjects
 				if (AlwaysShow != null && AlwaysShow.Contains(materialShortName))
 				{
 					mat = workDefinition;
-					break;
+					return mat;
 				}
 
 
@@ -159,7 +159,7 @@ namespace SylaNex.DentalObjects
 				if (AlwaysShow != null && AlwaysShow.Contains(materialShortName))
 				{
 					mat = workDefinition;
-					break;
+					return mat;
 				}
 
 
