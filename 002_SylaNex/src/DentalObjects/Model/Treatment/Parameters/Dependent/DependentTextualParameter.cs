@@ -124,7 +124,7 @@ namespace SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent
         {
             // Matches with BaseValue.Equals. The add and remove value methods match by ShortName
             // instead.
-            DependentTextualParameterValueGroup valueGroup = DependentValues.FirstOrDefault(g => g.BaseValue.Equals(parentParamValue));
+            DependentTextualParameterValueGroup valueGroup = DependentValues?.FirstOrDefault(g => g.BaseValue != null && g.BaseValue.Equals(parentParamValue));
 
             if (valueGroup == null)
                 return;
@@ -278,7 +278,7 @@ namespace SylaNex.DentalObjects.Model.Treatment.Parameters.Dependent
 
                 if (g != null)
                 {
-                    returnList.AddRange(g.DependentTextualParameterList);
+                    returnList.AddRange(g.DependentTextualParameterList ?? new List<DependentTextualParameter>());
                 }
             }
 
