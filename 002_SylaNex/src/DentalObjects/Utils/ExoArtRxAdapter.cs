@@ -146,8 +146,8 @@ public class ExoArtRxAdapter
         var toothWorkTemplateResult = CreateToothWorkTemplatesForToothIntegrities(
             teeth.Select(idToothPair => idToothPair.Value.ToothIntegrity).Distinct().ToList(),
             treatment,
-            rxData.General.PlannedRestorativeMaterial,
-            rxData.General.ToothShade);
+            rxData.General?.PlannedRestorativeMaterial,
+            rxData.General?.ToothShade);
 
         if (!toothWorkTemplateResult.Success)
         {
