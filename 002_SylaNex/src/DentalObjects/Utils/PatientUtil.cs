@@ -60,7 +60,7 @@ namespace SylaNex.DentalObjects.Utils
 
 		public static Patient GetPatientFromDatabaseOrGetNewFromName(Practice practice, string patientName)
 		{
-			string[] names = ParsePatientNames(patientName);
+			string[] names = ParsePatientNames(patientName ?? String.Empty);
 
 			// given name and family name map rather directly to given/first name and family/last name
 			IList<Patient> patients = PatientDAO.GetPatientList(practice.Id.PracticeId, practice.Laboratory.LaboratoryId)
