@@ -44,6 +44,7 @@ namespace SylaNex.DentalObjects.Utils
                         throw;
                     }
                     _currentTask = factoryTask;
+                    currentTask = factoryTask;
                     factoryTask.ContinueWith(_ =>
                     {
                         lock (_lock)
@@ -57,7 +58,10 @@ namespace SylaNex.DentalObjects.Utils
                         cts.Dispose();
                     }, CancellationToken.None, TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
                 }
-                currentTask = _currentTask;
+                else
+                {
+                    currentTask = _currentTask;
+                }
             }
         
             return await WaitAsync(currentTask, cancellationToken).ConfigureAwait(false);
