@@ -354,11 +354,14 @@ namespace SylaNex.DentalObjects.Utils
                     _workingCopy.AddToothWork(tw);
                 }
 
-                // Adds tw itself too, since it heads the list, plus every clone. The clone
-                // sequences run here, when the list was filled.
+                // Adds tw itself too, since it heads the list, unless it was already added above,
+                // plus every clone. The clone sequences run here, when the list was filled.
                 updatedTeeth.ForEach(tw2add =>
                 {
-                    _workingCopy.AddToothWork(tw2add);
+                    if (!_workingCopy.ContainsToothWork(tw2add.ToothId))
+                    {
+                        _workingCopy.AddToothWork(tw2add);
+                    }
                 });
             }
             else
