@@ -149,8 +149,8 @@ public class DependentTextualParameterXML : XTypedElement, IXMetaData
     {
         get
         {
-            // LocalOnly marks the type as coming only from the local schema.
-            return SchemaOrigin.LocalOnly;
+            // Fragment marks this as a schema type rather than a global element.
+            return SchemaOrigin.Fragment;
         }
     }
 
