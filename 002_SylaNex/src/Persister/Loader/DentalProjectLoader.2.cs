@@ -276,15 +276,25 @@ namespace SylaNex.Persister.Loader
                     try
                     {
                         // errMsg is passed as an out parameter to each repository call, so it only
-                        // holds the message from the last call that ran. It is checked once, after
-                        // all the calls.
+                        // holds the message from the last call that ran. It is checked after each
+                        // call that sets it.
                         string errMsg = "";
                         if (newPracticeEntry)
                             _repository.AddPractice(lab, treatment.Practice, out errMsg);
+                        if (!String.IsNullOrEmpty(errMsg))
+                        {
+                            progressLog.Error(errMsg, DentalProjectLoaderError.Unknown);
+                            return null;
+                        }
                         // AddPatient returns the stored patient entity, and that entity replaces
                         // the unsaved Patient built by ProceedPatient.
                         if (newPatientEntry)
                             treatment.Patient = _repository.AddPatient(treatment.Practice, treatment.Patient.PatientId, treatment.Patient.FirstName, treatment.Patient.LastName, treatment.Patient.DateOfBirth, out errMsg);
+                        if (!String.IsNullOrEmpty(errMsg))
+                        {
+                            progressLog.Error(errMsg, DentalProjectLoaderError.Unknown);
+                            return null;
+                        }
                         if (updatePatient && treatment.Patient != null)
                             _repository.UpdatePatient(treatment.Patient);
                         if (newTechnicianEntry)
