@@ -240,7 +240,7 @@ namespace SylaNex.Persister.Loader
                 }
                 DateTime? dob = null;
                 child = parent.SelectSingleNode("PatientDateOfBirth");
-                if (IsTextElement(child) && child.InnerText != null)
+                if (IsTextElement(child) && !String.IsNullOrEmpty(child.InnerText))
                 {
                     // Dates of birth are parsed with invariant culture, so the file format does
                     // not depend on the machine locale; an unparseable value throws.
