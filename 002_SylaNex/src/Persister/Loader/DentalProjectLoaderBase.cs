@@ -667,6 +667,7 @@ namespace SylaNex.Persister.Loader
                 string message = "No creation date found in dental project file or date is not in valid format. Use current date?" + Environment.NewLine
                 + "If you select no, import will be aborted!!!";
                 ConfigBase.Translation.TryTranslate("SylaNex.Import.Error.Parsing.NoDateTagOrInvalid", ref message);
+                importedDateTime = DateTime.Now;
                 if (!UseCurrentDateIfMissing)
                     {
                     // In SilentMode no dialog is shown, so a missing or invalid date always aborts
