@@ -402,7 +402,8 @@ namespace SylaNex.Persister.Loader
                     __atpRam.ValueString = AntagonistType;
                     if (!_antTypeCustom)
                     {
-                        string errMsg = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", errMsg1, __atpRam.ValueString);
+                        TextualTreatmentParameter __atpDef = __ttprams.FirstOrDefault(x => "AntagonistType".Equals(x.ShortName));
+                        string errMsg = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", errMsg1, __atpDef != null ? __atpDef.Description : __atpRam.ParameterString, __atpRam.ValueString);
                         this.progressLog.Warn(errMsg, DentalProjectLoaderError.TreatmentParameterValueAdjusted);
                     }
                 }
@@ -728,7 +729,7 @@ namespace SylaNex.Persister.Loader
                     ta.ParentParameter = parentParam;
                     ta.DependentParameterKind = depParam.Kind;
                     ((AToothWorkParameter)parentParam).AddDependentParameter(ta);
-                    // Recursion descends one dependency level per call; unlike the nested
+                    // Recursion descends one dependency level per call; like the nested
                     // overload, this call propagates a failure result back to the caller.
                     var res = BuildDependentParameterChain(ta, paramDefaultValue, p1, depParam, ((AToothWorkParameter)parentParam).DependentParameterList, presets);
                     if (!res.Success)
@@ -795,10 +796,13 @@ namespace SylaNex.Persister.Loader
                     ta.DependentParameterKind = depParamDep.Kind;
                     ta.ParentParameter = parent.ParentParameter;
                     list.Add(ta);
-                    // The result of this recursive call is not inspected, so a mismatch found
-                    // deeper still logs an error but does not stop this level from reporting
-                    // success.
-                    BuildDependentParameterChain(ta, parentParamValue, p1, depParamDep, list, presets);
+                    // A mismatch found deeper is passed back up so that this level reports
+                    // failure as well.
+                    var res = BuildDependentParameterChain(ta, parentParamValue, p1, depParamDep, list, presets);
+                    if (!res.Success)
+                    {
+                        return res;
+                    }
                 }
                 else if (preset != null)
                 {
