@@ -268,7 +268,7 @@ namespace SylaNex.Persister.Loader
 					treatmentParam2.ValueString = AntagonistType;
 					if (!flag2)
 					{
-						string errorMessage2 = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", valueString2, treatmentParam2.ValueString);
+						string errorMessage2 = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", valueString2, items.FirstOrDefault((TextualTreatmentParameter p) => "AntagonistType".Equals(p.ShortName))?.Description, treatmentParam2.ValueString);
 						progressLog.Warn(errorMessage2, DentalProjectLoaderError.TreatmentParameterValueAdjusted);
 					}
 				}
