@@ -267,7 +267,8 @@ namespace SylaNex
         [XmlIgnore]
         public string ConnectionStringUnconfidentiallyFilteredForStatistics
         {
-            // Keys containing "user" or "pass" and empty values are left out. A data source path
+            // Keys containing "user" or "pass", keys named "uid" or "pwd", and empty values are
+            // left out. A data source path
             // under DataStoragePath becomes "%DataStoragePath%". Any error gives "" so statistics
             // never throw.
             get
@@ -308,7 +309,8 @@ namespace SylaNex
 
                         // The filter runs after the data source rewrite, so it also applies to
                         // renamed keys; the match ignores case.
-                        if (tmpKey.ToLowerInvariant().Contains("user") || tmpKey.ToLowerInvariant().Contains("pass"))
+                        if (tmpKey.ToLowerInvariant().Contains("user") || tmpKey.ToLowerInvariant().Contains("pass")
+                            || tmpKey.Equals("uid", StringComparison.InvariantCultureIgnoreCase) || tmpKey.Equals("pwd", StringComparison.InvariantCultureIgnoreCase))
                             continue;
 
                         // Every entry ends with "; ", the last one included.
