@@ -79,12 +79,20 @@ namespace SylaNex
             StringBuilder sb = new StringBuilder();
 
             XmlSerializer writer = new XmlSerializer(typeof(StartButton));
-            foreach (StartButton button in Items)
+            XmlSerializer separatorWriter = new XmlSerializer(typeof(MenuSeparator), new XmlRootAttribute("Separator"));
+            foreach (MenuEntry entry in Items)
             {
                 StringWriter innerWriter = new StringWriter();
                 XmlTextWriter subWriter = new NoBeginDocNonXsiTextWriter(innerWriter);
 
-                writer.Serialize(subWriter, button);
+                if (entry is StartButton button)
+                {
+                    writer.Serialize(subWriter, button);
+                }
+                else if (entry is MenuSeparator)
+                {
+                    separatorWriter.Serialize(subWriter, entry);
+                }
 
                 sb.Append(innerWriter.ToString());
             }
