@@ -208,13 +208,25 @@ namespace SylaNex.WebView
         {
             // Completed by OnWebViewNavigationCompleted; the initialization notification waits on
             // both this task and the WebView2 setup.
+            if(_isInitializedTaskCompletionSource != null) { return; }
             _isInitializedTaskCompletionSource = new TaskCompletionSource<bool>(TaskCreationOptions.AttachedToParent);
 
             CoreWebView2CreationProperties properties = new CoreWebView2CreationProperties();
             properties.AdditionalBrowserArguments = "--disable-features=RendererCodeIntegrity";
             // Keeps the browser profile under the user path rather than next to the executable.
             properties.UserDataFolder= Path.Combine(ConfigBase.ApplicationSettings.UserPath, "webview2" );
-            CoreWebView2Environment cwv2Environment = await CoreWebView2Environment.CreateAsync(null, null, properties);
+            CoreWebView2Environment cwv2Environment;
+            try
+            {
+                cwv2Environment = await CoreWebView2Environment.CreateAsync(null, null, properties);
+            }
+            catch(Exception ex)
+            {
+                WebView2InitializationException = ex;
+                ErrorReporting.HandleException(ex, false);
+                _isInitializedTaskCompletionSource = null;
+                return;
+            }
 
             // The queue is not flushed until this reports IsCompleted through
             // OnInitializedCompletion.
