@@ -208,9 +208,8 @@ namespace SylaNex.ToothWorkSelection.ViewModels
         /// </summary>
         private Tuple<ObservableCollection<IParameterPresenter>, int> FindInsertionPoint(IParameterPresenter presenter)
         {
-            // If the presenter is not top-level, IndexOf gives -1 and Enumerable.Range throws for
-            // the negative count.
-            var originalPosition = _allTopLevelPresenters.IndexOf(presenter);
+            // If the presenter is not top-level, IndexOf gives -1 and no predecessor is searched.
+            var originalPosition = Math.Max(0, _allTopLevelPresenters.IndexOf(presenter));
 
             // Predecessors are searched nearest first. For example, a presenter at index 5 checks
             // positions 4, 3, 2, 1 and 0.
