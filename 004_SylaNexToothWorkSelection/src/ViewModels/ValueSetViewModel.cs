@@ -51,9 +51,9 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             if (currentMatchConditions.Count > 0)
             {
                 var previousValue = _currentValue;
-                // Searches all conditions for the parameter, not only the filtered ones; the first
+                // Searches only the conditions that passed the value-group filter; the first
                 // listed match wins, and no match clears the current value.
-                var match = conditions.FirstOrDefault(c => c.Item1.Values.Any(value => value == obj.Value));
+                var match = currentMatchConditions.FirstOrDefault(c => c.Item1.Values.Any(value => value == obj.Value));
                 _currentValue = match == null ? null : match.Item2;
                 // Reference comparison, so picking the same set entry again raises nothing.
                 if (!ReferenceEquals(_currentValue, previousValue))
