@@ -51,6 +51,7 @@ namespace SylaNex.ToothWorkSelection.Views
         void UserControl_Loaded(object sender, RoutedEventArgs e) {
             // The preselection is made before the handler is attached, so setting it never raises
             // ValueChanged.
+            cbParameters.SelectionChanged -= cbParameters_SelectionChanged;
             cbParameters.SelectedItem = _defaultValue;
             cbParameters.SelectionChanged += cbParameters_SelectionChanged;
             // Without a value object the stored ValueString is shown as plain text and the box is
@@ -66,7 +67,7 @@ namespace SylaNex.ToothWorkSelection.Views
             // Only replacements are reported, where as many items were added as removed, e.g. 1
             // and 1; a first selection from nothing (1 added, 0 removed) is ignored.
             if (ValueChanged != null && e.AddedItems.Count == e.RemovedItems.Count) {
-                ValueChanged(this,cbParameters.SelectedItem as TextualMaterialParameterValue, null);
+                ValueChanged(this,cbParameters.SelectedItem as TextualMaterialParameterValue, _defaultValue);
             }
         }
 
