@@ -171,6 +171,7 @@ namespace SylaNex.ToothWorkSelection.Views
                 else if(!_ignoreNotFoundDepParamDefaultValues)
                 {
                     #region the control does not exist ->constr. it
+                    rowCount = dependentParamContainer.RowDefinitions.Count;
                     Label depParamLabel = new Label() { Content = kvp.Key, Tag = kvp.Key };
                     depParamLabel.SetResourceReference(StyleProperty, "SubHeaderLabel");
                     depParamLabel.Margin = new Thickness(20, 0, 0, 0);
@@ -285,7 +286,7 @@ namespace SylaNex.ToothWorkSelection.Views
             if (depParamCombo != null)
             {
                 int newIndex = -1;
-                if ((depParamCombo.SelectedItem as DependentParamTextValue).ShortName == newValue)
+                if (depParamCombo.SelectedItem is DependentParamTextValue && (depParamCombo.SelectedItem as DependentParamTextValue).ShortName == newValue)
                 {//selected value is the same
                     return;
                 }
@@ -482,7 +483,7 @@ namespace SylaNex.ToothWorkSelection.Views
             {
                 depDeps = depParam.GetDependentParameters(baseParamVal);
             }
-            else
+            else if (newDepValue != null)
             {
                 depDeps = depParam.GetDependentParameters(newDepValue.ValueGroup.BaseValueDep);
             }
