@@ -98,7 +98,7 @@ namespace SylaNex.ToothWorkSelection.Views
                 }
                 else
                 {
-                    if (x != null && y == null)
+                    if (string.CompareOrdinal(x.GetType().AssemblyQualifiedName, y.GetType().AssemblyQualifiedName) < 0)
                     {
                         return -1;
                     }
