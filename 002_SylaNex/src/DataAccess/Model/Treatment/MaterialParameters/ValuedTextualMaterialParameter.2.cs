@@ -119,9 +119,9 @@ namespace SylaNex.DataAccess.Model.Treatment.MaterialParameters
             {
                 if (Parameter == null)
                 {
-                    // Throws NullReferenceException when both the parameter and its id are
-                    // missing.
-                    return ParameterId.MaterialPropertyString;
+                    // Falls back to the short name, which is the property string from the id or
+                    // a placeholder when no id is set.
+                    return ShortName;
                 }
 
                 return Parameter.Description;
