@@ -383,15 +383,19 @@ namespace SylaNex.Persister.Loader
                     {
                         try
                         {
-                            // All Add calls write into the same message, so the check below sees
-                            // the text of the last call that ran. A non-empty text ends the import
-                            // after the earlier adds have already run.
+                            // All Add calls write into the same message, which is checked after
+                            // each call, so a failed add ends the import before the next one runs.
                             var message = "";
                             if (practiceIsNewEntry)
                             {
                                 // The practice is added first because AddPatient below is given
                                 // result.Practice.
                                 _repository.AddPractice(newLab, result.Practice, out message);
+                                if (!string.IsNullOrEmpty(message))
+                                {
+                                    progressLog.Error(message, DentalProjectLoaderError.Unknown);
+                                    return null;
+                                }
                             }
                             if (patientIsNewEntry)
                             {
@@ -400,6 +404,11 @@ namespace SylaNex.Persister.Loader
                                 // and stored by the update below, so a later import matches it.
                                 var patientGuid = result.Patient.PatientGuid;
                                 result.Patient = _repository.AddPatient(result.Practice, result.Patient.PatientId, result.Patient.FirstName, result.Patient.LastName, result.Patient.DateOfBirth, out message);
+                                if (!string.IsNullOrEmpty(message))
+                                {
+                                    progressLog.Error(message, DentalProjectLoaderError.Unknown);
+                                    return null;
+                                }
                                 if (result.Patient != null && patientGuid.HasValue)
                                 {
                                     result.Patient.PatientGuid = patientGuid;
