@@ -375,8 +375,8 @@ namespace SylaNex.Persister.Loader
             curPatientNode = patientNode.SelectSingleNode("PatientDateOfBirth");
 
             // Text here must parse as an invariant date, and Parse throws FormatException
-            // otherwise, including for an empty element. The same rule applies to the GUID below.
-            if (IsTextElement(curPatientNode) && curPatientNode.InnerText != null)
+            // otherwise; an empty element counts as no date. The GUID below must parse, too.
+            if (IsTextElement(curPatientNode) && !String.IsNullOrEmpty(curPatientNode.InnerText))
                 {
                 patientDob = DateTime.Parse(curPatientNode.InnerText, DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.None);
                 }
