@@ -192,8 +192,15 @@ namespace SylaNex.DentalObjects.Utils
                 teeth2SetInView.AddRange(fTwSetter(isFDI ? uppers : lowers, tw));
             }
 
-            // Runs on every path and also adds entries the caller passed in.
-            teeth2SetInView.ForEach(tw2add => _workingCopy.AddToothWork(tw2add));
+            // Runs on every path and also adds entries the caller passed in, except a tooth that
+            // was already added above.
+            teeth2SetInView.ForEach(tw2add =>
+            {
+                if (!_workingCopy.ContainsToothWork(tw2add.ToothId))
+                {
+                    _workingCopy.AddToothWork(tw2add);
+                }
+            });
         }
 
         protected abstract bool Is14UserAutoCompleteDialogAvailableForMaterial(string material);
