@@ -175,6 +175,24 @@ public class PersisterTests : IDisposable
     }
 
     [Fact]
+    public void ProjectWithAnUnreadableDateAndAnEmptyBirthDateLoadsWithTodayAndNoBirthDate()
+    {
+        var file = Save(NewTreatment(9));
+        var doc = XDocument.Load(file);
+        doc.Root.SetElementValue("DateTime", "not a date");
+        doc.Descendants("PatientDateOfBirth").Single().Value = "";
+        doc.Save(file);
+
+        var loader = Loader(file, WorkParamsInfo.GetDefaultCopy);
+        loader.UseCurrentDateIfMissing = true;
+        var loaded = loader.LoadTreatment();
+
+        Assert.True(loaded != null, loader.ProgressLog.ToString());
+        Assert.Equal(DateTime.Today, loaded.Date.Date);
+        Assert.Equal(("Jane", "Doe", null), (loaded.Patient.FirstName, loaded.Patient.LastName, loaded.Patient.DateOfBirth));
+    }
+
+    [Fact]
     public void ProjectOfOtherWorkParamsAsksForTheMaterialConfiguration()
     {
         var file = Save(NewTreatment(7));
