@@ -151,5 +151,12 @@ public class Rest002DatabaseTests
         // A second import replaces the prescription block of the notes.
         Assert.True(adapter.ApplyRxFormToTreatment(treatment, RxFormRoot.Parse(json)).Success);
         Assert.Equal(2, treatment.Notes.Split("--- exocad ART Rx Form ---").Length - 1);
+
+        // A prescription without a General section is applied as well.
+        var withoutGeneral = RxFormRoot.Parse("""{ "ExoArtRx": { "Jaw": { "Upper": { "12": { "ToothIntegrity": "HealthyTooth" } } } } }""");
+        var healthy = new Treatment { WorkParamsInfo = treatment.WorkParamsInfo, Patient = new Patient() };
+        var applied = adapter.ApplyRxFormToTreatment(healthy, withoutGeneral);
+        Assert.True(applied.Success, applied.GetErrorMessage());
+        Assert.Equal("HealthyTooth", healthy.GetToothWork("12").WorkTypeString);
     }
 }
