@@ -103,6 +103,13 @@ public class WorkParamsTests : IDisposable
         Assert.True(reread.ConnectorPossible);
         Assert.Equal(new[] { "Wax", "Zirconia" }, reread.UsedMaterials.Select(wd => wd.Material.ShortName));
         Assert.Equal(6, Open(file).WorkTypeDAO.GetItems().Count);
+
+        // A new work type without materials is saved, and usage checks pass over it.
+        daos.WorkTypeDAO.Save(new SylaNex.Base.WorkParameters.Model.WorkType { ShortName = "Splint" });
+        var again = Open(file);
+        Assert.Empty(again.WorkTypeDAO.GetItem("Splint").UsedMaterials);
+        Assert.True(again.WorkTypeDAO.IsMaterialInUse(again.MaterialDAO.GetItem("Wax"), again.WorkTypeDAO.GetItem("Splint")));
+        Assert.True(again.WorkTypeDAO.IsParameterInUse(again.WorkParameterDAO.GetItem("MarginType")));
     }
 
     [Fact]
