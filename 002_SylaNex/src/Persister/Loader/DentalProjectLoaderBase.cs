@@ -375,8 +375,8 @@ namespace SylaNex.Persister.Loader
             curPatientNode = patientNode.SelectSingleNode("PatientDateOfBirth");
 
             // Text here must parse as an invariant date, and Parse throws FormatException
-            // otherwise, including for an empty element. The same rule applies to the GUID below.
-            if (IsTextElement(curPatientNode) && curPatientNode.InnerText != null)
+            // otherwise; an empty element counts as no date. The GUID below must parse, too.
+            if (IsTextElement(curPatientNode) && !String.IsNullOrEmpty(curPatientNode.InnerText))
                 {
                 patientDob = DateTime.Parse(curPatientNode.InnerText, DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.None);
                 }
@@ -667,6 +667,7 @@ namespace SylaNex.Persister.Loader
                 string message = "No creation date found in dental project file or date is not in valid format. Use current date?" + Environment.NewLine
                 + "If you select no, import will be aborted!!!";
                 ConfigBase.Translation.TryTranslate("SylaNex.Import.Error.Parsing.NoDateTagOrInvalid", ref message);
+                importedDateTime = DateTime.Now;
                 if (!UseCurrentDateIfMissing)
                     {
                     // In SilentMode no dialog is shown, so a missing or invalid date always aborts
