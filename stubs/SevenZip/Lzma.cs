@@ -1,4 +1,4 @@
-// Stand-in for the SevenZip LZMA helper that 002 calls as SevenZip.Lzma.Compress/Decompress: whole byte arrays in
+// Stand-in for the SevenZip LZMA helper that SylaNex.DentalObjects calls as SevenZip.Lzma.Compress/Decompress: whole byte arrays in
 // the LZMA-alone layout (5 property bytes, the uncompressed size as 8 bytes little endian, then the LZMA stream),
 // coded by SharpCompress.
 using System.IO;
