@@ -12,7 +12,7 @@ using Xunit;
 namespace SylaNex.Tests;
 
 [Collection(TestDatabase.Collection)]
-public class Rest002DatabaseTests
+public class DentalObjectsDatabaseTests
 {
     [Fact]
     public void PatientNamesAreParsedAndFoundInThePractice()
@@ -38,14 +38,14 @@ public class Rest002DatabaseTests
     public void GeneratedDataIsInsertedAndReadBackByTheDaos()
     {
         var file = TestDatabase.File;
-        var sql = Path.Combine(Rest002Tests.NewFolder(), "SylaNex_V3_data.sql");
+        var sql = Path.Combine(DentalObjectsTests.NewFolder(), "SylaNex_V3_data.sql");
         SylaNexDataGenerator.GenerateDatabaseData(sql, Path.Combine(AppContext.BaseDirectory, "config", "WorkParamsDB.xml"), 3, 2, 2, 2);
 
         using (var connection = new SQLiteConnection(SQLSettings.GetConnectionString(file)))
         {
             connection.Open();
             // The script numbers its rows from 1 in laboratory 0: rows of earlier tests with these ids make way.
-            foreach (var table in new[] { "treatmentvaluedparameters", "toothwork", "treatment", "workparamsinfolocal", "workparamsinfo", "patients", "technicians", "clients" })
+            foreach (var table in new[] { "dependentparameters", "toothworkparameters", "toothworkmaterialparameters", "treatmentcustominfofields", "treatmentvaluedparameters", "toothwork", "treatment", "workparamsinfolocal", "workparamsinfolocalimport", "workparamsinfodentalshare", "workparamsinfo", "workparamsdata", "patients", "technicians", "customworkdefinition", "clientallowedimportedids", "clients" })
             {
                 using var delete = new SQLiteCommand($"DELETE FROM {table}", connection);
                 delete.ExecuteNonQuery();
@@ -74,7 +74,7 @@ public class Rest002DatabaseTests
     public void InflationFillsToothWorkParametersFromWorkTypeAndMaterial()
     {
         var workParams = LoadWorkParams();
-        IToothWorkInflationService service = new ToothWorkInflationService(log4net.LogManager.GetLogger(typeof(Rest002DatabaseTests)));
+        IToothWorkInflationService service = new ToothWorkInflationService(log4net.LogManager.GetLogger(typeof(DentalObjectsDatabaseTests)));
         var templates = new Dictionary<string, ToothWorkTemplate>
         {
             ["11"] = new ToothWorkTemplate("Crown", "Zirconia", new List<SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedAbstractMaterialParameter>(), new List<SylaNex.DataAccess.Model.Treatment.Parameters.AToothWorkParameter>()),
@@ -119,7 +119,7 @@ public class Rest002DatabaseTests
         materials.Element("MaterialList").Add(new XElement("Material", new XElement("ShortName", "Healthy")),
             new XElement("Material", new XElement("ShortName", "PMMA"), new XElement("MaterialParameters", new XElement("MaterialParameter", new XAttribute("MatPropId", "Color"),
                 new XElement("MaterialParameterValues", new XElement("Values", new XElement("Value", "A2"), new XElement("Value", "---"))), new XElement("DefaultValue", "---")))));
-        var file = Path.Combine(Rest002Tests.NewFolder(), "WorkParamsDB.xml");
+        var file = Path.Combine(DentalObjectsTests.NewFolder(), "WorkParamsDB.xml");
         doc.Save(file);
         var json = """
             { "ExoArtRx": { "Created": "2024-03-05T10:00:00",
@@ -130,7 +130,7 @@ public class Rest002DatabaseTests
                 "Patient": { "DateOfBirth": "1980-01-31" } } }
             """;
         var treatment = new Treatment { WorkParamsInfo = LoadWorkParams(file), Patient = new Patient { FirstName = "Jane", LastName = "Doe" }, Notes = "call first" };
-        var adapter = new ExoArtRxAdapter(log4net.LogManager.GetLogger(typeof(Rest002DatabaseTests)));
+        var adapter = new ExoArtRxAdapter(log4net.LogManager.GetLogger(typeof(DentalObjectsDatabaseTests)));
 
         var result = adapter.ApplyRxFormToTreatment(treatment, RxFormRoot.Parse(json));
 

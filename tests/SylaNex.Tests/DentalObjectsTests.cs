@@ -7,11 +7,11 @@ using Xunit;
 
 namespace SylaNex.Tests;
 
-public class Rest002Tests
+public class DentalObjectsTests
 {
     internal static string NewFolder()
     {
-        var dir = Path.Combine(Path.GetTempPath(), "rest002-" + Guid.NewGuid().ToString("N"));
+        var dir = Path.Combine(Path.GetTempPath(), "dentalobjects-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         return dir;
     }
