@@ -10,7 +10,7 @@ namespace Xml.Schema.Linq;
 
 public enum SchemaOrigin
 {
-    Fragment, Inline, LinqToXsd, Element, Text, TypedXml, LocalSchemaSet, LocalElement, Clr, LocalTyped, LocalOnly
+    Fragment, Inline, LinqToXsd, Element, Text, TypedXml, LocalSchemaSet, LocalElement, Clr, LocalTyped
 }
 
 public interface ILinqToXsdTypeManager
