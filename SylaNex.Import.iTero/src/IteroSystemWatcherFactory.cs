@@ -14,7 +14,7 @@ namespace SylaNex.Import.iTero
     public class IteroSystemWatcherFactory
     {
         private Dictionary<string, ProjectWatcherBase> _watcherCache = new Dictionary<string, ProjectWatcherBase>();
-        private object _object = new object();
+        private object _cacheLock = new object();
         private static readonly log4net.ILog _log = log4net.LogManager.GetLogger("ScanImport01");
 
         private IteroSystemWatcherFactory() { }
@@ -38,7 +38,7 @@ namespace SylaNex.Import.iTero
 
             // The check, creation and insertion happen under one lock, so concurrent callers
             // cannot create two watchers for the same key.
-            lock (_object)
+            lock (_cacheLock)
             {
                 if (!_watcherCache.ContainsKey(key))
                 {

@@ -19,13 +19,11 @@ namespace SylaNex.Import.iTero
         {
             try
             {
-                var fileMask = System.IO.Path.GetFileName(filePath);
+                var fileName = System.IO.Path.GetFileName(filePath);
 
                 // The pattern comes from the shared wildcard template helper, not from this
                 // watcher's "*.*" wildcard.
-                var isFileMatching = WildcardTemplateExpanderHelper.Default.IsFileMatching(fileMask);
-
-                return isFileMatching;
+                return WildcardTemplateExpanderHelper.Default.IsFileMatching(fileName);
             }
             catch (Exception ex)
             {

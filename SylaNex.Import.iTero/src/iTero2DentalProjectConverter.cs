@@ -379,8 +379,8 @@ namespace SylaNex.Import.iTero
                 {
                     // These restoration type ids need shade or bridge context to choose between
                     // the plain, A and R variants. Id 9 is treated as a post below.
-                    int[] implantIds = {2, 3, 5, 6, 7, 9, 12};
-                    if (implantIds.Contains(tooth.RestorationType))
+                    int[] shadeDependentRestorationTypeIds = {2, 3, 5, 6, 7, 9, 12};
+                    if (shadeDependentRestorationTypeIds.Contains(tooth.RestorationType))
                     // we test for veeners / implant restorations before pontics since we need to further specify the type based on iTero "Color schema"
                     {
                         if (tooth.RestorationType == 9)
@@ -536,7 +536,7 @@ namespace SylaNex.Import.iTero
                 // and add this tooth job to the construction container
 
                 List<string> materialCandidates = new List<string>();
-                Material mat2his = Material.Empty;
+                Material projectMaterial = Material.Empty;
                 // In legacy mode, teeth without a material take the first used material of the
                 // work type and skip ConstructionContainer. This leaves out bridge material teeth
                 // and pontics (type 1) in Maryland bridges. UsedMaterials[0] throws if the work
@@ -552,10 +552,10 @@ namespace SylaNex.Import.iTero
                 // Bridge teeth resolved through a pillar use that pillar's material id.
                 int matId2Lookup = isReco4Bridge ? matId4Bridge : tooth.ToothMaterial;
                 materialCandidates = mappingDB.GetMaterialShortNameListForiTeroMaterial(matId2Lookup);
-                mat2his = iTeroProject.WorkParamsDB.GetMaterialForMatId(matId2Lookup);
+                projectMaterial = iTeroProject.WorkParamsDB.GetMaterialForMatId(matId2Lookup);
                 // A dummy material means the id is not in the project's material table; warn once,
                 // but go on with the dummy's name as a fallback.
-                if (mat2his.IsMissingInRXMaterialList && !matLookupFailed)
+                if (projectMaterial.IsMissingInRXMaterialList && !matLookupFailed)
                 {
                     sb.AppendLine(ConfigBase.Translation["ScanImport01.ProjectMaterialDatabaseIncomplete"]);
                     matLookupFailed = true;
@@ -564,9 +564,9 @@ namespace SylaNex.Import.iTero
                 if (materialCandidates == null)
                 {
                     materialCandidates = new List<string>();
-                    materialCandidates.Add(mappingDB.DefaultReconstructionMaterial ?? mat2his.Name);
+                    materialCandidates.Add(mappingDB.DefaultReconstructionMaterial ?? projectMaterial.Name);
                 }
-                consContainer.AddConstruction(mat2his, tooth, reconstructionType, materialCandidates.Select(wt.GetWorkDefinition).Where(wd => wd != null).ToList(), false);
+                consContainer.AddConstruction(projectMaterial, tooth, reconstructionType, materialCandidates.Select(wt.GetWorkDefinition).Where(wd => wd != null).ToList(), false);
             }
 
             IDictionary<ConstructionGroup, string> matSel = new Dictionary<ConstructionGroup, string>();
@@ -656,7 +656,7 @@ namespace SylaNex.Import.iTero
                         AddToothWork(consTooth.AdaId, adaId2Rtm[consTooth.AdaId] /*always in hash*/, wd, prj);
                     else
                     {
-                        string errWorkType = I18nProvider.GetToothNumberForDisplay(consTooth.FDIId);
+                        string toothNumber = I18nProvider.GetToothNumberForDisplay(consTooth.FDIId);
                         someDataMissed = true;
                         dataFormatMissmatch = "No data avaliable for selected work type {0} and material {1}.";
                         ConfigBase.Translation.TryTranslate("ScanImport01.WorkDefinitionMissing", ref dataFormatMissmatch);
@@ -672,7 +672,7 @@ namespace SylaNex.Import.iTero
                             return false;
                         }
 
-                        sb.AppendLine(string.Format(msgToothSkipped, errWorkType));
+                        sb.AppendLine(string.Format(msgToothSkipped, toothNumber));
                     }
                 }
             }
@@ -1490,10 +1490,10 @@ namespace SylaNex.Import.iTero
                 w.Close();
 
                 // get results out of the generated text parameter controller
-                TextualToothWorkParameter mainCustomWorkParamList = new TextualToothWorkParameter();
-                mainCustomWorkParamList.TreatmentParameter = textParam.Parameter;
-                mainCustomWorkParamList.Value = tpc.CurrentValue;
-                mainCustomWorkParamList.DependentParameterList = new List<TextualDependentToothWorkParameter>();
+                TextualToothWorkParameter textualToothWorkParam = new TextualToothWorkParameter();
+                textualToothWorkParam.TreatmentParameter = textParam.Parameter;
+                textualToothWorkParam.Value = tpc.CurrentValue;
+                textualToothWorkParam.DependentParameterList = new List<TextualDependentToothWorkParameter>();
                 foreach (KeyValuePair<string, string> paramValuePair in tpc.DependentParameterValues)
                 {
                     string paramShortName = paramValuePair.Key;
@@ -1504,11 +1504,11 @@ namespace SylaNex.Import.iTero
                     {
                         paramValueId = rtm.GetParamToOverrideEntry<TextualParamOverwriteEntry>(paramShortName).Value;
                     }
-                    TextualDependentToothWorkParameter tdtp = new TextualDependentToothWorkParameter() {ParentParameter = mainCustomWorkParamList, DependentParameterString = paramShortName, DependentParamValueString = paramValueId};
-                    mainCustomWorkParamList.AddDependentParameter(tdtp);
+                    TextualDependentToothWorkParameter tdtp = new TextualDependentToothWorkParameter() {ParentParameter = textualToothWorkParam, DependentParameterString = paramShortName, DependentParamValueString = paramValueId};
+                    textualToothWorkParam.AddDependentParameter(tdtp);
                 }
 
-                tw.AddItem(mainCustomWorkParamList);
+                tw.AddItem(textualToothWorkParam);
             }
 
             #endregion
@@ -1536,18 +1536,18 @@ namespace SylaNex.Import.iTero
             {
                 //get antagonist reco type from mapping
                 //"Antagonist"
-                string decRecoType = mappingDB == null ||
+                string antagonistRecoType = mappingDB == null ||
                                      mappingDB.DefaultReconstruction == null ||
                                      mappingDB.DefaultReconstruction.RecoType == null
                     ? ANTAGONIST_WORK_TYPE
                     : mappingDB.DefaultReconstruction.RecoType;
-                WorkType antagonistWorkType = _daoFactory.WorkTypeDAO.GetItem(decRecoType);
+                WorkType antagonistWorkType = _daoFactory.WorkTypeDAO.GetItem(antagonistRecoType);
                 if (antagonistWorkType == null)
                 {
                     string dataIncorrect =
                         "Provided value {0} for default reconstruction type was not found in the database.";
                     ConfigBase.Translation.TryTranslate("ScanImport01.ReconstructionTypeDefaultValueMissing", ref dataIncorrect);
-                    ExoMessageBox.Show(string.Format(dataIncorrect, decRecoType));
+                    ExoMessageBox.Show(string.Format(dataIncorrect, antagonistRecoType));
                     return;
                 }
 
@@ -1564,7 +1564,7 @@ namespace SylaNex.Import.iTero
                 {
                     string dataIncorrect = "Could not create Antagonist from work type {0} and material {1}.";
                     ConfigBase.Translation.TryTranslate("ScanImport01.AntagonistDataInvalid", ref dataIncorrect);
-                    ExoMessageBox.Show(string.Format(dataIncorrect, decRecoType, matType));
+                    ExoMessageBox.Show(string.Format(dataIncorrect, antagonistRecoType, matType));
                     return;
                 }
 
@@ -1654,12 +1654,12 @@ namespace SylaNex.Import.iTero
 
         private Practice GetPractice(Laboratory lab, LabModel labModel, TreatmentData td, bool interactiveMode = true)
         {
-            string expectedLabName = td.Practice;
+            string expectedPracticeName = td.Practice;
 
             // first we look up the practice in our database
             IList<Practice> practices = SkipPracticeAddingAndLookup
                 ? new List<Practice>()
-                        : GetPracticesWithName(lab, expectedLabName);
+                        : GetPracticesWithName(lab, expectedPracticeName);
 
             // if this is null we had an error, so return null
             if (practices == null) return null;
@@ -1671,7 +1671,7 @@ namespace SylaNex.Import.iTero
                 {
                     // none found so we have to add this practice
                     outPractice = new Practice();
-                    outPractice.PracticeName = expectedLabName;
+                    outPractice.PracticeName = expectedPracticeName;
                     // A missing, non-numeric or zero practice id throws instead of making a
                     // practice without an id.
                     if (UseProjectPracticeId)
@@ -1712,7 +1712,7 @@ namespace SylaNex.Import.iTero
                 {
                     try
                     {
-                        outPractice = _queueForPracticeCreationDelegate(lab, labModel, expectedLabName /*practicename*/, "ScanImport01.AddPracticeFirst");
+                        outPractice = _queueForPracticeCreationDelegate(lab, labModel, expectedPracticeName /*practicename*/, "ScanImport01.AddPracticeFirst");
                               
                     }
                     catch
@@ -1736,9 +1736,9 @@ namespace SylaNex.Import.iTero
             // okay, higher logic ahead. 
 
             // test if we find a practice with the identifier
-            Practice firstTest = practices.FirstOrDefault(e => e.AllowedImportedIds != null && e.AllowedImportedIds.Contains(PracticeImportedId));
-            if (firstTest != null)
-                return firstTest;
+            Practice practiceWithImportedId = practices.FirstOrDefault(e => e.AllowedImportedIds != null && e.AllowedImportedIds.Contains(PracticeImportedId));
+            if (practiceWithImportedId != null)
+                return practiceWithImportedId;
 
             // otherwise abort
             // apply interactive rights here
@@ -1763,7 +1763,7 @@ namespace SylaNex.Import.iTero
                 }
             }
             else
-                throw new IteroImportNonUniquePracticeException(td.CaseId, expectedLabName, PracticeImportedId);
+                throw new IteroImportNonUniquePracticeException(td.CaseId, expectedPracticeName, PracticeImportedId);
 
 
             // return the practice	

@@ -109,8 +109,7 @@ namespace SylaNex.Import.iTero
 			{
 				using (var zip = new ZipFile(iTeroZipFile))
 				{
-					var result = rxSelector.GetRXFileToUse(zip.EntryFileNames);
-					return result;
+					return rxSelector.GetRXFileToUse(zip.EntryFileNames);
 				}
 			}
 			catch (BadPasswordException badPassword)

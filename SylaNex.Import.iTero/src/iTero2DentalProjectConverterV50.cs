@@ -169,8 +169,7 @@ namespace SylaNex.Import.iTero
             void setupHealthyTooth()
             {
                 workTypeString = ADJACENT_WORK_TYPE;
-                var material = _daoFactory.MaterialDAO.GetItem("Healthy");
-                action.Material = material;
+                action.Material = _daoFactory.MaterialDAO.GetItem("Healthy");
             }
             // Denture framework tooth. When the "PartialFramework" work type is not in the
             // database, the work type lookup at the end gets that name, but no material or
@@ -181,8 +180,8 @@ namespace SylaNex.Import.iTero
 
                 // The shade is looked up only when both the denture data and a shade id are
                 // present. Otherwise it is null, and the ranking falls back to "---".
-                DentureGingivalShade dentureGingivalShade = iTeroProject.TreatmentData?.Denture?.DentureGingivalShadeId is int aa
-                        ? iTeroProject.WorkParamsDB.GetDentureGingivalShadeForId(aa)
+                DentureGingivalShade dentureGingivalShade = iTeroProject.TreatmentData?.Denture?.DentureGingivalShadeId is int gingivalShadeId
+                        ? iTeroProject.WorkParamsDB.GetDentureGingivalShadeForId(gingivalShadeId)
                         : null;
 
                 //prefer material and setup gingival shade
@@ -431,15 +430,13 @@ namespace SylaNex.Import.iTero
                     else if (toothInBridgeType == ToothInBridgeType.Missing)
                     {
                         workTypeString = "MissingTooth";
-                        var material = _daoFactory.MaterialDAO.GetItem("None");
-                        action.Material = material;
+                        action.Material = _daoFactory.MaterialDAO.GetItem("None");
                     }
                 }
                 else
                 {
                     workTypeString = "MissingTooth";
-                    var material = _daoFactory.MaterialDAO.GetItem("None");
-                    action.Material = material;
+                    action.Material = _daoFactory.MaterialDAO.GetItem("None");
                 }
             }
             else if (restorationType == RestorationType.MockupTooth)
@@ -565,7 +562,7 @@ namespace SylaNex.Import.iTero
                 using (ZipArchive archive = ZipFile.OpenRead(_iTeroProjectFileName))
                 {
                     //If the iTero zip file is encrypted ZipFile.ExtractToDirectory() will not throw an exception
-                    //but rather silently write all files with 0 bytes (since #ITERO-480).
+                    //but rather silently write all files with 0 bytes.
                     //Therefore we have to test if any entry is encrypted before calling ZipFile.ExtractToDirectory().
                     zipHasEncryption = archive.Entries.Any(entry => entry.IsEncrypted);
                     if (!zipHasEncryption)
@@ -1150,7 +1147,7 @@ namespace SylaNex.Import.iTero
                 ntwp.ParameterString = numericEnumWP.ShortName;
 
                 //first try getting the value from the selected PME
-                var val = (double?)numericEnumWP.Value?.Value;
+                var val = numericEnumWP.Value?.Value;
                 if (cwd != null)
                 {
                     //second try getting the value from the selected wt_mat

@@ -101,7 +101,7 @@ namespace SylaNex.Import.iTero.Model
         /// Teeth is set only by WireUp. Before that, or without treatment data, both flags are
         /// false.
         /// </summary>
-        public bool IsMarylandBridge => this.Teeth != null && this.Teeth.Any(t => t.TypeInBridge == 3);
+        public bool IsMarylandBridge => this.Teeth != null && this.Teeth.Any(t => t.TypeInBridge == ToothInBridgeType.MarylandAbutment.Id);
 
         public bool IsEggshellBridge => this.Teeth != null && this.Teeth.Any(t => t.RestorationType == RestorationType.EggShell.Id);
 
@@ -129,9 +129,9 @@ namespace SylaNex.Import.iTero.Model
                 return;
 
             var list = new List<Tooth>();
-            foreach (var teethInAbridge in this.TeethInBridge)
+            foreach (var toothAdaId in this.TeethInBridge)
             {
-                var tooth = TreatmentInfo.GetToothByADAId(teethInAbridge);
+                var tooth = TreatmentInfo.GetToothByADAId(toothAdaId);
                 if (tooth != null)
                 {
                     list.Add(tooth);

@@ -66,9 +66,9 @@ namespace SylaNex.Import.iTero.Model
                 if (string.IsNullOrEmpty(IndexString))
                     return null;
 
-                var success = 0;
-                if (int.TryParse(IndexString, out success))
-                    return success;
+                var parsedIndex = 0;
+                if (int.TryParse(IndexString, out parsedIndex))
+                    return parsedIndex;
 
                 return null;
             }

@@ -71,7 +71,7 @@ namespace SylaNex.Import.iTero.Model
         {
             return (TreatmentData?.Teeth ?? new List<Tooth>())
                 .Where(t => ToothNumberingUtil.GetJawForTooth(ADAToothNumbering.ADA2FDI(t.AdaId.ToString())) == jaw)
-                .All(t => t.RestorationType == RestorationType.Missing.Id || t.RestorationType == 9 || t.RestorationType == 10
+                .All(t => t.RestorationType == RestorationType.Missing.Id || t.RestorationType == RestorationType.MissingEdentulousSpace.Id || t.RestorationType == RestorationType.MissingNoSpace.Id
                           || t.TypeInBridge == ToothInBridgeType.Skipped.Id);
         }
 

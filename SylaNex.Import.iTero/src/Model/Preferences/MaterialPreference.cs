@@ -437,15 +437,15 @@ namespace SylaNex.Import.iTero.Model.Preferences
       {
         try
         {
-          var id = cache.FileName;
+          var fileName = cache.FileName;
           bool removed = true;
           // A missing or unset file name counts as already removed, so only the dictionary entry
           // is dropped.
-          if (File.Exists(id))
+          if (File.Exists(fileName))
           {
             removed = DelegateHelper.ExecuteActionUntilCompleteOrTriesExceeded(() =>
             {
-              File.Delete(id);
+              File.Delete(fileName);
             }, "Delete", 5).Success;
           }
 

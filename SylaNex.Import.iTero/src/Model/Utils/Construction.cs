@@ -73,14 +73,14 @@ namespace SylaNex.Import.iTero.Model.Utils
 		{
 			get
 			{
-				Comparison<ToothConstruction> consist = null;
+				Comparison<ToothConstruction> comparison = null;
 				if(Config.ApplicationSettings.DentalNotation == DentalConfig.DentalNotation.ADA)
 				{
-					consist = (t1, t2) => { return t1.AdaId.CompareTo(t2.AdaId); };
+					comparison = (t1, t2) => { return t1.AdaId.CompareTo(t2.AdaId); };
 				}
 				else // FDI
 				{
-					consist = (t1, t2) =>
+					comparison = (t1, t2) =>
 					{	// Order Teeth Numbers as displayed
 						// The sign comes from t1's quadrant only. An even tens digit keeps the
 						// order ascending, and an odd one reverses it, so names follow the
@@ -91,7 +91,7 @@ namespace SylaNex.Import.iTero.Model.Utils
 				}
 				// This sorts the stored list in place, so reading the name reorders TeethInBridge.
 				// First and Last require at least one tooth.
-				_teeth.Sort(consist);
+				_teeth.Sort(comparison);
 				return DentalConfig.I18nProvider.GetToothNumberForDisplay(_teeth.First().FDIId)
 					+ "-" + DentalConfig.I18nProvider.GetToothNumberForDisplay(_teeth.Last().FDIId);
 			}
