@@ -218,12 +218,12 @@ namespace SylaNex.DataAccess
         /// </summary>
         private void BuildHibSessFac(Configuration cfg)
         {
-            var detectiondHappedNow = Config.ApplicationSettings.NHibernateDetectIndexCreation;
+            var detectIndexCreation = Config.ApplicationSettings.NHibernateDetectIndexCreation;
             
-            bool detectionHapped = false;
+            bool indexCreationDetected = false;
 
 
-            if (detectiondHappedNow)
+            if (detectIndexCreation)
             {
                 var update = new SchemaUpdate(cfg);
                 bool anyIndexMightBeCreated = false;
@@ -265,14 +265,14 @@ namespace SylaNex.DataAccess
                         update.Execute(executeThisScriptOnDatabase, false);
                     }
                 }                
-                detectionHapped |= anyIndexMightBeCreated;
+                indexCreationDetected |= anyIndexMightBeCreated;
             }
 
             // The build itself applies the hbm2ddl update, so the messages bracket the slow part.
-            if (detectionHapped)
+            if (indexCreationDetected)
 	            Messenger.Default.Send<LongRunningDatabaseUpdateStarted>(new LongRunningDatabaseUpdateStarted());
             _sessionFac = cfg.BuildSessionFactory();
-            if (detectionHapped)
+            if (indexCreationDetected)
                 Messenger.Default.Send<LongRunningDatabaseUpdateFinished>(new LongRunningDatabaseUpdateFinished());
         }
 

@@ -1027,7 +1027,7 @@ namespace SylaNex.DataAccess
                 return false;   // Process was already cancelled
             }
             // The stack trace goes into the session log to show which caller hit the timeout.
-            var stt = new System.Diagnostics.StackTrace(true).ToString();
+            var callStack = new System.Diagnostics.StackTrace(true).ToString();
 
             DialogResult result = System.Windows.Forms.DialogResult.Yes;    // default: keep waiting
             // Counted before the try and decremented in finally, so every early return inside the
@@ -1041,7 +1041,7 @@ namespace SylaNex.DataAccess
                 string title = ConfigBase.Translation["HibernateUtilDontWaitMessageBoxTimeOut.Title"];
                 string product = $"HibernateUtils Serialization Issue ({concurrentWaitingLoops} concurrent DB waits in Product {Config.ApplicationSettings.VendorProductNameAndVersionAndEngineBuild})";
                 string message = ConfigBase.Translation.StringFormat("HibernateUtilDontWaitMessageBoxTimeOut.Message", product);
-                ErrorReporting.AddSessionEvent($"HibernateUtilDontWaitMessageBoxTimeOut(CallIndex={callIndex}, ConcurrentWaitinngLoops={concurrentWaitingLoops}, ConcurrentMessageBoxes={concurrent}, CallStack={stt})");
+                ErrorReporting.AddSessionEvent($"HibernateUtilDontWaitMessageBoxTimeOut(CallIndex={callIndex}, ConcurrentWaitinngLoops={concurrentWaitingLoops}, ConcurrentMessageBoxes={concurrent}, CallStack={callStack})");
                 welnodor.Maintenance.ExoAppInfo.StatisticsLogUsage("HibernateUtilDontWaitMessageBox.Shown");
 
                 // The lock is held while joining the running dialog thread. That thread never
@@ -1092,14 +1092,14 @@ namespace SylaNex.DataAccess
                 {
 
                     bool messageBoxEnded = false;
-                    Thread lastSemaphore = null;
+                    Thread dialogThread = null;
 
                     // The thread is created and published under the same lock, so a caller
                     // checking at the lock above sees either no live thread or this new one, never
                     // a half-set state.
                     lock (_ShowTimeoutDialogAndDecideWhetherToKeepWaitingLockObject)
                     {
-                        lastSemaphore = new Thread(() =>
+                        dialogThread = new Thread(() =>
                         {
                             try
                             {
@@ -1125,13 +1125,13 @@ namespace SylaNex.DataAccess
                         // box come up even when the waiting caller is a blocked UI thread or a
                         // pool thread. IsBackground keeps an unanswered box from holding the
                         // process open at exit.
-                        lastSemaphore.SetApartmentState(ApartmentState.STA);
-                        lastSemaphore.IsBackground = true;
-                        lastSemaphore.Start();
+                        dialogThread.SetApartmentState(ApartmentState.STA);
+                        dialogThread.IsBackground = true;
+                        dialogThread.Start();
                         // Clears the previous answer so further waiters keep looping until this
                         // dialog's answer arrives.
                         _ShowTimeoutDialogAndDecideWhetherToKeepWaitingResult = default;
-                        _ShowTimeoutDialogAndDecideWhetherToKeepWaitingThread = lastSemaphore;
+                        _ShowTimeoutDialogAndDecideWhetherToKeepWaitingThread = dialogThread;
                     }
 
                     // Every dialog shown is also reported as a TimeoutException error report.
@@ -1146,7 +1146,7 @@ namespace SylaNex.DataAccess
                             return false;
                         }
 
-                        if (lastSemaphore.Join(100) == true)
+                        if (dialogThread.Join(100) == true)
                         {
                             break;
                         }

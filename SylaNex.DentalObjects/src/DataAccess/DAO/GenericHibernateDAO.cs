@@ -76,8 +76,7 @@ namespace SylaNex.DataAccess.DAO
                 // batch.
                 foreach (T item in items)
                 {
-                    object obj = item;
-                    session.SaveOrUpdate(obj);
+                    session.SaveOrUpdate(item);
                 }
                 transaction.Commit();
             }
@@ -129,8 +128,7 @@ namespace SylaNex.DataAccess.DAO
             {
                 // The list is fully loaded before the session closes; lazy members touched later
                 // can fail.
-                var list = session.CreateCriteria(typeof(T)).List<T>();
-                return list;
+                return session.CreateCriteria(typeof(T)).List<T>();
             }
             catch (Exception x)
             {

@@ -18,7 +18,7 @@ namespace SylaNex.DataAccess.DAO
         {
 			return HibernateUtil.Instance.Invoke(delegate(ISession session)
 		   {
-			   WorkParamsInfo workParamsData = null;
+			   WorkParamsInfo workParamsInfo = null;
 			   try
 			   {
 				   // Newest entry first, and only one row is fetched.
@@ -29,7 +29,7 @@ namespace SylaNex.DataAccess.DAO
 
 				   if (data != null && data.Any())
 				   {
-					   workParamsData = data[0];
+					   workParamsInfo = data[0];
 				   }
 			   }
 			   catch (Exception ex)
@@ -38,7 +38,7 @@ namespace SylaNex.DataAccess.DAO
 				   // no entry.
 				   Trace.WriteLine(ex.Message);
 			   }
-			   return workParamsData;
+			   return workParamsInfo;
 		   });
         }
 

@@ -77,7 +77,7 @@ public class AdditionalAddressIdentifier : IEquatable<AdditionalAddressIdentifie
 
         // Hashes the same two fields that Equals compares, so equal instances hash alike. A null
         // BusinessId is accepted.
-        return HashCode.Combine(BusinessId, (int)Type);
+        return HashCode.Combine(BusinessId, Type);
     }
 
     #region IEquatable<AdditionalAddressIdentifier> Members

@@ -837,9 +837,9 @@ namespace SylaNex.Persister.Loader
         {
             newEntry = false;
 
-            var techNodes = doc.SelectSingleNode("TechnicianId");
+            var techIdNode = doc.SelectSingleNode("TechnicianId");
 
-            if (techNodes == null)
+            if (techIdNode == null)
             {
                 if (Config.ApplicationSettings.TechnicianSelectionRequired)
                 {
@@ -875,7 +875,7 @@ namespace SylaNex.Persister.Loader
                 }
             }
 
-            if (!IsIntegerElement(techNodes))
+            if (!IsIntegerElement(techIdNode))
             {
                 var emsg = "<TechnicianId> tag contains no valid (integer) technician id";
                 Translation.TryTranslate("SylaNex.Import.Error.InvalidTechnicianId", ref emsg);
@@ -884,7 +884,7 @@ namespace SylaNex.Persister.Loader
             }
 
             // IsIntegerElement has been checked just above, so this parse is expected to succeed.
-            var techId = Int32.Parse(techNodes.InnerText);
+            var techId = Int32.Parse(techIdNode.InnerText);
 
             DataAccess.Model.TechnicianIdentifier technicianEntryKey = new DataAccess.Model.TechnicianIdentifier(lab.LaboratoryId, techId);
 

@@ -225,10 +225,10 @@ namespace SylaNex.Persister.Loader
 
                 #region Tray No
 
-                Int32? nullableNum;
+                Int32? trayNo;
                 try
                 {
-                    nullableNum = GetTrayNo(doc);
+                    trayNo = GetTrayNo(doc);
                 }
                 catch(Exception ex)
                 {
@@ -236,7 +236,7 @@ namespace SylaNex.Persister.Loader
                     return null;
                 }
 
-                if (nullableNum == null)
+                if (trayNo == null)
                 {
                     string msg = "Cannot resolve tray number. <TrayNo> tag is not present or not a number!";
                     ConfigBase.Translation.TryTranslate("SylaNex.Import.Error.TrayNoTagMissing", ref msg);
@@ -244,7 +244,7 @@ namespace SylaNex.Persister.Loader
                     return null;
                 }
 
-                result.TrayNo = nullableNum.Value;
+                result.TrayNo = trayNo.Value;
 
                 #endregion
 
@@ -463,10 +463,10 @@ namespace SylaNex.Persister.Loader
                         var idealName = Treatment.StorageName(result);
                         var path2 = Path.GetDirectoryName(path);
                         var name2 = Path.GetFileNameWithoutExtension(path);
-                        var theIdealWay = idealPath.Equals(path2, StringComparison.InvariantCultureIgnoreCase) &&
+                        var isAtIdealLocation = idealPath.Equals(path2, StringComparison.InvariantCultureIgnoreCase) &&
                                      idealName.Equals(name2, StringComparison.InvariantCultureIgnoreCase);
-                        result.ImportedFromPath = theIdealWay ? null : path;
-                        result.EnforceHandleAsLocal = !theIdealWay;
+                        result.ImportedFromPath = isAtIdealLocation ? null : path;
+                        result.EnforceHandleAsLocal = !isAtIdealLocation;
                     }
                     else
                     {

@@ -418,7 +418,7 @@ namespace SylaNex.Persister.Loader
 
         protected internal DateTime ProceedDateTime(XmlDocument doc)
         {
-            string absolutelyBored = "";
+            string abortedString = "";
 
             XmlNodeList nodeList = doc.GetElementsByTagName("DateTime");
 
@@ -431,19 +431,19 @@ namespace SylaNex.Persister.Loader
                                     System.Globalization.DateTimeStyles.None,
                                     out date))
             {
-                string missingDateMatter = "No creation date found in dental project file or date is not in valid format. Use current date?" 
+                string missingDateMessage = "No creation date found in dental project file or date is not in valid format. Use current date?" 
                                             + Environment.NewLine + "If you select no, import will be aborted!!!";
                 
                 // The English text is kept when no translation exists for the key.
-                ConfigBase.Translation.TryTranslate("SylaNex.Import.Error.Parsing.NoDateTagOrInvalid", ref missingDateMatter);
+                ConfigBase.Translation.TryTranslate("SylaNex.Import.Error.Parsing.NoDateTagOrInvalid", ref missingDateMessage);
 
                 if (!UseCurrentDateIfMissing)
                 {
-                    if (SilentMode || SolverenMessageBox.Show(missingDateMatter, "", MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.No)
+                    if (SilentMode || SolverenMessageBox.Show(missingDateMessage, "", MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.No)
                     {
-                        absolutelyBored = "user aborted!";
-                        ConfigBase.Translation.TryTranslate("SylaNex.Import.Error.UserAborted", ref absolutelyBored);
-                        throw (new Exception(absolutelyBored));
+                        abortedString = "user aborted!";
+                        ConfigBase.Translation.TryTranslate("SylaNex.Import.Error.UserAborted", ref abortedString);
+                        throw (new Exception(abortedString));
                     }
                 }
 
@@ -875,15 +875,15 @@ namespace SylaNex.Persister.Loader
                         else if (textMatParam != null)
                         {
                          
-                                ValuedTextualMaterialParameter fog = new ValuedTextualMaterialParameter();
-                                MaterialParameterId fogId = new MaterialParameterId();
-                                fogId.MaterialPropertyString = child.Name;
+                                ValuedTextualMaterialParameter materialParam = new ValuedTextualMaterialParameter();
+                                MaterialParameterId materialParamId = new MaterialParameterId();
+                                materialParamId.MaterialPropertyString = child.Name;
                                 // The material parameter is bound to the material read above; a
                                 // tooth without a Material tag gives a null material here.
-                                fogId.MaterialString = currentTw.MaterialString;
-                                fog.ParameterId = fogId;
-                                fog.ValueString = child.InnerText;
-                                currentTw.MaterialParameterList.Add(fog);
+                                materialParamId.MaterialString = currentTw.MaterialString;
+                                materialParam.ParameterId = materialParamId;
+                                materialParam.ValueString = child.InnerText;
+                                currentTw.MaterialParameterList.Add(materialParam);
 
                         }
                         else

@@ -803,7 +803,7 @@ namespace SylaNex.Persister.Loader
             // set parameters which were defaults in the dentalproject format 3.2
             XmlNode currentNode = doc.DocumentElement.FirstChild;
 
-            bool paramsSuccess = true;//See TWS #9803 If addition of params fails because param already exists
+            bool paramsSuccess = true;//If addition of params fails because param already exists
                                       //Still consider the project import a succces
             while (currentNode != null)
                 {

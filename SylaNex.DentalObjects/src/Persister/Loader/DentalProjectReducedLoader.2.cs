@@ -152,7 +152,7 @@ namespace SylaNex.Persister.Loader
                 return null;
             }
 
-            bool b0 = true;
+            bool success = true;
             XmlNodeList treatmentNodes = treatmentDoc.GetElementsByTagName("Treatment");
             if (treatmentNodes.Count > 0 && (treatmentNodes[0].NodeType == XmlNodeType.Element))
             {
@@ -211,8 +211,8 @@ namespace SylaNex.Persister.Loader
                 // Retrieve practice data from the dental project document if available and create/replace it for the given
                 // {@link Treatment} object.
                 /////////////////////////////////////////////////////////
-                bool __newPrac = false;
-                b0 &= ProceedPractice(treatmentDoc, treatment, out __newPrac);
+                bool newPracticeEntry = false;
+                success &= ProceedPractice(treatmentDoc, treatment, out newPracticeEntry);
 
                 /////////////////////////////////////////////////////////
                 // Retrieve technician data from the dental project document if available and create/replace it for the given
@@ -220,7 +220,7 @@ namespace SylaNex.Persister.Loader
                 /////////////////////////////////////////////////////////
                 if (ReadTechnician)
                 {
-                    b0 &= ProceedTechnician(treatmentDoc.DocumentElement, treatment);
+                    success &= ProceedTechnician(treatmentDoc.DocumentElement, treatment);
                 }
 
                 /////////////////////////////////////////////////////////
@@ -228,11 +228,11 @@ namespace SylaNex.Persister.Loader
                 // {@link Treatment} object.
                 /////////////////////////////////////////////////////////
                 OpResult pres = ProceedPatient(treatmentDoc, treatment);
-                b0 &= pres.Success;
+                success &= pres.Success;
 
                 // Practice, technician and patient are all processed before this check, so every
                 // one of their errors reaches the progress log, not just the first.
-                if (!b0)
+                if (!success)
                 {
                     return null;
                 }
@@ -241,8 +241,8 @@ namespace SylaNex.Persister.Loader
                 // Retrieve tooth data from the dental project document if available and create/replace it for the given
                 // {@link Treatment} object.
                 /////////////////////////////////////////////////////////
-                b0 &= ProceedTeeth(treatmentElement, treatment);
-                if (!b0)
+                success &= ProceedTeeth(treatmentElement, treatment);
+                if (!success)
                 {
                     return null;
                 }
@@ -326,23 +326,23 @@ namespace SylaNex.Persister.Loader
                 // valid only for singler jaw declared in file but work type suggest
                 // two jaw export)
                 /////////////////////////////////////////////////////////
-                IList<TextualTreatmentParameter> __ttprams = DAOFactory.TreatmentParameterDAO.GetItems();
-                bool _antTypeCustom = false;
-                foreach (TextualTreatmentParameter __ttpram in __ttprams)
+                IList<TextualTreatmentParameter> treatmentParams = DAOFactory.TreatmentParameterDAO.GetItems();
+                bool antagonistTypeAdded = false;
+                foreach (TextualTreatmentParameter treatmentParam in treatmentParams)
                 {
                     //check if old project file contains the existing treatment param
-                    if (treatment.ContainsTreatmentParam(__ttpram.ShortName))
+                    if (treatment.ContainsTreatmentParam(treatmentParam.ShortName))
                     {
-                        ValuedTextualTreatmentParameter __ttpres = treatment.GetTreatmentParam(__ttpram.ShortName);
-                        TextualTreatmentParameterValue __ttprval = __ttpram.GetValueByKeyword(__ttpres.ValueString);
+                        ValuedTextualTreatmentParameter valuedParam = treatment.GetTreatmentParam(treatmentParam.ShortName);
+                        TextualTreatmentParameterValue paramValue = treatmentParam.GetValueByKeyword(valuedParam.ValueString);
 
                         // A value from the file is replaced when it is not a known keyword of the
                         // parameter, or when it is flagged as disabled on a single jaw while the
                         // work spans both jaws.
-                        if (__ttprval == null || (__ttprval.DisabledOnSingleJaw && treatment.WorkInBothJaw()))
+                        if (paramValue == null || (paramValue.DisabledOnSingleJaw && treatment.WorkInBothJaw()))
                         {
-                            string errMsg1 = __ttpres.ValueString;
-                            if ("AntagonistType".Equals(__ttpram.ShortName))
+                            string errMsg1 = valuedParam.ValueString;
+                            if ("AntagonistType".Equals(treatmentParam.ShortName))
                             {
                                 if(!AllowCustomAntagonistType)
                                 {
@@ -350,60 +350,60 @@ namespace SylaNex.Persister.Loader
                                     // configured AntagonistType only when custom types are not
                                     // allowed; otherwise the unknown value stays but a warning is
                                     // still logged.
-                                    __ttpres.ValueString = AntagonistType;
+                                    valuedParam.ValueString = AntagonistType;
                                 }
                             }
                             else
                             {
-                                TextualTreatmentParameterValue __ttpdef = (treatment.WorkInBothJaw() && __ttpram.DefaultValueOnBothJaws != null) ?
-                                __ttpram.DefaultValueOnBothJaws : __ttpram.DefaultValue;
+                                TextualTreatmentParameterValue defaultValue = (treatment.WorkInBothJaw() && treatmentParam.DefaultValueOnBothJaws != null) ?
+                                treatmentParam.DefaultValueOnBothJaws : treatmentParam.DefaultValue;
                                 // The both-jaw default is preferred when the work spans both jaws
                                 // and such a default exists; with no default at all the value
                                 // becomes null.
-                                __ttpres.ValueString = __ttpdef == null ? null : __ttpdef.ShortName;
+                                valuedParam.ValueString = defaultValue == null ? null : defaultValue.ShortName;
                             }
-                            string errMsg = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", errMsg1, __ttpram.Description, __ttpres.ValueString);
+                            string errMsg = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", errMsg1, treatmentParam.Description, valuedParam.ValueString);
                             this.progressLog.Warn(errMsg, DentalProjectLoaderError.TreatmentParameterValueAdjusted);
                         }
                     }
                     else
                     {
-                        if ("AntagonistType".Equals(__ttpram.ShortName))
+                        if ("AntagonistType".Equals(treatmentParam.ShortName))
                         {
                             // Marks that the antagonist parameter was added here rather than read
                             // from the file, so that the override below does not warn about a
                             // value the file never held.
-                            _antTypeCustom = true;
+                            antagonistTypeAdded = true;
                             treatment.TreatmentParameterList.Add(new ValuedTextualTreatmentParameter()
                             {
-                                ParameterString = __ttpram.ShortName,
+                                ParameterString = treatmentParam.ShortName,
                                 ValueString = AntagonistType,
                             });
                         }
                         else
                         {
-                            TextualTreatmentParameterValue __ttpdef = (treatment.WorkInBothJaw() && __ttpram.DefaultValueOnBothJaws != null) ?
-                                __ttpram.DefaultValueOnBothJaws : __ttpram.DefaultValue;
+                            TextualTreatmentParameterValue defaultValue = (treatment.WorkInBothJaw() && treatmentParam.DefaultValueOnBothJaws != null) ?
+                                treatmentParam.DefaultValueOnBothJaws : treatmentParam.DefaultValue;
                             treatment.TreatmentParameterList.Add(new ValuedTextualTreatmentParameter()
                             {
-                                ParameterString = __ttpram.ShortName,
-                                ValueString = __ttpdef == null ? null : __ttpdef.ShortName,
+                                ParameterString = treatmentParam.ShortName,
+                                ValueString = defaultValue == null ? null : defaultValue.ShortName,
                             });
                         }
                     }
                 }
-                ValuedTextualTreatmentParameter __atpRam = treatment.GetTreatmentParam("AntagonistType");
+                ValuedTextualTreatmentParameter antagonistParam = treatment.GetTreatmentParam("AntagonistType");
                 // The antagonist type is forced to the configured value whenever custom types are
                 // disallowed, including values that were valid keywords and so passed the loop
                 // above.
-                if (__atpRam != null && !AllowCustomAntagonistType && !string.Equals(AntagonistType, __atpRam.ValueString))
+                if (antagonistParam != null && !AllowCustomAntagonistType && !string.Equals(AntagonistType, antagonistParam.ValueString))
                 {
-                    string errMsg1 = __atpRam.ValueString;
-                    __atpRam.ValueString = AntagonistType;
-                    if (!_antTypeCustom)
+                    string errMsg1 = antagonistParam.ValueString;
+                    antagonistParam.ValueString = AntagonistType;
+                    if (!antagonistTypeAdded)
                     {
-                        TextualTreatmentParameter __atpDef = __ttprams.FirstOrDefault(x => "AntagonistType".Equals(x.ShortName));
-                        string errMsg = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", errMsg1, __atpDef != null ? __atpDef.Description : __atpRam.ParameterString, __atpRam.ValueString);
+                        TextualTreatmentParameter antagonistParamDef = treatmentParams.FirstOrDefault(x => "AntagonistType".Equals(x.ShortName));
+                        string errMsg = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", errMsg1, antagonistParamDef != null ? antagonistParamDef.Description : antagonistParam.ParameterString, antagonistParam.ValueString);
                         this.progressLog.Warn(errMsg, DentalProjectLoaderError.TreatmentParameterValueAdjusted);
                     }
                 }
@@ -479,7 +479,7 @@ namespace SylaNex.Persister.Loader
         /// <returns>An object denoting the success of the call with an error message, if there was an issue.</returns>
         private OpResult ApplyRecipientMaterialConfigurationToTeeth(Treatment treatment, WorkParamsInfo wpInfo)
         {
-            IWorkTypeDAO __worktypeDAO = this.DAOFactory.WorkTypeDAO;
+            IWorkTypeDAO worktypeDAO = this.DAOFactory.WorkTypeDAO;
             ICustomWorkDefinitionDAO cwdDAO = SylaNex.DataAccess.DAOFactory.CustomWorkDefinitionDAO;
             
             OpResult res = null;
@@ -488,16 +488,16 @@ namespace SylaNex.Persister.Loader
             /////////////////////////////////////////////////////////
             // Process remaining tooth works
             /////////////////////////////////////////////////////////
-            List<ToothWork> __rmteethorg = new List<ToothWork>(treatment.ToothList);
+            List<ToothWork> originalToothWorks = new List<ToothWork>(treatment.ToothList);
             treatment.ToothList.Clear();
 
-            foreach (ToothWork hWork in __rmteethorg)
+            foreach (ToothWork hWork in originalToothWorks)
             {
                 string worktypeString = hWork.WorkTypeString;
                 string materialString = hWork.MaterialString;
 
                 //check if worktype string is valid
-                WorkType worktype = __worktypeDAO.GetItem(worktypeString);
+                WorkType worktype = worktypeDAO.GetItem(worktypeString);
                 if(worktype == null)
                 {
                     string errMsg = ConfigBase.Translation.StringFormat("SylaNex.Import.UnknownReconstruction",
@@ -531,16 +531,16 @@ namespace SylaNex.Persister.Loader
                 // numeric, enum and textual parameters are copied from the file only where the
                 // work definition declares them, so parameters the definition lacks are dropped
                 // without a message.
-                ToothWork __newTW2Ret = new ToothWork()
+                ToothWork newToothWork = new ToothWork()
                 {
                     ToothId = hWork.ToothId,
                     WorkType = worktype,
                     Material = def.Material,
                     IsOldWork = true,
                 };
-                treatment.ToothList.Add(__newTW2Ret);
+                treatment.ToothList.Add(newToothWork);
 
-                res = UpdateMaterialParametersForToothWork(__newTW2Ret, hWork.MaterialParameterList, def);
+                res = UpdateMaterialParametersForToothWork(newToothWork, hWork.MaterialParameterList, def);
                 if (!res.Success)
                 {
                     return res;
@@ -549,34 +549,34 @@ namespace SylaNex.Persister.Loader
                 // set levels for numeric params
                 foreach (NumericWorkTypeParameter _param in def.GetNumericParams(false))
                 {
-                    NumericToothWorkParameter __p = new NumericToothWorkParameter();
-                    __p.TreatmentParameter = _param.Parameter;
-                    double __v = _param.Value;
+                    NumericToothWorkParameter newParam = new NumericToothWorkParameter();
+                    newParam.TreatmentParameter = _param.Parameter;
+                    double value = _param.Value;
                     NumericToothWorkParameter _pori = hWork.GetNumericParameter(_param.ShortName);
                     if(_pori != null)
                      {
-                        __v = (double)_pori.Value;
+                        value = (double)_pori.Value;
 
                         // Values from the file are clamped into the definition's range rather than
                         // rejected; for example a value of 12 with MinValue 0 and MaxValue 10 is
                         // stored as 10, and -3 becomes 0. A parameter absent from the file takes
                         // the definition's default Value unclamped.
-                        if( __v < _param.MinValue )
+                        if( value < _param.MinValue )
                         {
-                            __v = _param.MinValue;
+                            value = _param.MinValue;
                         }
-                        else if( __v > _param.MaxValue )
+                        else if( value > _param.MaxValue )
                         {
-                            __v = _param.MaxValue;
+                            value = _param.MaxValue;
                         }                    
                     }
-                    __p.Value = __v;
-                    __newTW2Ret.AddItem(__p);
+                    newParam.Value = value;
+                    newToothWork.AddItem(newParam);
                 }
                 foreach (NumericEnumWorkTypeParameter _param in def.GetNumericEnumParams(false))
                 {
-                    NumericToothWorkParameter __p = new NumericToothWorkParameter();
-                    __p.TreatmentParameter = _param.Parameter;
+                    NumericToothWorkParameter newParam = new NumericToothWorkParameter();
+                    newParam.TreatmentParameter = _param.Parameter;
                     NumericToothWorkParameter _pori = hWork.GetNumericParameter(_param.ShortName);
                     DoubleEnumValue _vori = null;
                     // A value from the file wins over the definition default, and it is not
@@ -585,12 +585,12 @@ namespace SylaNex.Persister.Loader
                     // chain is built for it.
                     if (_pori != null)
                     {
-                        __p.Value = _pori.Value;
+                        newParam.Value = _pori.Value;
                         _vori = new DoubleEnumValue() { Value = (double)_pori.Value };
                     }
                     else if (_param.Value != null)
                     {
-                        __p.Value = _param.Value.Value;
+                        newParam.Value = _param.Value.Value;
                         _vori = _param.Value;
                     }
                     else
@@ -599,11 +599,11 @@ namespace SylaNex.Persister.Loader
                             _param.ShortName, treatment.ProjectGUID, this._dentalProjectUri));
                         continue;
                     }
-                    __newTW2Ret.AddItem(__p);
+                    newToothWork.AddItem(newParam);
                     if( _vori !=  null)
                     {
                         //handle dependent numeric enums
-                        res = BuildDependentParameterChain(__p, _param.Parameter.DependentParameters, _vori, _pori != null ? _pori.DependentParameterList : null);
+                        res = BuildDependentParameterChain(newParam, _param.Parameter.DependentParameters, _vori, _pori != null ? _pori.DependentParameterList : null);
                         if (!res.Success)
                         {
                             return res;
@@ -613,8 +613,8 @@ namespace SylaNex.Persister.Loader
 
                 foreach (TextualWorkTypeParameter textParam in def.GetTextualParams(false))
                 {
-                    TextualToothWorkParameter __p = new TextualToothWorkParameter();
-                    __p.TreatmentParameter = textParam.Parameter;
+                    TextualToothWorkParameter newParam = new TextualToothWorkParameter();
+                    newParam.TreatmentParameter = textParam.Parameter;
                     TextualToothWorkParameter _pori = hWork.TextualParameters.FirstOrDefault(x => x.ParameterString == textParam.Parameter.ShortName);
                     ParamTextValue _vori = null;
                     if (_pori != null)
@@ -634,10 +634,10 @@ namespace SylaNex.Persister.Loader
                     {
                         _vori = textParam.Value;
                     }
-                    __p.Value = _vori;
-                    __newTW2Ret.AddItem(__p);
+                    newParam.Value = _vori;
+                    newToothWork.AddItem(newParam);
                     //build dependent text parameters chain
-                    res = BuildDependentParameterChain(__p, textParam.Parameter.DependentParameterList, _vori, _pori != null ? _pori.DependentParameterList : null);
+                    res = BuildDependentParameterChain(newParam, textParam.Parameter.DependentParameterList, _vori, _pori != null ? _pori.DependentParameterList : null);
                     if (!res.Success)
                     {
                         return res;
@@ -728,10 +728,10 @@ namespace SylaNex.Persister.Loader
                     ta.DependentParamValueString = p1.ShortName;
                     ta.ParentParameter = parentParam;
                     ta.DependentParameterKind = depParam.Kind;
-                    ((AToothWorkParameter)parentParam).AddDependentParameter(ta);
+                    parentParam.AddDependentParameter(ta);
                     // Recursion descends one dependency level per call; like the nested
                     // overload, this call propagates a failure result back to the caller.
-                    var res = BuildDependentParameterChain(ta, paramDefaultValue, p1, depParam, ((AToothWorkParameter)parentParam).DependentParameterList, presets);
+                    var res = BuildDependentParameterChain(ta, paramDefaultValue, p1, depParam, parentParam.DependentParameterList, presets);
                     if (!res.Success)
                     {
                         return res;

@@ -103,34 +103,34 @@ namespace SylaNex.Persister.Loader
 			if (elementsByTagName.Count > 0 && elementsByTagName[0].NodeType == XmlNodeType.Element)
 			{
 				XmlElement xmlElement = elementsByTagName[0] as XmlElement;
-				Guid? valueOrDefault = GetGuid(xmlDocument);
+				Guid? projectGuid = GetGuid(xmlDocument);
 				// A project GUID is required unless AllowEmptyProjectGuid is set. Deriving
 				// ImportedOrderId from ImportedFromDevice also needs it.
-				if (!valueOrDefault.HasValue && !AllowEmptyProjectGuid)
+				if (!projectGuid.HasValue && !AllowEmptyProjectGuid)
 				{
 					_logger.ErrorFormat("trying to import dentalproject being marked to use recipient material configuration, but no project guid is specified. Project file name: {0}", dentalProjectUri);
 					progressLog.Error(ConfigBase.Translation["SylaNex.Import.ProjectGuidRequired"], DentalProjectLoaderError.ProjectGuidRequired);
 					return null;
 				}
-				treatment.ProjectGUID = valueOrDefault;
+				treatment.ProjectGUID = projectGuid;
 				string guidHistory = GetGuidHistory(xmlDocument);
 				treatment.ProjectGuidHistory = guidHistory;
 				treatment.OrthoRxData = GetOrthoRxData(xmlDocument);
 				treatment.ImportedOrderId = GetImportedOrderId(xmlDocument);
 				treatment.ImportedCompanyId = GetImportedCompanyId(xmlDocument);
 				Func<string, string> converter = (string s) => s;
-				string nodeValueByNodeName = GetNodeValueByNodeName(xmlDocument, "VendorProductName", converter);
-				string nodeValueByNodeName2 = GetNodeValueByNodeName(xmlDocument, "VendorProductVersion", converter);
+				string vendorProductName = GetNodeValueByNodeName(xmlDocument, "VendorProductName", converter);
+				string vendorProductVersion = GetNodeValueByNodeName(xmlDocument, "VendorProductVersion", converter);
 				// Empty vendor values are left out, so a file without vendor data yields an empty
 				// string.
 				StringBuilder stringBuilder = new StringBuilder();
-				if (!string.IsNullOrEmpty(nodeValueByNodeName))
+				if (!string.IsNullOrEmpty(vendorProductName))
 				{
-					stringBuilder.AppendFormat("VendorProductName:{0}\r\n", nodeValueByNodeName);
+					stringBuilder.AppendFormat("VendorProductName:{0}\r\n", vendorProductName);
 				}
-				if (!string.IsNullOrEmpty(nodeValueByNodeName2))
+				if (!string.IsNullOrEmpty(vendorProductVersion))
 				{
-					stringBuilder.AppendFormat("VendorProductVersion:{0}\r\n", nodeValueByNodeName2);
+					stringBuilder.AppendFormat("VendorProductVersion:{0}\r\n", vendorProductVersion);
 				}
 				treatment.ImportDebugInformation = stringBuilder.ToString();
 				_wpInfo2Use = null;
@@ -210,7 +210,7 @@ namespace SylaNex.Persister.Loader
 				// both jaws are worked. Missing parameters are added silently.
 				ProceedTreatmentParameters(xmlDocument, treatment);
 				IList<TextualTreatmentParameter> items = DAOFactory.TreatmentParameterDAO.GetItems();
-				bool flag2 = false;
+				bool antagonistTypeAdded = false;
 				foreach (TextualTreatmentParameter item2 in items)
 				{
 					if (treatment.ContainsTreatmentParam(item2.ShortName))
@@ -243,7 +243,7 @@ namespace SylaNex.Persister.Loader
 					{
 						// Marks that AntagonistType was added here, so the final override below
 						// does not warn about a value the file never contained.
-						flag2 = true;
+						antagonistTypeAdded = true;
 						treatment.TreatmentParameterList.Add(new ValuedTextualTreatmentParameter
 						{
 							ParameterString = item2.ShortName,
@@ -266,7 +266,7 @@ namespace SylaNex.Persister.Loader
 				{
 					string valueString2 = treatmentParam2.ValueString;
 					treatmentParam2.ValueString = AntagonistType;
-					if (!flag2)
+					if (!antagonistTypeAdded)
 					{
 						string errorMessage2 = ConfigBase.Translation.StringFormat("SylaNex.Import.TreatmentParameterValueAdjusted", valueString2, items.FirstOrDefault((TextualTreatmentParameter p) => "AntagonistType".Equals(p.ShortName))?.Description, treatmentParam2.ValueString);
 						progressLog.Warn(errorMessage2, DentalProjectLoaderError.TreatmentParameterValueAdjusted);

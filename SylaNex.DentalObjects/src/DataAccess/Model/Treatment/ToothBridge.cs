@@ -36,8 +36,8 @@ public class ToothBridge : List<ToothWork>, IEnumerable<ToothWork> {
     /// </summary>
     public bool IsMaterialSupported(string materialId) {
         foreach (ToothWork tw in this) {
-            SylaNex.Base.WorkParameters.Model.WorkType wo_type = _wtDAO.GetItem(tw.WorkTypeString);
-            if (!wo_type.ShortName.Equals(ApplicationSettings.MissingToothId) && wo_type.GetWorkDefinition(materialId) == null) {
+            SylaNex.Base.WorkParameters.Model.WorkType workType = _wtDAO.GetItem(tw.WorkTypeString);
+            if (!workType.ShortName.Equals(ApplicationSettings.MissingToothId) && workType.GetWorkDefinition(materialId) == null) {
                 return false;
             }
         }

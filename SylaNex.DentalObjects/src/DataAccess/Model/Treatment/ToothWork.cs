@@ -131,10 +131,10 @@ namespace SylaNex.DataAccess.Model.Treatment
         {
             // Bit 1 of the flag mask holds the connector; other bits of Flags are left untouched
             // when this is set or cleared.
-            get { return _flags.IsOn(1L); }
+            get { return _flags.IsOn(ToothWorkBitmask.MesialConnector); }
             set {
-                if (value) _flags.SetOn(1L);
-                else _flags.SetOff(1L);
+                if (value) _flags.SetOn(ToothWorkBitmask.MesialConnector);
+                else _flags.SetOff(ToothWorkBitmask.MesialConnector);
             }
         }
 
@@ -576,14 +576,12 @@ namespace SylaNex.DataAccess.Model.Treatment
 
         public TextualToothWorkParameter GetTextualParameter(string textParamId)
         {
-            TextualToothWorkParameter textParam = TextualParameters.FirstOrDefault(tp => tp.ShortName.Equals(textParamId, StringComparison.InvariantCultureIgnoreCase));
-            return textParam;
+            return TextualParameters.FirstOrDefault(tp => tp.ShortName.Equals(textParamId, StringComparison.InvariantCultureIgnoreCase));
         }
 
         public NumericToothWorkParameter GetNumericParameter(string textParamId)
         {
-            NumericToothWorkParameter result = NumericParameters.FirstOrDefault(tp => tp.ShortName.Equals(textParamId, StringComparison.InvariantCultureIgnoreCase));
-            return result;
+            return NumericParameters.FirstOrDefault(tp => tp.ShortName.Equals(textParamId, StringComparison.InvariantCultureIgnoreCase));
         }
 
         /// <summary>

@@ -102,22 +102,22 @@ namespace SylaNex.Persister.Common.FilePersister.XML
                 ProceedNumericWorkTypeParameters(tw, tb);
                 ProceedTextualMaterialParameters(TextMatParamPrefix, tw, tb);
                 
-                Type fr = tb.CreateType();
+                Type dynamicType = tb.CreateType();
                 // The runtime type inherits the parameterless base constructor, which sets a blank
                 // ToothWork that is replaced right below.
-                Object obj = Activator.CreateInstance(fr);
+                Object obj = Activator.CreateInstance(dynamicType);
                 (obj as ToothWorkXMLWrapper)._toothWork = tw;
 
                 // Properties are looked up by the same prefixed names the Proceed methods defined,
                 // so both sides must build names identically.
                 foreach (TextualToothWorkParameter ttp in tw.TextualParameters)
                 {
-                        fr.GetProperty(TextParamPrefix + ttp.ShortName).SetValue(obj, ttp.ValueString, null);
+                        dynamicType.GetProperty(TextParamPrefix + ttp.ShortName).SetValue(obj, ttp.ValueString, null);
 
                         foreach (TextualDependentToothWorkParameter dp in
                             ttp.DependentParameterList.Where(x => x.DependentParameterKind == DependentParameterKind.Textual))
                         {
-                            PropertyInfo p = fr.GetProperty(DependentTextParamPrefix + dp.ShortName);
+                            PropertyInfo p = dynamicType.GetProperty(DependentTextParamPrefix + dp.ShortName);
                             
                             DependentTextualToothWorkXMLWrapper d =
                                 new DependentTextualToothWorkXMLWrapper
@@ -136,7 +136,7 @@ namespace SylaNex.Persister.Common.FilePersister.XML
                     foreach (TextualDependentToothWorkParameter dp in
                             ttp.DependentParameterList.Where(x => x.DependentParameterKind == DependentParameterKind.Textual))
                     {
-                        PropertyInfo p = fr.GetProperty(DependentTextParamPrefix + dp.ShortName);
+                        PropertyInfo p = dynamicType.GetProperty(DependentTextParamPrefix + dp.ShortName);
                         
                         DependentTextualToothWorkXMLWrapper d =
                             new DependentTextualToothWorkXMLWrapper
@@ -150,7 +150,7 @@ namespace SylaNex.Persister.Common.FilePersister.XML
                 
                 foreach (ValuedTextualMaterialParameter mp in tw.MaterialParameterList)
                 {
-                   fr.GetProperty(TextMatParamPrefix + mp.ShortName).SetValue(obj, mp.ValueString, null);
+                   dynamicType.GetProperty(TextMatParamPrefix + mp.ShortName).SetValue(obj, mp.ValueString, null);
                 }
 
                 mappingTable.Add(tw, obj as ToothWorkXMLWrapper);

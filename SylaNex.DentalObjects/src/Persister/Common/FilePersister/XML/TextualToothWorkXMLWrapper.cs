@@ -177,9 +177,9 @@ namespace SylaNex.Persister.Common.FilePersister.XML
             // First, we must create a field for the property. It is a 
             // good idea to keep fields private so that they are 
             // accessed only in the property methods.
-            FieldBuilder fbNumber = tb.DefineField(propertyName, propertyType, FieldAttributes.Private);
+            FieldBuilder fieldBuilder = tb.DefineField(propertyName, propertyType, FieldAttributes.Private);
 
-            PropertyBuilder custNamePropertyBuilder = tb.DefineProperty(propertyName, PropertyAttributes.None, propertyType, null);
+            PropertyBuilder propertyBuilder = tb.DefineProperty(propertyName, PropertyAttributes.None, propertyType, null);
 
             // FamANDAssem | Family combine to the value of MethodAttributes.Public. That makes the
             // accessors public, which reflection SetValue and XmlSerializer need.
@@ -188,40 +188,40 @@ namespace SylaNex.Persister.Common.FilePersister.XML
                 | MethodAttributes.HideBySig | MethodAttributes.SpecialName;
 
             // Define the "get" accessor method for the property.
-            MethodBuilder custNameGetPropMthdBldr =
+            MethodBuilder getMethodBuilder =
                 tb.DefineMethod("get_" + propertyName,
                                            getSetAttr,
                                            propertyType,
                                            Type.EmptyTypes);
 
-            ILGenerator custNameGetIL = custNameGetPropMthdBldr.GetILGenerator();
-            custNameGetIL.Emit(OpCodes.Ldarg_0);
-            custNameGetIL.Emit(OpCodes.Ldfld, fbNumber);
-            custNameGetIL.Emit(OpCodes.Ret);
+            ILGenerator getIL = getMethodBuilder.GetILGenerator();
+            getIL.Emit(OpCodes.Ldarg_0);
+            getIL.Emit(OpCodes.Ldfld, fieldBuilder);
+            getIL.Emit(OpCodes.Ret);
 
             // Define the "set" accessor method for the property.
-            MethodBuilder custNameSetPropMthdBldr =
+            MethodBuilder setMethodBuilder =
                 tb.DefineMethod("set_" + propertyName,
                                            getSetAttr,
                                            null,
                                            new Type[] {propertyType});
 
-            ILGenerator custNameSetIL = custNameSetPropMthdBldr.GetILGenerator();
+            ILGenerator setIL = setMethodBuilder.GetILGenerator();
 
-            custNameSetIL.Emit(OpCodes.Ldarg_0);
-            custNameSetIL.Emit(OpCodes.Ldarg_1);
-            custNameSetIL.Emit(OpCodes.Stfld, fbNumber);
-            custNameSetIL.Emit(OpCodes.Ret);
+            setIL.Emit(OpCodes.Ldarg_0);
+            setIL.Emit(OpCodes.Ldarg_1);
+            setIL.Emit(OpCodes.Stfld, fieldBuilder);
+            setIL.Emit(OpCodes.Ret);
 
             // Last, we must map the two methods created above to our PropertyBuilder to 
             // their corresponding behaviors, "get" and "set" respectively. 
-            custNamePropertyBuilder.SetGetMethod(custNameGetPropMthdBldr);
-            custNamePropertyBuilder.SetSetMethod(custNameSetPropMthdBldr);
+            propertyBuilder.SetGetMethod(getMethodBuilder);
+            propertyBuilder.SetSetMethod(setMethodBuilder);
 
             CustomAttributeBuilder attributeBuilder = new CustomAttributeBuilder(
                         typeof(System.Xml.Serialization.XmlElementAttribute).GetConstructor(new Type[] { typeof(string) }),
                         new object[] { propertyXMLTagName});
-            custNamePropertyBuilder.SetCustomAttribute(attributeBuilder);
+            propertyBuilder.SetCustomAttribute(attributeBuilder);
         }
 
 
