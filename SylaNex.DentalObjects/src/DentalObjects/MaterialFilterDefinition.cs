@@ -152,13 +152,12 @@ namespace SylaNex.DentalObjects
 		{
 			string mat = null;
 			var matchingWorkDefinitions = new MultiDictionary<MaterialFilter, string>();
-			foreach (var workDefinition in materialList)
+			foreach (var materialShortName in materialList)
 			{
 
-				var materialShortName = workDefinition;
 				if (AlwaysShow != null && AlwaysShow.Contains(materialShortName))
 				{
-					mat = workDefinition;
+					mat = materialShortName;
 					return mat;
 				}
 
@@ -167,7 +166,7 @@ namespace SylaNex.DentalObjects
 				{
 					if (Regex.Match(materialShortName, mf.Regexp).Success)
 					{
-						matchingWorkDefinitions.AddValue(mf, workDefinition);
+						matchingWorkDefinitions.AddValue(mf, materialShortName);
 						break;
 					}
 				}
@@ -219,10 +218,10 @@ namespace SylaNex.DentalObjects
 		/// </summary>
 		public List<WorkDefinition> GetWorkDefinitionsMatchingFilter(List<WorkDefinition> materialList, string materialFilterKeyword)
 		{
-			var tmf = _materialFilterList.FirstOrDefault(mf => string.Equals(mf.Keyword, materialFilterKeyword));
-			if (tmf == null) return materialList;
+			var targetMaterialFilter = _materialFilterList.FirstOrDefault(mf => string.Equals(mf.Keyword, materialFilterKeyword));
+			if (targetMaterialFilter == null) return materialList;
 
-			var targetMaterialFilterIndex = _materialFilterList.IndexOf(tmf);
+			var targetMaterialFilterIndex = _materialFilterList.IndexOf(targetMaterialFilter);
 			// Filters after the target are ignored, but earlier ones still claim their matches.
 			// For example, with filters [A, B] and target B, a name matching both A and B is left
 			// out.

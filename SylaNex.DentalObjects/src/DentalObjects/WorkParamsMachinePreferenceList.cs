@@ -83,9 +83,9 @@ namespace SylaNex.DentalObjects
 
 			//get specific preferences (if there are any) otherwise return default
 			var value = mf.IsEnabledByDefault;
-			var sms = machinePref.Find(mf.Keyword);
-			if (sms != null)
-				value = sms.UserSetValue;
+			var filterPreference = machinePref.Find(mf.Keyword);
+			if (filterPreference != null)
+				value = filterPreference.UserSetValue;
 
 			return value;
 		}
@@ -111,8 +111,7 @@ namespace SylaNex.DentalObjects
 				Preferences.Add(machinePref);
 			}
 
-			var mfKeyword = mf.Keyword;
-			machinePref.Update(mfKeyword, mf.IsEnabledByDefault, value);
+			machinePref.Update(mf.Keyword, mf.IsEnabledByDefault, value);
 		}
 	}
 

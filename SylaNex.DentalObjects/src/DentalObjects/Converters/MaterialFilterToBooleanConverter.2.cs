@@ -40,19 +40,19 @@ public class MaterialFilterToBooleanConverter : IValueConverter
 
         // Only local work parameter info can be looked up in the machine preference list; other
         // kinds count as not predefined.
-        var machineIsPredefinedOwnedby = mach != null && WorkParamsMachinePreferenceList != null &&
+        var machinePreference = mach != null && WorkParamsMachinePreferenceList != null &&
                                          WorkParamsMachinePreferenceList.GetValue(mach.Name, materialFilter);
 
         if (!materialFilter.IsEnabledForUserSelection)
         {
             // Filters not open for user selection are shown only if optional and either preferred
             // for the machine or the first match for the tooth's material.
-            return materialFilter.IsOptional && (machineIsPredefinedOwnedby || (this.MaterialFilterMatcher != null && ToothWork != null && this.MaterialFilterMatcher.IsFirstMatch(materialFilter, ToothWork.MaterialString)));
+            return materialFilter.IsOptional && (machinePreference || (this.MaterialFilterMatcher != null && ToothWork != null && this.MaterialFilterMatcher.IsFirstMatch(materialFilter, ToothWork.MaterialString)));
         }
 
         // Mandatory filters are always shown; optional ones need the machine preference or the
         // first-match rule.
-        return (!materialFilter.IsOptional || (materialFilter.IsOptional & machineIsPredefinedOwnedby) || (this.MaterialFilterMatcher != null && ToothWork != null && this.MaterialFilterMatcher.IsFirstMatch(materialFilter, ToothWork.MaterialString)));
+        return (!materialFilter.IsOptional || (materialFilter.IsOptional & machinePreference) || (this.MaterialFilterMatcher != null && ToothWork != null && this.MaterialFilterMatcher.IsFirstMatch(materialFilter, ToothWork.MaterialString)));
     }
 
     /// <summary>

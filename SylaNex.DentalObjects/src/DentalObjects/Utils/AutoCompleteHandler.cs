@@ -115,7 +115,7 @@ namespace SylaNex.DentalObjects.Utils
 
             // True when the tooth id starts with '1' or '2', which selects the upper jaw below.
             // ToothId must not be empty.
-            bool isFDI = tw.ToothId[0] == '1' || tw.ToothId[0] == '2';
+            bool isUpper = tw.ToothId[0] == '1' || tw.ToothId[0] == '2';
             var uppers = solverenScanManager.ToothServices.GetTeethInJaw(solverenScanManager.Jaws.Upper, true);
             var lowers = solverenScanManager.ToothServices.GetTeethInJaw(solverenScanManager.Jaws.Lower, true);
 
@@ -138,7 +138,7 @@ namespace SylaNex.DentalObjects.Utils
                 }
                 else if (isAutocompleteDialog28UserAvailableForMaterialAndRecotype && isAutocompleteDialog14UserAvailableForMaterialAndRecotype)
                 {
-                    userSelection = PromptUserSelection(parentWindow, isFDI);
+                    userSelection = PromptUserSelection(parentWindow, isUpper);
                 }
 
                 if (userSelection > -1)
@@ -173,8 +173,8 @@ namespace SylaNex.DentalObjects.Utils
 
                         // Choice 0 copies the work to both jaws. Choice 1 copies it to its own jaw
                         // and the healthy antagonist to the other.
-                        ToothWork tw2Set4Uppers = (userSelection == choices.UpOnlyChoice || isFDI) ? tw : twAntagonist;
-                        ToothWork tw2Set4Lowers = (userSelection == choices.UpOnlyChoice || !isFDI) ? tw : twAntagonist;
+                        ToothWork tw2Set4Uppers = (userSelection == choices.UpOnlyChoice || isUpper) ? tw : twAntagonist;
+                        ToothWork tw2Set4Lowers = (userSelection == choices.UpOnlyChoice || !isUpper) ? tw : twAntagonist;
 
                         // The work's own tooth is excluded from the copies, so on this path it
                         // reaches the container only if teeth2SetInView already holds it.
@@ -189,7 +189,7 @@ namespace SylaNex.DentalObjects.Utils
             }
             else if (isAutocompleteDialog14UserAvailableForMaterialAndRecotype)
             {
-                teeth2SetInView.AddRange(fTwSetter(isFDI ? uppers : lowers, tw));
+                teeth2SetInView.AddRange(fTwSetter(isUpper ? uppers : lowers, tw));
             }
 
             // Runs on every path and also adds entries the caller passed in, except a tooth that
@@ -205,8 +205,8 @@ namespace SylaNex.DentalObjects.Utils
 
         protected abstract bool Is14UserAutoCompleteDialogAvailableForMaterial(string material);
         protected abstract bool Is28UserAutoCompleteDialogAvailableForMaterial(string material);
-        protected abstract bool Is14UserAutoCompleteDialogAvailableForRecoType(string material);
-        protected abstract bool Is28UserAutoCompleteDialogAvailableForRecoType(string material);
+        protected abstract bool Is14UserAutoCompleteDialogAvailableForRecoType(string recoType);
+        protected abstract bool Is28UserAutoCompleteDialogAvailableForRecoType(string recoType);
         protected abstract bool IsShowAutocompleteDialog14RecoTypesWithAntagonist(string workType);
         /// <summary>
         /// 0 and 1 select the choices above; a negative result adds the work alone.

@@ -172,7 +172,7 @@ namespace SylaNex.DentalObjects.Utils
                     int changeMaterialOnlyForActualToothOrInAddition = 1; // for actual tooth
                     // Bit flags, combined with OR below. A value above 1 means the bridge or
                     // similar-work option was chosen.
-                    int changeMaterialModWorkFlag = 2; // in bridge (if applicable); this will overwrite the normal tw
+                    int changeMaterialInBridge = 2; // in bridge (if applicable); this will overwrite the normal tw
                     int changeMaterialForSimilarWork = 4; // also for similar work
 
                     List<string> dialogMessageStrings = new List<string>();
@@ -205,7 +205,7 @@ namespace SylaNex.DentalObjects.Utils
                                 dialogMaterialFlags = changeMaterialOnlyForActualToothOrInAddition;
                                 break;
                             case "ChangeMaterialInBridge":
-                                dialogMaterialFlags = changeMaterialModWorkFlag;
+                                dialogMaterialFlags = changeMaterialInBridge;
                                 break;
                             case "ChangeMaterialForRecosWithSameMaterial":
                                 dialogMaterialFlags = changeMaterialForSimilarWork;
@@ -213,13 +213,13 @@ namespace SylaNex.DentalObjects.Utils
                                 // that bridge supports the new material.
                                 if (bridge != null && bridge.IsMaterialSupported(newMaterial))
                                 {
-                                    dialogMaterialFlags |= changeMaterialModWorkFlag;
+                                    dialogMaterialFlags |= changeMaterialInBridge;
                                 }
                                 break;
                         }
                     }
 
-                    bool changeMaterialForTeethInBridge = (dialogMaterialFlags & changeMaterialModWorkFlag).Equals(changeMaterialModWorkFlag);
+                    bool changeMaterialForTeethInBridge = (dialogMaterialFlags & changeMaterialInBridge).Equals(changeMaterialInBridge);
                     if (changeMaterialForTeethInBridge)
                     {
                         // Flag 2 is only ever set when bridge is non-null, so the null-forgiving

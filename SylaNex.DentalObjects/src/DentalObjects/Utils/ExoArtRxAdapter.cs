@@ -168,7 +168,7 @@ public class ExoArtRxAdapter
 
     private static OpResult<Dictionary<ToothIntegrity, ToothWorkTemplate>> CreateToothWorkTemplatesForToothIntegrities(List<ToothIntegrity> rxToothIntegrities, Treatment treatment, string rxMaterial, string rxToothShade)
     {
-        var toothWorkTemplatesByTooth = new Dictionary<ToothIntegrity, ToothWorkTemplate>();
+        var toothWorkTemplatesByToothIntegrity = new Dictionary<ToothIntegrity, ToothWorkTemplate>();
         foreach (var rxToothIntegrity in rxToothIntegrities)
         {
             // By the unique nature of the specific work types, we already know which material and color we need based on the tooth integrity (restorative vs pontic)
@@ -194,13 +194,13 @@ public class ExoArtRxAdapter
                     materialParameters.Add(materialColorPreset);
                 }
             }
-            toothWorkTemplatesByTooth[rxToothIntegrity] = new ToothWorkTemplate(
+            toothWorkTemplatesByToothIntegrity[rxToothIntegrity] = new ToothWorkTemplate(
                 WorkTypeString: workTypeId,
                 MaterialString: materialShortName,
                 MaterialParameterPresets: materialParameters,
                 ToothWorkParameterPresets: new List<AToothWorkParameter>());
         }
-        return OpResult.FromSuccess(toothWorkTemplatesByTooth);
+        return OpResult.FromSuccess(toothWorkTemplatesByToothIntegrity);
     }
 
     private static OpResult<WorkDefinition> GetWorkDefinitionForWorkTypeAndMaterial(
@@ -333,7 +333,7 @@ public class ExoArtRxAdapter
     /// </summary>
     private static bool TryUpdateTextualTreatmentParameter(Treatment treatment, string parameterName, string newParameterValue, bool addParameterIfMissing)
     {
-        bool oldValueFound = false;
+        bool valueStoredAsGiven = false;
         var existingTreatmentParameter = treatment.GetTreatmentParam(parameterName);
         if (existingTreatmentParameter is not null)
         {
@@ -341,7 +341,7 @@ public class ExoArtRxAdapter
             // as absent.
             var valueExistsInParameterDefinition = existingTreatmentParameter.Parameter.ParameterValueList.Select(parameterValue => parameterValue.ShortName).Contains(newParameterValue);
             existingTreatmentParameter.ValueString = valueExistsInParameterDefinition ? newParameterValue : existingTreatmentParameter.Parameter.DefaultValue.ShortName;
-            oldValueFound = valueExistsInParameterDefinition;
+            valueStoredAsGiven = valueExistsInParameterDefinition;
         }
         else if (addParameterIfMissing)
         {
@@ -350,9 +350,9 @@ public class ExoArtRxAdapter
                 ParameterString = parameterName,
                 ValueString = newParameterValue
             });
-            oldValueFound = true;
+            valueStoredAsGiven = true;
         }
-        return oldValueFound;
+        return valueStoredAsGiven;
     }
 
     private static void UpdateTreatmentNotes(Treatment treatment, ExoArtRx rxData, bool includeTruSmileVideo)

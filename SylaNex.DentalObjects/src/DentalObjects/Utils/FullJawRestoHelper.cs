@@ -187,7 +187,7 @@ namespace SylaNex.DentalObjects.Utils
 			if (_currentWorkTypeRecord == null) { return ChangesTarget.CurrentTooth; }
 
 			var options = new List<MultiMessageBoxItemData>();
-			bool showCurrentTooth = true;
+			bool bothJawsOptionHidden = true;
 
 			// Both jaws are offered only when a tooth with the same work type sits on the other
 			// jaw.
@@ -202,7 +202,7 @@ namespace SylaNex.DentalObjects.Utils
 					null,
 					ConfigBase.Icon[_currentWorkTypeRecord.Keyword + ".AutoSelect.BothJaws.Icon"]
 				));
-				showCurrentTooth = false;
+				bothJawsOptionHidden = false;
 			}
 
 			// The translation and icon keys embed the jaw enum name followed by "Jaw".
@@ -231,7 +231,7 @@ namespace SylaNex.DentalObjects.Utils
 			// When the both-jaws option is hidden, the list starts at the current jaw, so the
 			// index shifts by one. With two options, picking the first gives 0+1 = CurrentJaw and
 			// the second gives 2 = CurrentTooth.
-			if (showCurrentTooth) { selectedOption++; }
+			if (bothJawsOptionHidden) { selectedOption++; }
 			switch(selectedOption)
 			{
 				case 0: return ChangesTarget.BothJaws;
@@ -256,7 +256,7 @@ namespace SylaNex.DentalObjects.Utils
 			private readonly bool _allowSingleToothParameterChange;
 			private readonly bool _detectChangesEnabled;
 
-			public WorkTypeRecord(string keyword, bool detectChangesEnabled, string workTypeRegex, string excludedWorkTypeParameters, string excludedMaterialParameters, bool allowSingleToothParamterChange)
+			public WorkTypeRecord(string keyword, bool detectChangesEnabled, string workTypeRegex, string excludedWorkTypeParameters, string excludedMaterialParameters, bool allowSingleToothParameterChange)
 			{
 				_keyword = keyword;
 				_detectChangesEnabled = detectChangesEnabled;
@@ -265,7 +265,7 @@ namespace SylaNex.DentalObjects.Utils
 				// equals a ShortName. Null means no exclusions.
 				_excludedWorkTypeParameters = excludedWorkTypeParameters != null ? excludedWorkTypeParameters.Split(',') : new string[] { };
 				_excludedMaterialParameters = excludedMaterialParameters != null ? excludedMaterialParameters.Split(',') : new string[] { };
-				_allowSingleToothParameterChange = allowSingleToothParamterChange;
+				_allowSingleToothParameterChange = allowSingleToothParameterChange;
 			}
 
 			public bool IsMatch(string workTypeString)

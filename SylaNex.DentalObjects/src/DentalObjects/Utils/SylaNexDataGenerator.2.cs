@@ -229,9 +229,9 @@ namespace SylaNex.DentalObjects.Utils
         {
             // The first digit, 1 to 4, picks a quadrant and the second, 1 to 8, picks a tooth,
             // giving ids such as 11 to 48.
-            int upperLower = rnd.Next(1, 5);
+            int quadrant = rnd.Next(1, 5);
             int teethId = rnd.Next(1, 9);
-            return int.Parse(upperLower.ToString() + teethId.ToString());
+            return int.Parse(quadrant.ToString() + teethId.ToString());
         }
 
         public static string GenerateWorkTypeSN()

@@ -248,7 +248,7 @@ namespace SylaNex.DentalObjects.Utils
         {
             var sb = new StringBuilder();
             var sb2 = new StringBuilder();
-            var writtenValueId = 0;
+            var writtenValueCount = 0;
             // Backticks are doubled so the name stays inside the quoted identifier.
             var escapedDatabaseName = databaseName?.Replace("`", "``");
 
@@ -281,13 +281,13 @@ namespace SylaNex.DentalObjects.Utils
                 sb2.Append("'" + street + "'");
                 sb2.Append(")");
 
-                writtenValueId++;
+                writtenValueCount++;
                 var isLastElement = (i + 1) == laboratoryCount;
 
                 // Rows are batched. Every 100th row or the final row closes one multi-row INSERT,
                 // and otherwise a comma separates the next tuple. 250 rows give statements of 100,
                 // 100 and 50 rows.
-                if ((writtenValueId % MaxValuesPerLine == 0) | isLastElement)
+                if ((writtenValueCount % MaxValuesPerLine == 0) | isLastElement)
                 {
                     var query = "INSERT INTO `" + escapedDatabaseName +
                                 "`.`laboratories`(`id`,`name`,`language`,`country`,`city`,`zip`,`street`) " +
@@ -316,7 +316,7 @@ namespace SylaNex.DentalObjects.Utils
 
             var sb = new StringBuilder();
             var sb2 = new StringBuilder();
-            var writtenValueId = 0;
+            var writtenValueCount = 0;
 
             for (var i = 0; i < laboratoryCount; i++)
             {
@@ -355,10 +355,10 @@ namespace SylaNex.DentalObjects.Utils
                     sb2.Append("0");
                     sb2.Append(")");
 
-                    writtenValueId++;
+                    writtenValueCount++;
                     var isLastElement = ((i + 1) == laboratoryCount && (j + 1) == practicePerLab);
 
-                    if ((writtenValueId % MaxValuesPerLine == 0) | isLastElement)
+                    if ((writtenValueCount % MaxValuesPerLine == 0) | isLastElement)
                     {
                         var query = "INSERT INTO `clients`" +
                                     "(`lab_id`,`practice_id`,`name`,`language`,`country`,`city`,`zip`,`street`,`email`,`flags`) " +
@@ -385,7 +385,7 @@ namespace SylaNex.DentalObjects.Utils
 
             var sb = new StringBuilder();
             var sb2 = new StringBuilder();
-            var writtenValueId = 0;
+            var writtenValueCount = 0;
 
             for (var i = 0; i < laboratoryCount; i++)
             {
@@ -416,12 +416,12 @@ namespace SylaNex.DentalObjects.Utils
 
                         sb2.Append(")");
 
-                        writtenValueId++;
+                        writtenValueCount++;
                         // Only the very last patient overall closes a partial batch, so batches
                         // span practice boundaries.
                         var isLastElement = ((i + 1) == laboratoryCount && (j + 1) == practicePerLab && (k + 1) == patientPerPractice);
 
-                        if ((writtenValueId % MaxValuesPerLine == 0) | isLastElement)
+                        if ((writtenValueCount % MaxValuesPerLine == 0) | isLastElement)
                         {
                             var query = "INSERT INTO `patients`" +
                                         "(`lab_id`,`practice_id`,`patient_id`,`fname`,`lname`,`dateOfBirth`) " +
@@ -449,7 +449,7 @@ namespace SylaNex.DentalObjects.Utils
 
             var sb = new StringBuilder();
             var sb2 = new StringBuilder();
-            var writtenValueId = 0;
+            var writtenValueCount = 0;
 
             for (var i = 0; i < laboratoryCount; i++)
             {
@@ -470,10 +470,10 @@ namespace SylaNex.DentalObjects.Utils
                     sb2.Append("'" + lName + "'");
                     sb2.Append(")");
 
-                    writtenValueId++;
+                    writtenValueCount++;
                     var isLastElement = ((i + 1) == laboratoryCount && (j + 1) == technicianPerLab);
 
-                    if ((writtenValueId % MaxValuesPerLine == 0) | isLastElement)
+                    if ((writtenValueCount % MaxValuesPerLine == 0) | isLastElement)
                     {
                         var query = "INSERT INTO `technicians`" +
                                     "(`lab_id`,`tech_id`,`fname`,`lname`) " +
@@ -508,7 +508,7 @@ namespace SylaNex.DentalObjects.Utils
                 return "";
 
             var sb = new StringBuilder();
-            var writtenValueId = 0;
+            var writtenValueCount = 0;
             var sb2 = new StringBuilder();
 
             // The cast throws InvalidCastException if FromFile returns any other type.
@@ -609,10 +609,10 @@ namespace SylaNex.DentalObjects.Utils
                 sb2.Append("'" + dscore_status + "'");
                 sb2.Append(")");
 
-                writtenValueId++;
+                writtenValueCount++;
                 var isLastElement = ((i + 1) == treatmentCount);
 
-                if ((writtenValueId % MaxValuesPerLine == 0) | isLastElement)
+                if ((writtenValueCount % MaxValuesPerLine == 0) | isLastElement)
                 {
                     var query = "INSERT INTO `treatment`" +
                                 "(`treatment_id`,`practice_lab_id`,`practice_pr_id`,`patient_lab_id`,`patient_practice_id`,`patient_patient_id`,`tech_lab_id`,`tech_tech_id`,`t_date`," +
@@ -755,14 +755,14 @@ namespace SylaNex.DentalObjects.Utils
 
             var sb = new StringBuilder();
             var sb2 = new StringBuilder();
-            var writtenValueId = 0;
+            var writtenValueCount = 0;
 
             for (var i = 0; i < treatmentCount; i++)
             {
                 var id = i + 1;
                 // Used as treatment_id, so tooth work i+1 belongs to treatment i+1, one tooth per
                 // treatment.
-                var workParamsId = i + 1;
+                var treatmentId = i + 1;
                 var workParams = "";
                 var workParamsFile = "";
                 var toothId = GenerateToothId();
@@ -785,13 +785,13 @@ namespace SylaNex.DentalObjects.Utils
                 sb2.Append(",");
                 sb2.Append("'" + materialSN + "'");
                 sb2.Append(",");
-                sb2.Append(workParamsId);
+                sb2.Append(treatmentId);
                 sb2.Append(")");
 
-                writtenValueId++;
+                writtenValueCount++;
                 var isLastElement = ((i + 1) == treatmentCount);
 
-                if ((writtenValueId % MaxValuesPerLine == 0) | isLastElement)
+                if ((writtenValueCount % MaxValuesPerLine == 0) | isLastElement)
                 {
                     var query = "INSERT INTO `toothwork`" +
                                 "(`id`,`WorkParams`,`WorkParamsFile`,`toothId`,`flags`,`WorkTypeSN`,`MaterialSN`,`treatment_id`) " +
@@ -816,13 +816,13 @@ namespace SylaNex.DentalObjects.Utils
 
             var sb = new StringBuilder();
             var sb2 = new StringBuilder();
-            var writtenValueId = 0;
+            var writtenValueCount = 0;
 
             for (var i = 0; i < treatmentCount; i++)
             {
                 var id = i + 1;
                 // Written as treatment_id, so each treatment gets exactly one ToothColor row.
-                var workParamsId = i + 1;
+                var treatmentId = i + 1;
                 var paramType = "TEXTUAL";
                 var paramSn = "ToothColor";
                 var valueSN = GenerateToothColor();
@@ -836,13 +836,13 @@ namespace SylaNex.DentalObjects.Utils
                 sb2.Append(",");
                 sb2.Append("'" + valueSN + "'");
                 sb2.Append(",");
-                sb2.Append(workParamsId);
+                sb2.Append(treatmentId);
                 sb2.Append(")");
 
-                writtenValueId++;
+                writtenValueCount++;
                 var isLastElement = ((i + 1) == treatmentCount);
 
-                if ((writtenValueId % MaxValuesPerLine == 0) | isLastElement)
+                if ((writtenValueCount % MaxValuesPerLine == 0) | isLastElement)
                 {
                     var query = "INSERT INTO `treatmentvaluedparameters`" +
                                 "(`id`,`PARAM_TYPE`,`ParamSN`,`ValueSN`,`treatment_id`) " +

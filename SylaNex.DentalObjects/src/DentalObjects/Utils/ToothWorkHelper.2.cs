@@ -26,11 +26,11 @@ namespace SylaNex.DentalObjects.Utils
 		{
 			// The file name is fixed, and the path is built with a backslash separator under the
 			// configured config directory.
-			string text = Config.ApplicationSettings.ConfigDir + "\\filterToolTip.xml";
-			if (_wtpfd == null && File.Exists(text))
+			string filePath = Config.ApplicationSettings.ConfigDir + "\\filterToolTip.xml";
+			if (_wtpfd == null && File.Exists(filePath))
 			{
 				OpResult<WorkTypeParameterFilterDefinition>
-					opRes = Utils.DeserializeFromXml<WorkTypeParameterFilterDefinition>(text);
+					opRes = Utils.DeserializeFromXml<WorkTypeParameterFilterDefinition>(filePath);
 				// The second null check keeps the first successfully loaded definition if another
 				// call filled the cache meanwhile.
 				if (opRes.Success && _wtpfd == null)
@@ -87,13 +87,12 @@ namespace SylaNex.DentalObjects.Utils
 						if ((wtNumParameterEnum.HiddenFromUser && !paramFilter.ShowHidden) ||
 							(wtNumParameterEnum.AdvancedParameter && !paramFilter.ShowAdvanced))
 							continue;
-						var numberDescr = wtNumParameterEnum as SylaNex.Base.WorkParameters.Model.Treatment.Parameters.NumericParameterEnumerative;
 						double? val = twNumParam.Value as double?;
 						// A missing value, or one with no matching enumerated entry, leaves the
 						// parameter out instead of showing an empty row.
 						if (val != null)
 						{
-							var valueDescr = numberDescr.FindByValue((double)val);
+							var valueDescr = wtNumParameterEnum.FindByValue((double)val);
 							if (valueDescr != null)
 							{
 								dict.Add(wtNumParameterEnum.Description, valueDescr.Description);
@@ -114,10 +113,10 @@ namespace SylaNex.DentalObjects.Utils
 					SylaNex.DataAccess.Model.Treatment.MaterialParameters.ValuedTextualMaterialParameter;
 				if (colorParam != null)
 				{
-					var colorDecRepr = colorParam.Value as SylaNex.Base.WorkParameters.Model.Materials.TextualMaterialParameterValue;
-					if (colorDecRepr != null)
+					var colorValue = colorParam.Value as SylaNex.Base.WorkParameters.Model.Materials.TextualMaterialParameterValue;
+					if (colorValue != null)
 					{
-						toothColor = colorDecRepr.Description;
+						toothColor = colorValue.Description;
 					}
 					else if (!string.IsNullOrEmpty(colorParam.ValueString))
 					{
@@ -132,10 +131,8 @@ namespace SylaNex.DentalObjects.Utils
 			ToothWorkToolTipControl toolTip = new ToothWorkToolTipControl();
 			// Names fall back to the stored strings when the referenced work type or material
 			// object is not loaded.
-			String workTypeName = tw.WorkType == null ? tw.WorkTypeString : tw.WorkType.WorkName;
-			toolTip.WorkTypeName = workTypeName;
-			String materialName = tw.Material == null ? tw.MaterialString : tw.Material.FullName;
-			toolTip.MaterialName = materialName;
+			toolTip.WorkTypeName = tw.WorkType == null ? tw.WorkTypeString : tw.WorkType.WorkName;
+			toolTip.MaterialName = tw.Material == null ? tw.MaterialString : tw.Material.FullName;
 			toolTip.ParameterNameValueList = dict;
 			return toolTip;
 		}
@@ -158,16 +155,15 @@ namespace SylaNex.DentalObjects.Utils
 			// Blocks on the filter result synchronously.
 			MaterialFilterDefinition filter = Utils.GetMaterialFilter(wpInfo).Result;
 			String mat = null;
-			List<string> orgWorkDefinitions = materials;
-			switch (orgWorkDefinitions.Count)
+			switch (materials.Count)
 			{
 				case 1:
-					mat = orgWorkDefinitions.First();
+					mat = materials.First();
 					break;
 				case > 1:
 					{
 						mat = filter.GetFirstMatchingWorkDefinitionForDefaultFilterOrFirstIfNoDefaultFilterDefined(
-							orgWorkDefinitions,
+							materials,
 							list2Sort => SortAndGetFirstMaterial(list2Sort, wpInfo));
 						break;
 					}
@@ -179,20 +175,20 @@ namespace SylaNex.DentalObjects.Utils
 		/// Sorts the list passed in, in place. When the sort order is neither Name nor Custom, the
 		/// incoming order decides. Throws on an empty list.
 		/// </summary>
-		private static String SortAndGetFirstMaterial(List<string> workdefinitions, SylaNex.DataAccess.Model.WorkParamsInfo wpInfo)
+		private static String SortAndGetFirstMaterial(List<string> materials, SylaNex.DataAccess.Model.WorkParamsInfo wpInfo)
 		{
 			switch (Config.ApplicationSettings.MaterialSortOrder)
 			{
 				case MaterialSortOrder.Name:
 					// Case-insensitive name comparison; for example "abc" and "ABC" compare equal,
 					// so their relative order is not guaranteed.
-					workdefinitions.Sort((x, y) => (String.Compare(x, y, true)));
+					materials.Sort((x, y) => (String.Compare(x, y, true)));
 					break;
 				case MaterialSortOrder.Custom:
-					workdefinitions.Sort(Utils.GetCustomMaterialSorterString(wpInfo));
+					materials.Sort(Utils.GetCustomMaterialSorterString(wpInfo));
 					break;
 			}
-			return workdefinitions.First();
+			return materials.First();
 		}
 
 		/// <summary>

@@ -45,9 +45,9 @@ namespace SylaNex.DentalObjects.Utils
         /// </summary>
         static public object CreateToolTip(ToothWork tw)
         {
-            string txt = "" + ToolTipToothWorkFullName(tw);
+            string fullName = "" + ToolTipToothWorkFullName(tw);
 
-            var ppp = new List<AToothWorkParameter>(tw.Items.Where(param => param is TextualToothWorkParameter));
+            var textualParameters = new List<AToothWorkParameter>(tw.Items.Where(param => param is TextualToothWorkParameter));
 
             if (_wtpfd == null)
                 LoadWorkTypeParameterFilterDefiniton();
@@ -64,10 +64,10 @@ namespace SylaNex.DentalObjects.Utils
                 });
                 if (wtpf != null)
                 {
-                    var ppp2 = param.TreatmentParameter;
+                    var textualParameter = param.TreatmentParameter;
                     // A parameter without a treatment definition is always shown. Otherwise hidden
                     // ones need ShowHidden and advanced ones need ShowAdvanced.
-                    if (ppp2 == null || (!ppp2.HiddenFromUser || wtpf.ShowHidden) && (!ppp2.AdvancedParameter || wtpf.ShowAdvanced))
+                    if (textualParameter == null || (!textualParameter.HiddenFromUser || wtpf.ShowHidden) && (!textualParameter.AdvancedParameter || wtpf.ShowAdvanced))
                     {
                         var key = param.TreatmentParameter == null ? param.ParameterString : param.Description;
                         // Raw strings are used when no definition or value object is attached. A
@@ -89,23 +89,21 @@ namespace SylaNex.DentalObjects.Utils
                 {
                     // Only enumerative numeric parameters are listed. Unlike textual ones, a
                     // numeric parameter without this definition is skipped.
-                    var ppp2Ex = twNumParam.TreatmentParameter as NumericParameterEnumerative;
-                    if (ppp2Ex != null)
+                    var enumerativeParameter = twNumParam.TreatmentParameter as NumericParameterEnumerative;
+                    if (enumerativeParameter != null)
                     {
-                        if (ppp2Ex.HiddenFromUser && !wtpf.ShowHidden || ppp2Ex.AdvancedParameter && !wtpf.ShowAdvanced)
+                        if (enumerativeParameter.HiddenFromUser && !wtpf.ShowHidden || enumerativeParameter.AdvancedParameter && !wtpf.ShowAdvanced)
                             continue;
-
-                        var numericEnumerative = ppp2Ex;
 
                         // A value that is not a double, or has no matching enum entry, is left
                         // out.
                         double? numericValue = twNumParam.Value as double?;
                         if (numericValue != null)
                         {
-                            var enumValue = numericEnumerative.FindByValue(numericValue.Value);
+                            var enumValue = enumerativeParameter.FindByValue(numericValue.Value);
 
                             if (enumValue != null)
-                                dic.Add(ppp2Ex.Description, enumValue.Description);
+                                dic.Add(enumerativeParameter.Description, enumValue.Description);
                         }
                     }
                 }
@@ -139,9 +137,9 @@ namespace SylaNex.DentalObjects.Utils
 
             var toolTip = new ToothWorkToolTipControl();
 
-            var wtn = tw.WorkType == null ? tw.WorkTypeString : tw.WorkType.WorkName;
+            var workTypeName = tw.WorkType == null ? tw.WorkTypeString : tw.WorkType.WorkName;
 
-            toolTip.WorkTypeName = wtn;
+            toolTip.WorkTypeName = workTypeName;
 
             var matName = tw.Material == null ? tw.MaterialString : tw.Material.FullName;
             toolTip.MaterialName = matName;
@@ -154,9 +152,9 @@ namespace SylaNex.DentalObjects.Utils
         static private string ToolTipToothWorkFullName(ToothWork tw)
         {
             var matName = tw.Material == null ? tw.MaterialString : tw.Material.FullName;
-            var wtn = tw.WorkType == null ? tw.WorkTypeString : tw.WorkType.WorkName;
+            var workTypeName = tw.WorkType == null ? tw.WorkTypeString : tw.WorkType.WorkName;
 
-            return wtn + Environment.NewLine + matName;
+            return workTypeName + Environment.NewLine + matName;
         }
 
         /// <summary>
@@ -186,8 +184,7 @@ namespace SylaNex.DentalObjects.Utils
 
                     material = filter?.GetFirstMatchingWorkDefinitionForDefaultFilterOrFirstIfNoDefaultFilterDefined(head, (list2Sort) =>
                     {
-                        var res = SortAndGetFirstMaterial(list2Sort, wpInfo);
-                        return res;
+                        return SortAndGetFirstMaterial(list2Sort, wpInfo);
                     });
                     break;
             }
@@ -200,19 +197,19 @@ namespace SylaNex.DentalObjects.Utils
         /// Sorts the caller's list in place. Name order ignores case, and settings other than Name
         /// and Custom keep the given order. Throws on an empty list.
         /// </summary>
-        static private string SortAndGetFirstMaterial(List<string> workdefinitions, WorkParamsInfo wpInfo)
+        static private string SortAndGetFirstMaterial(List<string> materials, WorkParamsInfo wpInfo)
         {
             switch (Config.ApplicationSettings.MaterialSortOrder)
             {
                 case MaterialSortOrder.Name:
-                    workdefinitions.Sort((x, y) => string.Compare(x, y, true));
+                    materials.Sort((x, y) => string.Compare(x, y, true));
                     break;
                 case MaterialSortOrder.Custom:
-                    workdefinitions.Sort(wpInfo.GetCustomMaterialSorterString());
+                    materials.Sort(wpInfo.GetCustomMaterialSorterString());
                     break;
             }
 
-            return workdefinitions.First();
+            return materials.First();
         }
 
         /// <summary>
@@ -242,8 +239,7 @@ namespace SylaNex.DentalObjects.Utils
 
                     workdefinition = filter?.GetFirstMatchingWorkDefinitionForDefaultFilterOrFirstIfNoDefaultFilterDefined(head, (list2Sort) =>
                     {
-                        var res = SortAndGetFirstMaterialDefiniton(list2Sort, wpInfo);
-                        return res;
+                        return SortAndGetFirstMaterialDefiniton(list2Sort, wpInfo);
                     });
                     break;
             }
@@ -252,8 +248,7 @@ namespace SylaNex.DentalObjects.Utils
             {
                 workdefinition = filter?.GetFirstMatchingWorkDefinitionForDefaultFilterOrFirstIfNoDefaultFilterDefined(wt.UsedMaterials.ToList(), (list2Sort) =>
                 {
-                    var res = SortAndGetFirstMaterialDefiniton(list2Sort, wpInfo);
-                    return res;
+                    return SortAndGetFirstMaterialDefiniton(list2Sort, wpInfo);
                 });
             }
 

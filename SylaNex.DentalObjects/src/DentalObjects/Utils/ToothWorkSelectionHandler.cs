@@ -30,19 +30,18 @@ namespace SylaNex.DentalObjects.Utils
             if (_workingCopy.ContainsToothWork(tw.ToothId))
             {
 
-                String oldMaterial = tw.MaterialString;
+                String newMaterial = tw.MaterialString;
                 // The work stored in the working copy is the old state. tw carries the new
-                // selection, so "oldMaterial" holds the newly chosen material and
-                // "defaultMaterial" the previous one.
-                String defaultMaterial = _workingCopy.GetToothWork(tw.ToothId).MaterialString;
-                String workTypeCleanedUp = _workingCopy.GetToothWork(tw.ToothId).WorkTypeString;
+                // selection.
+                String oldMaterial = _workingCopy.GetToothWork(tw.ToothId).MaterialString;
+                String oldWorkType = _workingCopy.GetToothWork(tw.ToothId).WorkTypeString;
                 // Recorded before anything is replaced, because the loose-teeth loop below uses
                 // the old value to decide IsOldWork.
                 bool oldWorkWasNoBridgeConnectorWork = _workingCopy.GetToothWork(tw.ToothId).Material != null && _workingCopy.GetToothWork(tw.ToothId).Material.NoBridgeConnectors;
                 bool currentWorkIsNoBridgeConnectorWork = tw.Material != null && tw.Material.NoBridgeConnectors;
                 Dictionary<string, WorkDefinition> looseTeethToReplaceMaterial = new Dictionary<string, WorkDefinition>();
                 // material has changed
-                bool materialChanged = !oldMaterial.Equals(defaultMaterial, StringComparison.InvariantCultureIgnoreCase);
+                bool materialChanged = !newMaterial.Equals(oldMaterial, StringComparison.InvariantCultureIgnoreCase);
                 bool bridgeToProceed = false;
                 bool oldWork = true;
                 FullDentureHelper fdHelper = new FullDentureHelper(_workingCopy, tw,
@@ -68,29 +67,29 @@ namespace SylaNex.DentalObjects.Utils
                             {
                                 // A related bridge must both accept the new material and currently
                                 // use the previous one.
-                                if (tb.IsMaterialSupported(oldMaterial) && tb.IsMaterialSet(defaultMaterial))
+                                if (tb.IsMaterialSupported(newMaterial) && tb.IsMaterialSet(oldMaterial))
                                 {
                                     relatedBridges.Add(tb);
                                 }
                             }
                         }
                     }
-                    foreach (ToothWork bridge in BridgeHelper.GetLooseTeeth(_workingCopy))
+                    foreach (ToothWork looseTooth in BridgeHelper.GetLooseTeeth(_workingCopy))
                     {
-                        if (bridge.ToothId != tw.ToothId)
+                        if (looseTooth.ToothId != tw.ToothId)
                         {
                             // Loose teeth with the previous material qualify only if their own
                             // work type defines the new material. The ordinal comparison here
                             // differs from the case-insensitive one used for materialChanged.
-                            if (bridge.MaterialString == defaultMaterial)
+                            if (looseTooth.MaterialString == oldMaterial)
                             {
-                                WorkType sbenchtype = dao.GetItem(bridge.WorkTypeString);
-                                if (sbenchtype != null)
+                                WorkType workType = dao.GetItem(looseTooth.WorkTypeString);
+                                if (workType != null)
                                 {
-                                    WorkDefinition wd = sbenchtype.GetWorkDefinition(oldMaterial);
+                                    WorkDefinition wd = workType.GetWorkDefinition(newMaterial);
                                     if (wd != null)
                                     {
-                                        looseTeethToReplaceMaterial.Add(bridge.ToothId, wd);
+                                        looseTeethToReplaceMaterial.Add(looseTooth.ToothId, wd);
                                     }
                                 }
                             }
@@ -101,11 +100,11 @@ namespace SylaNex.DentalObjects.Utils
                     const int BRIDGE_CURRENT_TOOTH_ONLY = 1;
                     const int BRIDGE_CURRENT_BRIDGE_ONLY = 2;
                     const int BRIDGE_ALL_LOOSE_AND_RELATED_ONLY = 4;
-                    int replaceMaterialWorkDefinition = 0;
+                    int replaceMaterialFlags = 0;
                     List<String> listOfPossibleReplaceMaterialActions = new List<string>();
                     listOfPossibleReplaceMaterialActions.Add("ChangeMaterialForThisToothOnly");
                     // The bridge option is not offered when the tooth is marked missing.
-                    if (twBridge != null && twBridge.IsMaterialSupported(oldMaterial) && workTypeCleanedUp != Config.ApplicationSettings.MissingToothId)
+                    if (twBridge != null && twBridge.IsMaterialSupported(newMaterial) && oldWorkType != Config.ApplicationSettings.MissingToothId)
                     {
                         listOfPossibleReplaceMaterialActions.Add("ChangeMaterialInBridge");
                     }
@@ -118,28 +117,28 @@ namespace SylaNex.DentalObjects.Utils
                     // is changed.
                     if (listOfPossibleReplaceMaterialActions.Count > 1)
                     {
-                        int iTemp = MultiMessageBox.Show("MaterialReplaceForPreparations", parentWindow, listOfPossibleReplaceMaterialActions);
+                        int selectedIndex = MultiMessageBox.Show("MaterialReplaceForPreparations", parentWindow, listOfPossibleReplaceMaterialActions);
                         // The returned index is used directly on the option list, so the dialog
                         // must return an index within it.
-                        String selMsg = listOfPossibleReplaceMaterialActions[iTemp];
+                        String selMsg = listOfPossibleReplaceMaterialActions[selectedIndex];
                         switch (selMsg)
                         {
                             case "ChangeMaterialForThisToothOnly":
-                                replaceMaterialWorkDefinition = BRIDGE_CURRENT_TOOTH_ONLY;
+                                replaceMaterialFlags = BRIDGE_CURRENT_TOOTH_ONLY;
                                 break;
                             case "ChangeMaterialInBridge":
-                                replaceMaterialWorkDefinition = BRIDGE_CURRENT_BRIDGE_ONLY;
+                                replaceMaterialFlags = BRIDGE_CURRENT_BRIDGE_ONLY;
                                 break;
                             case "ChangeMaterialForRecosWithSameMaterial":
-                                replaceMaterialWorkDefinition = BRIDGE_ALL_LOOSE_AND_RELATED_ONLY;
-                                if (twBridge != null && twBridge.IsMaterialSupported(oldMaterial))
+                                replaceMaterialFlags = BRIDGE_ALL_LOOSE_AND_RELATED_ONLY;
+                                if (twBridge != null && twBridge.IsMaterialSupported(newMaterial))
                                 {
-                                    replaceMaterialWorkDefinition |= BRIDGE_CURRENT_BRIDGE_ONLY;
+                                    replaceMaterialFlags |= BRIDGE_CURRENT_BRIDGE_ONLY;
                                 }
                                 break;
                         }
                     }
-                    bool replaceMaterialForBridge = ((replaceMaterialWorkDefinition & BRIDGE_CURRENT_BRIDGE_ONLY) == BRIDGE_CURRENT_BRIDGE_ONLY);
+                    bool replaceMaterialForBridge = ((replaceMaterialFlags & BRIDGE_CURRENT_BRIDGE_ONLY) == BRIDGE_CURRENT_BRIDGE_ONLY);
                     if (replaceMaterialForBridge)
                     {
                         bridgesToChange.Add(twBridge);
@@ -148,7 +147,7 @@ namespace SylaNex.DentalObjects.Utils
                     // written into its bridge below, but without changing the other members'
                     // material.
                     bridgeToProceed = listOfPossibleReplaceMaterialActions.Contains("ChangeMaterialInBridge") && !replaceMaterialForBridge;
-                    if ((replaceMaterialWorkDefinition & BRIDGE_ALL_LOOSE_AND_RELATED_ONLY) == BRIDGE_ALL_LOOSE_AND_RELATED_ONLY)
+                    if ((replaceMaterialFlags & BRIDGE_ALL_LOOSE_AND_RELATED_ONLY) == BRIDGE_ALL_LOOSE_AND_RELATED_ONLY)
                     {
                         foreach (String t in looseTeethToReplaceMaterial.Keys)
                         {
@@ -173,7 +172,7 @@ namespace SylaNex.DentalObjects.Utils
                             WorkType wt = dao.GetItem(bridge.GetToothWork(toothId).WorkTypeString);
                             if (wt != null)
                             {
-                                WorkDefinition wd = wt.GetWorkDefinition(oldMaterial);
+                                WorkDefinition wd = wt.GetWorkDefinition(newMaterial);
                                 if (wd != null)
                                 {
                                     ToothWork tWork = null;
@@ -212,7 +211,7 @@ namespace SylaNex.DentalObjects.Utils
                     }
                     // Any value above 1 means more than this tooth was chosen, so full-denture
                     // parameters spread as well.
-                    if (replaceMaterialWorkDefinition > 1)
+                    if (replaceMaterialFlags > BRIDGE_CURRENT_TOOTH_ONLY)
                     {
                         if (Config.ApplicationSettings.FullDentureToothWorkDetectChanges && tw.WorkTypeString == "ProstheticTooth")
                         {
@@ -281,8 +280,8 @@ namespace SylaNex.DentalObjects.Utils
                 // The tooth id prefix decides the jaw: quadrants 1 and 2 are upper, anything else
                 // is lower.
                 bool twInUpperJaw = (tw.ToothId[0] == '1' || tw.ToothId[0] == '2');
-                var addedTeeth = ToothServices.GetTeethInJaw(Jaws.Maxilla, true);
-                var antagonistTeeth = ToothServices.GetTeethInJaw(Jaws.Mandibula, true);
+                var upperTeeth = ToothServices.GetTeethInJaw(Jaws.Maxilla, true);
+                var lowerTeeth = ToothServices.GetTeethInJaw(Jaws.Mandibula, true);
                 (int Upper, int Lower) autoSelectDialogSelectionState = (0, 1);
                 bool is14UserFDAutocompleteDialogApplicableForMaterial = Is14UserFullDentureAutocompleteDialogApplicableForMaterial(tw.MaterialString);
                 bool is28UserFDAutocompleteDialogApplicableForMaterial = Is28UserFullDentureAutocompleteDialogApplicableForMaterial(tw.MaterialString);
@@ -330,11 +329,11 @@ namespace SylaNex.DentalObjects.Utils
                             var successorMandibula = (selectedButton == autoSelectDialogSelectionState.Upper || !twInUpperJaw) ? tw : antagonist;
                             if (successorMaxilla != null)
                             {
-                                updatedTeeth.AddRange(GetFullDentureToothWorks(addedTeeth, successorMaxilla));
+                                updatedTeeth.AddRange(GetFullDentureToothWorks(upperTeeth, successorMaxilla));
                             }
                             if (successorMandibula != null)
                             {
-                                updatedTeeth.AddRange(GetFullDentureToothWorks(antagonistTeeth, successorMandibula));
+                                updatedTeeth.AddRange(GetFullDentureToothWorks(lowerTeeth, successorMandibula));
                             }
                         }
                     }
@@ -347,7 +346,7 @@ namespace SylaNex.DentalObjects.Utils
                 {
                     // With teeth already present in the other jaw, only the jaw of this tooth is
                     // filled, and only if the material allows the single-jaw mode.
-                    updatedTeeth.AddRange(GetFullDentureToothWorks(twInUpperJaw ? addedTeeth : antagonistTeeth, tw));
+                    updatedTeeth.AddRange(GetFullDentureToothWorks(twInUpperJaw ? upperTeeth : lowerTeeth, tw));
                 }
                 else
                 {

@@ -89,35 +89,34 @@ namespace SylaNex.DentalObjects.DentalCAD.Model
         public void AddMissingMesh(ToothPartType tpt, Tooth t)
         {
             // A tooth with no IsUpper value is filed under the lower jaw.
-            Dictionary<ToothPartType, List<Tooth>> origionalDictionary = t.IsUpper.GetValueOrDefault()
+            Dictionary<ToothPartType, List<Tooth>> missingMeshDictionary = t.IsUpper.GetValueOrDefault()
                     ? _missingFromUpperjaw
                     : _missingFromLowerjaw;
 
-            if (!origionalDictionary.ContainsKey(tpt))
+            if (!missingMeshDictionary.ContainsKey(tpt))
             {
-                List<Tooth> parts = new List<Tooth>();
-                origionalDictionary[tpt] = parts;
+                missingMeshDictionary[tpt] = new List<Tooth>();
             }
             // Adding the same tooth for the same type again is ignored.
-            if (origionalDictionary[tpt].Contains(t))
+            if (missingMeshDictionary[tpt].Contains(t))
             {
                 return;
             }
 
-            origionalDictionary[tpt].Add(t);
+            missingMeshDictionary[tpt].Add(t);
         }
 
         public void ClearMissingMeshListForType(ToothPartType tpt, bool isUpper)
         {
-            Dictionary<ToothPartType, List<Tooth>> origionalDictionary = isUpper
+            Dictionary<ToothPartType, List<Tooth>> missingMeshDictionary = isUpper
                      ? _missingFromUpperjaw
                     : _missingFromLowerjaw;
-            if (!origionalDictionary.ContainsKey(tpt))
+            if (!missingMeshDictionary.ContainsKey(tpt))
             {
                 return;
             }
             // Drops the entire list for this type.
-            origionalDictionary.Remove(tpt);
+            missingMeshDictionary.Remove(tpt);
         }
 
         public void ClearMissingMeshList()

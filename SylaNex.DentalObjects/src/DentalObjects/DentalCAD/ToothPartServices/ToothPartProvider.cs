@@ -100,7 +100,7 @@ namespace SylaNex.DentalObjects.DentalCAD.ToothPartServices
         /// shortest name the same way. The index into this array is the relaxedNamingRound
         /// argument.
         /// </summary>
-        static readonly (bool forUpperJaw, ShortStandardFileNameForm form)[] _ShortStandardFileNamesRelaxedNamingRounds = new[] {
+        static readonly (bool useShortestName, ShortStandardFileNameForm form)[] _ShortStandardFileNamesRelaxedNamingRounds = new[] {
                     // strict scheme first:
                      (false, ShortStandardFileNameForm.Exact),
                      (true, ShortStandardFileNameForm.Exact),
@@ -124,14 +124,14 @@ namespace SylaNex.DentalObjects.DentalCAD.ToothPartServices
             ArgumentOutOfRangeException.ThrowIfGreaterThanOrEqual(relaxedNamingRound, ShortStandardFileNamesRelaxedNamingRounds);
             var settings = Config.ApplicationSettings;
 
-            (bool forUpperJaw, ShortStandardFileNameForm form) = _ShortStandardFileNamesRelaxedNamingRounds[relaxedNamingRound];
+            (bool useShortestName, ShortStandardFileNameForm form) = _ShortStandardFileNamesRelaxedNamingRounds[relaxedNamingRound];
             if (form != ShortStandardFileNameForm.Exact && !settings.AIDesignProjectDetectShortStandardFileNamesAlsoAsBeginningTagOrEndTag)
             {
                 return null;
             }
 
             string exactShortStandardConfiguredNameEscapedWithoutPath, str;
-            if (forUpperJaw)
+            if (useShortestName)
             {
                 str = isUpper ? settings.AIDesignProjectDetectShortStandardFileNamesShortestUpperJaw : settings.AIDesignProjectDetectShortStandardFileNamesShortestLowerJaw;
                 if (string.IsNullOrEmpty(str))
@@ -160,9 +160,9 @@ namespace SylaNex.DentalObjects.DentalCAD.ToothPartServices
             {
                 return FileNameRegex(str);
             }
-            catch (Exception ex) when (!forUpperJaw)
+            catch (Exception ex) when (!useShortestName)
             {
-                var settingName2 = isUpper ? nameof(settings.AIDesignProjectDetectShortStandardFileNamesUpperJaw) : nameof(settings.AIDesignProjectDetectShortStandardFileNamesLowerJaw);
+                var settingName = isUpper ? nameof(settings.AIDesignProjectDetectShortStandardFileNamesUpperJaw) : nameof(settings.AIDesignProjectDetectShortStandardFileNamesLowerJaw);
                 if (isUpper) // Upperjaw
                 {
                     settings.AIDesignProjectDetectShortStandardFileNamesUpperJaw= null;
@@ -171,7 +171,7 @@ namespace SylaNex.DentalObjects.DentalCAD.ToothPartServices
                 {
                     settings.AIDesignProjectDetectShortStandardFileNamesLowerJaw= null;
                 }
-                ErrorReporting.HandleException(new Exception($"Error creating regex for pattern: \"{str}\" from setting " + settingName2, ex));
+                ErrorReporting.HandleException(new Exception($"Error creating regex for pattern: \"{str}\" from setting " + settingName, ex));
             }
             return null;
         }
@@ -315,12 +315,12 @@ namespace SylaNex.DentalObjects.DentalCAD.ToothPartServices
             // returned. Bite registers and aesthetic plates are exempt.
             if (m_Parts.ContainsKey(filename)) // part allready loaded
             {
-                var tooth = m_Parts[filename];
-                foreach (Tooth tt in tooth.Teeth)
+                var loadedPart = m_Parts[filename];
+                foreach (Tooth tt in loadedPart.Teeth)
                 {
-                    bool? toothNumberIsInUpperJaw = tt.IsUpper;
+                    bool? cachedToothIsInUpperJaw = tt.IsUpper;
                     bool? curPartIsInUpperJaw = ToothServices.TOOTH_NUMBER_IS_UPPER_JAW(toothNumber);
-                    if (curPartIsInUpperJaw.HasValue && toothNumberIsInUpperJaw.HasValue && toothNumberIsInUpperJaw != curPartIsInUpperJaw &&
+                    if (curPartIsInUpperJaw.HasValue && cachedToothIsInUpperJaw.HasValue && cachedToothIsInUpperJaw != curPartIsInUpperJaw &&
                         type != ToothPartType.BiteRegister && type != ToothPartType.AestheticPlate && type != ToothPartType.ExtraBiteRegister)  // The "BiteRegister"  can contain the teeth of both jaws and matches therefore in more cases than it should be. All other parts get sure if the jaw matches.
                     {
                         m_ErrorFiles.Add("AmbiguousJawAssignment " + filename);
@@ -328,7 +328,7 @@ namespace SylaNex.DentalObjects.DentalCAD.ToothPartServices
                     }
                 }
 
-                return tooth;
+                return loadedPart;
             }
 
             #region fileExistPLausibility
@@ -386,7 +386,7 @@ namespace SylaNex.DentalObjects.DentalCAD.ToothPartServices
         /// <summary>
         /// The bool overloads map true to ExcludeFileNamesWithToothNumbers.
         /// </summary>
-        public ToothPart GetPart(int toothNumber, string tag, ToothPartType partTypeIfSingleToothFile, ToothPartType partTypeIfMultipleToothFile, bool excludeScansWithToothNumbers, bool forbidAsync = false) => GetPart(toothNumber, tag, partTypeIfSingleToothFile, partTypeIfMultipleToothFile, excludeScansWithToothNumbers ? FileNameMatchingFlags.ExcludeFileNamesWithToothNumbers : 0, forbidAsync);
+        public ToothPart GetPart(int toothNumber, string tag, ToothPartType partTypeIfSingleToothFile, ToothPartType partTypeIfMultipleToothFile, bool excludeScansWithToothNumbers, bool forbidAsync = false) => GetPart(toothNumber, tag, partTypeIfSingleToothFile, partTypeIfMultipleToothFile, excludeScansWithToothNumbers ? FileNameMatchingFlags.ExcludeFileNamesWithToothNumbers : FileNameMatchingFlags.None, forbidAsync);
 
 
         /// <summary>

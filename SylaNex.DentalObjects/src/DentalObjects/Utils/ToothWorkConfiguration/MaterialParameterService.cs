@@ -31,18 +31,17 @@ public class MaterialParameterService(ILog logger) : IMaterialParameterService
         // Except gives distinct preset keys that have no definition. Definitions with no preset do
         // not count as unknown.
         var unknownMaterialParameters = valuedTextualMaterialParameterPresetKeys.Except(materialParameterDefinitions).ToList();
-        var unknownKeys = unknownMaterialParameters;
         if (unknownMaterialParameters.Any())
         {
             // In strict mode this fails before any parameter is added to the tooth work.
             if (!allowContinueOnMismatches)
             {
-                _logger.ErrorFormat("Unknown material parameter(s): {0} for material {1}", string.Join(", ", unknownKeys), workDefinition.Material?.ShortName);
-                return OpResult.FromError(ConfigBase.Translation.StringFormat("SylaNex.Import.UnknownMaterialParameters", I18nProvider.GetToothNumberForDisplay(int.Parse(toothWorkToUpdate.ToothId)), string.Join(", ", unknownKeys)));
+                _logger.ErrorFormat("Unknown material parameter(s): {0} for material {1}", string.Join(", ", unknownMaterialParameters), workDefinition.Material?.ShortName);
+                return OpResult.FromError(ConfigBase.Translation.StringFormat("SylaNex.Import.UnknownMaterialParameters", I18nProvider.GetToothNumberForDisplay(int.Parse(toothWorkToUpdate.ToothId)), string.Join(", ", unknownMaterialParameters)));
             }
             else
             {
-                _logger.WarnFormat("Ignoring unknown material parameter(s): {0} for material {1}", string.Join(", ", unknownKeys), workDefinition.Material?.ShortName);
+                _logger.WarnFormat("Ignoring unknown material parameter(s): {0} for material {1}", string.Join(", ", unknownMaterialParameters), workDefinition.Material?.ShortName);
             }
         }
         foreach(var materialParameterDefinition in workDefinitionMaterialParameters)

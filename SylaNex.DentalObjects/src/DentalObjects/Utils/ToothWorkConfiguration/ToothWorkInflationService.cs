@@ -115,8 +115,7 @@ namespace SylaNex.DentalObjects.Utils.ToothWorkConfiguration
                 return updateMaterialParamsResult;
             }
 
-            var addToothWorkParametersResult = _toothWorkParameterService.AddParametersFromWorkDefinitionToToothWork(toothWorkToInflate, workDefinition, toothWorkParameterPresets, progressLog, dentalProjectMetadata, allowContinueOnMismatches);
-            return addToothWorkParametersResult;
+            return _toothWorkParameterService.AddParametersFromWorkDefinitionToToothWork(toothWorkToInflate, workDefinition, toothWorkParameterPresets, progressLog, dentalProjectMetadata, allowContinueOnMismatches);
         }
 
         /// Serializable representation of a <see cref="ToothWork"/> item

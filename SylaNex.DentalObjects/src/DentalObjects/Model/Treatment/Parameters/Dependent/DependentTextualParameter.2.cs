@@ -365,15 +365,15 @@ public class DependentTextualParameter
 
         if (this.DependentValues != null)
         {
-            var targetDependentParameter =
+            var targetValueGroup =
                 this.DependentValues.FirstOrDefault(x =>
                     x.ValueReference == enumValue.Value.ToString());
 
-            if (targetDependentParameter != null)
+            if (targetValueGroup != null)
             {
                 // Throws if the matched group's DependentTextualParameterList was set to null,
                 // unlike the other overloads which fall back to an empty list.
-                result.AddRange(targetDependentParameter.DependentTextualParameterList);
+                result.AddRange(targetValueGroup.DependentTextualParameterList);
             }
         }
 
