@@ -33,11 +33,11 @@ namespace SylaNex
         public object Clone()
         {
             ComparableDictionary<T1, T2> copy = new ComparableDictionary<T1, T2>();
-            foreach (KeyValuePair<T1, T2> figurePair in this)
+            foreach (KeyValuePair<T1, T2> entry in this)
             {
                 // Each value is cloned, so changing a value in the copy leaves this dictionary
                 // untouched; keys are reused as they are.
-                copy.Add(figurePair.Key, (T2)figurePair.Value.Clone());
+                copy.Add(entry.Key, (T2)entry.Value.Clone());
             }
             return copy; 
         }
@@ -76,13 +76,13 @@ namespace SylaNex
 		public static ComparableDictionary<T1, T2> Intersect(ComparableDictionary<T1, T2> first, ComparableDictionary<T1,T2> second)
 		{
             ComparableDictionary<T1, T2> intersection = new ComparableDictionary<T1, T2>();
-            foreach (KeyValuePair<T1, T2> figurePair in first)
+            foreach (KeyValuePair<T1, T2> entry in first)
             {
-                if (second.ContainsKey(figurePair.Key))
+                if (second.ContainsKey(entry.Key))
                 {
-                    if (second[figurePair.Key].Equals(figurePair.Value))
+                    if (second[entry.Key].Equals(entry.Value))
                     {
-                        intersection.Add(figurePair.Key, (T2)figurePair.Value.Clone());
+                        intersection.Add(entry.Key, (T2)entry.Value.Clone());
                     }
                 }
             }

@@ -199,8 +199,7 @@ namespace SylaNex
         {
             // Fallback template used if translation leaves it unchanged; its {0} takes the full
             // path of dbFile.
-            var errorTemplTransKey = "Error loading database {0}";
-            var errorTempl = errorTemplTransKey;
+            var errorTempl = "Error loading database {0}";
 
             string transKeyOfErrorTemplate = "";
             string errCaption = "";

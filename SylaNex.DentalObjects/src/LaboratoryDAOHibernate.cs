@@ -95,8 +95,7 @@ namespace SylaNex.DataAccess. DAO
                            else{
                                 // check if id is unique
                                 IQuery q = session.CreateQuery("SELECT count(*) FROM Laboratory l WHERE l.LaboratoryId=:id");
-                                int idNo = item.LaboratoryId;
-                                q.SetInt32("id",idNo);
+                                q.SetInt32("id",item.LaboratoryId);
 
                                 // A taken id throws NonUniqueIdentifierException, which the catch
                                 // below rewraps as DataAccessException.

@@ -54,13 +54,13 @@ namespace SylaNex
                 // B\Tool\a.exe. If none exists, the path with %x is returned.
                 if (tempPath.StartsWith("%x"))
                 {
-                    var programfilesFolders = new System.Collections.Generic.List<string>();
+                    var candidatePaths = new System.Collections.Generic.List<string>();
                     foreach (var programFileFolder in Config.ApplicationSettings.ProgramFilesFolders)
                     {
-                        programfilesFolders.Add(tempPath.Replace("%x", programFileFolder));
+                        candidatePaths.Add(tempPath.Replace("%x", programFileFolder));
                     }
 
-                    foreach (var programFilesPath in programfilesFolders)
+                    foreach (var programFilesPath in candidatePaths)
                     {
                         if (System.IO.File.Exists(programFilesPath))
                         {

@@ -166,12 +166,12 @@ namespace SylaNex.DataAccess. DAO
                                     gapExistCheck.SetInt32("multiDiePracticeId", int.MaxValue);
 
                                     nextId = gapExistCheck.UniqueResult<int?>() ?? 1;
-                                    var lowestId = session.CreateQuery("SElECT min(p.Id.PracticeId) FROM Practice p WHERE p.Id.PracticeId > 0 and p.Id.LaboratoryId =:lab AND  p.Id.PracticeId not in (:multiDiePracticeId)");
+                                    var lowestIdQuery = session.CreateQuery("SElECT min(p.Id.PracticeId) FROM Practice p WHERE p.Id.PracticeId > 0 and p.Id.LaboratoryId =:lab AND  p.Id.PracticeId not in (:multiDiePracticeId)");
 
-                                    lowestId.SetInt32("lab", lab.LaboratoryId);
-                                    lowestId.SetInt32("multiDiePracticeId", int.MaxValue);
+                                    lowestIdQuery.SetInt32("lab", lab.LaboratoryId);
+                                    lowestIdQuery.SetInt32("multiDiePracticeId", int.MaxValue);
 
-                                    object lowestIdObject = lowestId.UniqueResult();
+                                    object lowestIdObject = lowestIdQuery.UniqueResult();
                                     int? lowestIdValue = lowestIdObject != null ? (int?)int.Parse(lowestIdObject.ToString()) : null;
 
                                     // The query above only finds gaps after an existing id, so a
@@ -197,8 +197,7 @@ namespace SylaNex.DataAccess. DAO
                            {
                                // check if id is unique
                                IQuery q = session.CreateQuery("SELECT count(*) FROM Practice p WHERE p.Id.PracticeId=:id AND p.Id.LaboratoryId = :lab");
-                               int idNo = practice.PracticeId;
-                               q.SetInt32("id", idNo);
+                               q.SetInt32("id", practice.PracticeId);
                                q.SetInt32("lab", lab.LaboratoryId);
                                
                                
@@ -380,8 +379,7 @@ namespace SylaNex.DataAccess. DAO
                     tuple[11] = (int)((long)tuple[11]);
                 }
 
-                var practice = constructor.Invoke(tuple);
-                return practice;
+                return constructor.Invoke(tuple);
             }
             catch (Exception ex)
             {

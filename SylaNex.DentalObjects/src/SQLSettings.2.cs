@@ -275,17 +275,17 @@ namespace SylaNex
             {
                 try
                 {
-                    SortedDictionary<string, string> tmpConnectionString = this.ConnectionStringKeyValuesSorted;
+                    SortedDictionary<string, string> connectionStringKeyValues = this.ConnectionStringKeyValuesSorted;
 
-                    if (tmpConnectionString == null || tmpConnectionString.Count == 0)
+                    if (connectionStringKeyValues == null || connectionStringKeyValues.Count == 0)
                         return "";
 
                     string statisticsCleanedUpStr = "";
 
-                    foreach (string key in tmpConnectionString.Keys)
+                    foreach (string key in connectionStringKeyValues.Keys)
                     {
                         string tmpKey = key;
-                        string tmpValue = tmpConnectionString[key];
+                        string tmpValue = connectionStringKeyValues[key];
 
                         if (string.IsNullOrWhiteSpace(tmpValue))
                             continue;

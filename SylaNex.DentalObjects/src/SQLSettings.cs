@@ -339,7 +339,7 @@ namespace SylaNex
                 // Splits on every ';' without regard to quotes, so a value containing ';' is cut
                 // there. A later duplicate key overwrites an earlier one, and keys differing only
                 // in case stay separate.
-                var unsortedConnectionStringKeyValues = new SortedDictionary<string, string>();
+                var connectionStringKeyValues = new SortedDictionary<string, string>();
 
                 var connectionString = ConnectionString;
                 if (!string.IsNullOrWhiteSpace(connectionString))
@@ -362,7 +362,7 @@ namespace SylaNex
                                 continue;
                             }
                             var value = keyValuePair.Substring(idx + 1).Trim();
-                            unsortedConnectionStringKeyValues[key] = value;
+                            connectionStringKeyValues[key] = value;
                         }
                         catch
                         {
@@ -370,7 +370,7 @@ namespace SylaNex
                         }
                     }
                 }
-                return unsortedConnectionStringKeyValues;
+                return connectionStringKeyValues;
             }
         }
 
@@ -394,7 +394,7 @@ namespace SylaNex
                     {
                         return "";
                     }
-                    var unconfStringList = "";
+                    var filteredConnectionString = "";
 
                     foreach (string key in connectionStringKeyValues.Keys)
                     {
@@ -432,9 +432,9 @@ namespace SylaNex
                             continue;
                         }
 
-                        unconfStringList += curKey + "=" + curValue + "; ";
+                        filteredConnectionString += curKey + "=" + curValue + "; ";
                     }
-                    return unconfStringList;
+                    return filteredConnectionString;
                 }
                 catch (Exception exc)
                 {

@@ -10,7 +10,7 @@ namespace SylaNex.Base.WorkParameters.DAO
     /// </summary>
     public class DAOFactory
     {
-        private WorkParamsInfo _sessionProvider;
+        private WorkParamsInfo _workParamsData;
 
         /* CACHING */
         private WorkTypeDAOXML _workTypeDAO;
@@ -27,9 +27,9 @@ namespace SylaNex.Base.WorkParameters.DAO
         /// <summary>
         /// Private; instances come only from CreateFromWorkParams.
         /// </summary>
-        private DAOFactory(WorkParamsInfo sessionProvider)
+        private DAOFactory(WorkParamsInfo workParamsData)
         {
-            _sessionProvider = sessionProvider;
+            _workParamsData = workParamsData;
         }
 
         public IWorkTypeDAO WorkTypeDAO
@@ -43,7 +43,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                     _workTypeDAO = new WorkTypeDAOXML();
                     // Data source is assigned right after construction, before the instance is
                     // returned.
-                    _workTypeDAO.WorkParamsData = _sessionProvider;
+                    _workTypeDAO.WorkParamsData = _workParamsData;
                 }
                 return _workTypeDAO;
             }
@@ -56,7 +56,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                 if (_matDAO == null)
                 {
                     _matDAO = new MaterialDAOXML();
-                    _matDAO.WorkParamsData = _sessionProvider;
+                    _matDAO.WorkParamsData = _workParamsData;
                 }
                 return _matDAO;
             }
@@ -69,7 +69,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                 if (_paramDAO == null)
                 {
                     _paramDAO = new WorkParameterDAOXML();
-                    _paramDAO.WorkParamsData = _sessionProvider;
+                    _paramDAO.WorkParamsData = _workParamsData;
                 }
                 return _paramDAO;
             }
@@ -82,7 +82,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                 if (_matPropDAO == null)
                 {
                     _matPropDAO = new MaterialPropertyDAOXML();
-                    _matPropDAO.WorkParamsData = _sessionProvider;
+                    _matPropDAO.WorkParamsData = _workParamsData;
                 }
                 return _matPropDAO;
             }
@@ -95,7 +95,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                 if (_matImgDAO == null)
                 {
                     _matImgDAO = new MaterialImageDAOXML();
-                    _matImgDAO.WorkParamsData = _sessionProvider;
+                    _matImgDAO.WorkParamsData = _workParamsData;
                 }
                 return _matImgDAO;
             }
@@ -108,7 +108,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                 if (_matListLayoutDAO == null)
                 {
                     _matListLayoutDAO = new MaterialListLayoutDAOXML();
-                    _matListLayoutDAO.WorkParamsData = _sessionProvider;
+                    _matListLayoutDAO.WorkParamsData = _workParamsData;
                 }
                 return _matListLayoutDAO;
             }
@@ -121,7 +121,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                 if (_treatParamDAO == null)
                 {
                     _treatParamDAO = new TreatmentParameterDAOXML();
-                    _treatParamDAO.WorkParamsData = _sessionProvider;
+                    _treatParamDAO.WorkParamsData = _workParamsData;
                 }
                 return _treatParamDAO;
             }
@@ -134,7 +134,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                 if (_fieldDAO == null)
                 {
                     _fieldDAO = new JobCustomInfoFieldDAO();
-                    _fieldDAO.WorkParamsData = _sessionProvider;
+                    _fieldDAO.WorkParamsData = _workParamsData;
                 }
                 return _fieldDAO;
             }
@@ -147,7 +147,7 @@ namespace SylaNex.Base.WorkParameters.DAO
                 if (_parameterViewConfigurationDao == null)
                 {
                     _parameterViewConfigurationDao = new ParameterViewConfigurationDaoXml();
-                    _parameterViewConfigurationDao.WorkParamsData = _sessionProvider;
+                    _parameterViewConfigurationDao.WorkParamsData = _workParamsData;
                 }
                 return _parameterViewConfigurationDao;
             }

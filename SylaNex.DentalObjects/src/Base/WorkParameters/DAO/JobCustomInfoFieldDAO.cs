@@ -87,8 +87,7 @@ public class JobCustomInfoFieldDAO : GenericXMLDAO<JobCustomInfoField, string>, 
         {
             foreach (var field in DataBase.WorkParameterDB.JobCustomInfoFields.JobCustomInfoField.Select(field => field))
             {
-                JobCustomInfoField realField = ConvertXML2BO(field);
-                fields.Add(realField);
+                fields.Add(ConvertXML2BO(field));
             }
         }
         return fields;

@@ -90,8 +90,7 @@ public class MaterialDAOXML : GenericXMLDAO<Material, string>, IMaterialDAO
             // ReSharper disable once SimplifyLinqExpression
             foreach (var mat in DataBase.WorkParameterDB.Materials.MaterialList.Material.Select(mat => mat))
             {
-                Material realMat = ConvertXML2BO(mat);
-                materials.Add(realMat);
+                materials.Add(ConvertXML2BO(mat));
             }
         }
 

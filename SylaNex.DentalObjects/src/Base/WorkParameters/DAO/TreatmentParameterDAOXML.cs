@@ -181,15 +181,15 @@ namespace SylaNex.Base.WorkParameters.DAO
                     returnList.Add(ConvertXML2BO(paramXML));
             }
             //check to see if parameter for jaw motion exists
-            string jmsn = Config.ApplicationSettings.JawMotionFlagName;
+            string jawMotionName = Config.ApplicationSettings.JawMotionFlagName;
             if (AutoAddJawMotionParam())
             {
-                var motionParam = returnList.FirstOrDefault(p => p.ShortName == jmsn);
+                var motionParam = returnList.FirstOrDefault(p => p.ShortName == jawMotionName);
                 if (motionParam == null)
                 {
                     // Jaw-motion parameter is synthesized when the store has none, so callers see
                     // it without it ever being saved.
-                    returnList.Add(CreateJawMotionParam(jmsn));
+                    returnList.Add(CreateJawMotionParam(jawMotionName));
                 }
                 else if (returnList.Remove(motionParam))
                 {
@@ -242,10 +242,9 @@ namespace SylaNex.Base.WorkParameters.DAO
         {
             // The parameter is added automatically only when a flag name is configured and the
             // effective setting asks for the jaw-motion selection to be shown.
-            bool jmsnNotEmpty = !string.IsNullOrWhiteSpace(Config.ApplicationSettings.JawMotionFlagName);
+            bool hasJawMotionName = !string.IsNullOrWhiteSpace(Config.ApplicationSettings.JawMotionFlagName);
             bool shouldShowJawMotionSelection = Config.ApplicationSettings.JawMotionShowMovementMarkerScanSelectionEffective;
-            var result = jmsnNotEmpty && shouldShowJawMotionSelection;
-            return result;
+            return hasJawMotionName && shouldShowJawMotionSelection;
         }
     }
 }

@@ -582,7 +582,7 @@ namespace SylaNex.Base.WorkParameters.DAO
 
             MaterialWDXML matXML = null;
 
-            var matXml2Remove = xmlItem2Fill.MaterialList.Material.Where(o => matWDBO.Material.ShortName.Equals(o.Id)).FirstOrDefault();
+            var existingMatXml = xmlItem2Fill.MaterialList.Material.Where(o => matWDBO.Material.ShortName.Equals(o.Id)).FirstOrDefault();
             List<string> numericParams = new List<string>();
             List<string> numericEnumParams = new List<string>();
             List<string> textParams = new List<string>();
@@ -593,18 +593,18 @@ namespace SylaNex.Base.WorkParameters.DAO
 
             // An existing entry means there may already be overrides. Their ids are recorded first
             // so that those not present in the business object can be pruned at the end.
-            var hasOverride = matXml2Remove != null;
+            var hasOverride = existingMatXml != null;
             if (hasOverride)
             {
-                matXML = matXml2Remove;
-                if (matXml2Remove.MaterialNumericParameters != null)
+                matXML = existingMatXml;
+                if (existingMatXml.MaterialNumericParameters != null)
                 {
-                    numericParams = matXml2Remove.MaterialNumericParameters.MaterialNumericParameter.Select(p => p.ParamId).ToList();
-                    numericEnumParams = matXml2Remove.MaterialNumericParameters.MaterialNumericParameterEnumerative.Select(p => p.ParamId).ToList();
+                    numericParams = existingMatXml.MaterialNumericParameters.MaterialNumericParameter.Select(p => p.ParamId).ToList();
+                    numericEnumParams = existingMatXml.MaterialNumericParameters.MaterialNumericParameterEnumerative.Select(p => p.ParamId).ToList();
                 }
-                if (matXml2Remove.MaterialTextualParameters != null)
+                if (existingMatXml.MaterialTextualParameters != null)
                 {
-                    textParams = matXml2Remove.MaterialTextualParameters.MaterialTextualParameter.Select(p => p.ParamId).ToList();
+                    textParams = existingMatXml.MaterialTextualParameters.MaterialTextualParameter.Select(p => p.ParamId).ToList();
                 }
             }
             else
@@ -815,14 +815,14 @@ namespace SylaNex.Base.WorkParameters.DAO
                 // processing the business object.
                 foreach (var param2Remove in numericParams.Except(keptNumericParams))
                 {
-                    var id2Remove = matXML.MaterialNumericParameters.MaterialNumericParameter.Where(p => p.ParamId.Equals(param2Remove)).FirstOrDefault();
-                    matXML.MaterialNumericParameters.MaterialNumericParameter.Remove(id2Remove);
+                    var paramXml2Remove = matXML.MaterialNumericParameters.MaterialNumericParameter.Where(p => p.ParamId.Equals(param2Remove)).FirstOrDefault();
+                    matXML.MaterialNumericParameters.MaterialNumericParameter.Remove(paramXml2Remove);
                 }
                 var keptNumericEnumParams = numericEnumParams.Intersect(tmpNumericEnumParams).ToList();
                 foreach (var param2Remove in numericEnumParams.Except(keptNumericEnumParams))
                 {
-                    var id2Remove = matXML.MaterialNumericParameters.MaterialNumericParameterEnumerative.Where(p => p.ParamId.Equals(param2Remove)).FirstOrDefault();
-                    matXML.MaterialNumericParameters.MaterialNumericParameterEnumerative.Remove(id2Remove);
+                    var paramXml2Remove = matXML.MaterialNumericParameters.MaterialNumericParameterEnumerative.Where(p => p.ParamId.Equals(param2Remove)).FirstOrDefault();
+                    matXML.MaterialNumericParameters.MaterialNumericParameterEnumerative.Remove(paramXml2Remove);
                 }
 
                 // Once no numeric overrides are left, the container is set to null so no empty
@@ -834,8 +834,8 @@ namespace SylaNex.Base.WorkParameters.DAO
                 var keptTextParams = textParams.Intersect(tmpTextParams).ToList();
                 foreach (var param2Remove in textParams.Except(keptTextParams))
                 {
-                    var id2Remove = matXML.MaterialTextualParameters.MaterialTextualParameter.Where(p => p.ParamId.Equals(param2Remove)).FirstOrDefault();
-                    matXML.MaterialTextualParameters.MaterialTextualParameter.Remove(id2Remove);
+                    var paramXml2Remove = matXML.MaterialTextualParameters.MaterialTextualParameter.Where(p => p.ParamId.Equals(param2Remove)).FirstOrDefault();
+                    matXML.MaterialTextualParameters.MaterialTextualParameter.Remove(paramXml2Remove);
                 }
                 if (matXML.MaterialTextualParameters.MaterialTextualParameter.Count == 0)
                 {
@@ -976,15 +976,15 @@ namespace SylaNex.Base.WorkParameters.DAO
                     else { System.Windows.MessageBox.Show("Param " + paramXML.ParamId + " not found in DB. I will skip it"); }
                 }
             }
-            var workDAO = new MaterialDAOXML();
-            workDAO.WorkParamsData = this.WorkParamsData;
+            var materialDAO = new MaterialDAOXML();
+            materialDAO.WorkParamsData = this.WorkParamsData;
             if (itemXML.MaterialList != null)
             {
                 foreach (MaterialWDXML matXML in itemXML.MaterialList.Material)
                 {
                     WorkDefinition wdEntry = new WorkDefinition();
                     wdEntry.WorkType = item;
-                    wdEntry.Material = workDAO.GetItem(matXML.Id);
+                    wdEntry.Material = materialDAO.GetItem(matXML.Id);
                     wdEntry.NumericMaterialDependendParams = new List<NumericWorkTypeParameter>();
                     wdEntry.NumericEnumMaterialDependendParams = new List<NumericEnumWorkTypeParameter>();
                     wdEntry.TextualMaterialDependendParams = new List<TextualWorkTypeParameter>();

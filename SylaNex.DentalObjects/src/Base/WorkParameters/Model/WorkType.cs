@@ -363,8 +363,7 @@ namespace SylaNex.Base.WorkParameters.Model
         {
             // Materials with no compatible-ID set are skipped rather than treated as an error; an
             // empty result is returned when nothing matches.
-            var result = this.UsedMaterials.Where(b => b.Material.CompatibleMaterialIds != null && b.Material.CompatibleMaterialIds.Contains(compMatId)).ToList();
-            return result;
+            return this.UsedMaterials.Where(b => b.Material.CompatibleMaterialIds != null && b.Material.CompatibleMaterialIds.Contains(compMatId)).ToList();
         }
 
         #endregion

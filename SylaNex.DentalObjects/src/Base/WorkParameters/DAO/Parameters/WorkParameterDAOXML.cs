@@ -171,15 +171,13 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
             // return textual parameter
             if (param != null)
             {
-                AParameter bo = ConvertXMLParam2BO(param);
-                return bo;
+                return ConvertXMLParam2BO(param);
             }
 
             // return numeric parameter
             if (numParam != null)
             {
-                AParameter bo = ConvertXMLParam2BO(numParam);
-                return bo;
+                return ConvertXMLParam2BO(numParam);
             }
 
             return null;
@@ -569,8 +567,8 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
                 // Only the material choice for a custom abutment (ImplantType → MaterialAbutment,
                 // value CustomAbutment or CustomAbutmentManual) gets a generated ColorAbutment
                 // child; its color values come from the material repository, not from the XML.
-                var abutmentColorDepParam = independentParent.ShortName == "ImplantType" && depParamXML.ShortName == "MaterialAbutment" && (valueGroupXML.valueId == "CustomAbutment" || valueGroupXML.valueId == "CustomAbutmentManual");
-                if (abutmentColorDepParam)
+                var addColorAbutmentParam = independentParent.ShortName == "ImplantType" && depParamXML.ShortName == "MaterialAbutment" && (valueGroupXML.valueId == "CustomAbutment" || valueGroupXML.valueId == "CustomAbutmentManual");
+                if (addColorAbutmentParam)
                 {
                     colorAbutmentParameter = new DependentTextualParameter
                     {
@@ -592,7 +590,7 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
                     valueBO.Parameter = depParamBO;
                     valueGroup.AddValue(valueBO);
 
-                    if (abutmentColorDepParam)
+                    if (addColorAbutmentParam)
                     {
                         // Each material value gets its own color value group, keyed by the
                         // material name, and only when that material has a non-empty Color
@@ -878,16 +876,16 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
                     foreach (ParamTextValue textVal in values)
                     {
                         // add value
-                        TextParamValueType valBO = new TextParamValueType
+                        TextParamValueType valueXML = new TextParamValueType
                         {
                             TypedValue = textVal.ShortName,
                             MaterialRestrictionName = textVal.MaterialRestrictionName
                         };
                         if (textVal.MaterialRestrictionName != null)
                         {
-                            valBO.MaterialRestrictionName = textVal.MaterialRestrictionName;
+                            valueXML.MaterialRestrictionName = textVal.MaterialRestrictionName;
                         }
-                        paramXML.TextualParameterValues.Values.Value.Add(valBO);
+                        paramXML.TextualParameterValues.Values.Value.Add(valueXML);
                     }
                 }
                 // with category
@@ -907,16 +905,16 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
                     foreach (ParamTextValue textVal in values)
                     {
                         // add value
-                        TextParamValueType valBO = new TextParamValueType
+                        TextParamValueType valueXML = new TextParamValueType
                         {
                             TypedValue = textVal.ShortName,
                             MaterialRestrictionName = textVal.MaterialRestrictionName
                         };
                         if (textVal.MaterialRestrictionName != null)
                         {
-                            valBO.MaterialRestrictionName = textVal.MaterialRestrictionName;
+                            valueXML.MaterialRestrictionName = textVal.MaterialRestrictionName;
                         }
-                        paramCatXML.Values.Value.Add(valBO);
+                        paramCatXML.Values.Value.Add(valueXML);
                     }
                 }
             }

@@ -93,11 +93,9 @@ namespace SylaNex.Base.WorkParameters.Model.Materials
         {
             get
             {
-                string fullName;
                 // Example: full name "Zirconia HT" and short name "ZrHT" give "Zirconia HT /
                 // ZrHT".
-                fullName = string.Format("{0} / {1}", FullName, ShortName);
-                return fullName;
+                return string.Format("{0} / {1}", FullName, ShortName);
             }
         }
 

@@ -418,13 +418,13 @@ namespace SylaNex.Base.WorkParameters.Model.Materials
             // later result simply overwrites the earlier one.
             lock (_imageCache)
             {
-                BitmapImage img3;
-                if (_imageCache.TryGetValue(cacheKey, out img3))
+                BitmapImage cachedImage;
+                if (_imageCache.TryGetValue(cacheKey, out cachedImage))
                 {
                     // A cached entry with zero width is ignored and decoded again.
-                    if(img3.Width > 0) 
+                    if(cachedImage.Width > 0) 
                     {
-                        return img3; 
+                        return cachedImage; 
                     }
                 }
             }

@@ -55,8 +55,7 @@ namespace SylaNex.Base.WorkParameters.Model.Materials
             {
                 // With no work-type parameter and no override, a new empty list is returned each
                 // time, so additions to it are lost.
-                IList<DoubleEnumValue> valueList = _values ?? ((WorkTypeParameter != null) ? WorkTypeParameter.Values : new List<DoubleEnumValue>());
-                return valueList;
+                return _values ?? ((WorkTypeParameter != null) ? WorkTypeParameter.Values : new List<DoubleEnumValue>());
             }
             set
             {

@@ -34,13 +34,13 @@ namespace SylaNex.Base.WorkParameters.Model.Materials
             }
 
             //Get hash code for the work type.
-            int hashProductName = unchecked(17 * 23) + obj.WorkType.GetHashCode();
+            int hashWorkType = unchecked(17 * 23) + obj.WorkType.GetHashCode();
 
             //Get hash code for the material.
-            int hashProductCode = obj.Material.GetHashCode();
+            int hashMaterial = obj.Material.GetHashCode();
 
             //Calculate the combined hash code.
-            return hashProductName * 23 + hashProductCode;
+            return hashWorkType * 23 + hashMaterial;
         }
     }
 }

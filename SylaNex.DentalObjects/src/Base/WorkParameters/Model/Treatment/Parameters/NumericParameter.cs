@@ -119,8 +119,8 @@ namespace SylaNex.Base.WorkParameters.Model.Treatment.Parameters
                 if (!string.IsNullOrWhiteSpace(Keyword))
                 {
                     result = Keyword;
-                    string translatedKeyword = string.Format("{0}.Keyword.{1}", paramName, Keyword);
-                    if (ConfigBase.Translation.TryTranslate(translatedKeyword, ref result))
+                    string translationKey = string.Format("{0}.Keyword.{1}", paramName, Keyword);
+                    if (ConfigBase.Translation.TryTranslate(translationKey, ref result))
                     {
                         return result;
                     }
@@ -135,8 +135,8 @@ namespace SylaNex.Base.WorkParameters.Model.Treatment.Parameters
                     // Value text uses current culture formatting, so the translation key differs
                     // by locale, e.g. "0.5" versus "0,5".
                     result = Value.ToString();
-                    string translatedKeyword = string.Format("{0}.Value.{1}", paramName, result);
-                    if (ConfigBase.Translation.TryTranslate(translatedKeyword, ref result))
+                    string translationKey = string.Format("{0}.Value.{1}", paramName, result);
+                    if (ConfigBase.Translation.TryTranslate(translationKey, ref result))
                     {
                         return result;
                     }
