@@ -50,7 +50,7 @@ namespace SylaNex.ToothWorkSelection
             // XAML bindings resolve against the parameter, not the view.
             this.DataContext = param;
             // This assignment raises both notifications before any outside handler can subscribe.
-            this.CurrentValue = ((AWorkTypeParameter<NumericParameterEnumerative, DoubleEnumValue, DoubleEnumValue>)param).Value;
+            this.CurrentValue = param.Value;
         }
 
         #region INotifyPropertyChanged Members

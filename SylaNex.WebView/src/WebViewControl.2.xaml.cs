@@ -45,8 +45,8 @@ namespace SylaNex.WebView
             {
                 PropertyChangedCallback = new PropertyChangedCallback((o, e) =>
                 {
-                    WebViewControl delegator = o as WebViewControl;
-                    if (delegator == null) { return; }
+                    WebViewControl control = o as WebViewControl;
+                    if (control == null) { return; }
                     // Null or a non-Color value is ignored here, so clearing the property never
                     // resets the viewer background.
                     if(!(e.NewValue is Color))
@@ -54,8 +54,8 @@ namespace SylaNex.WebView
                         return;
                     }
                     Color newValue = (Color)e.NewValue;
-                    delegator._messageRequestQueue.Enqueue(WebViewMessageFactory.CreateSetBackgroundMessage(newValue));
-                    delegator.ProcessRequestQueue();
+                    control._messageRequestQueue.Enqueue(WebViewMessageFactory.CreateSetBackgroundMessage(newValue));
+                    control.ProcessRequestQueue();
                 })
             });
 

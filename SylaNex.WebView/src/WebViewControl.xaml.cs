@@ -166,8 +166,7 @@ namespace SylaNex.WebView
             // instead we pass the html content directly via webresource requested.
             if (string.Equals(e.Request.Uri, NavigatePlaceHolder))
             {
-                var response = webView.CoreWebView2.Environment.CreateWebResourceResponse(Assembly.GetExecutingAssembly().GetManifestResourceStream("SylaNex.WebView.index.html"), 200, "Ok", "content-type: text/html; charset=UTF-8");
-                e.Response = response;
+                e.Response = webView.CoreWebView2.Environment.CreateWebResourceResponse(Assembly.GetExecutingAssembly().GetManifestResourceStream("SylaNex.WebView.index.html"), 200, "Ok", "content-type: text/html; charset=UTF-8");
             }
         }
 

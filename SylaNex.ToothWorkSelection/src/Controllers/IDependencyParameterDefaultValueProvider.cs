@@ -11,6 +11,6 @@ namespace SylaNex.ToothWorkSelection.Controllers
         /// Returns defaults for dependent parameters for one work type, material and practice, as
         /// string pairs.
         /// </summary>
-        IDictionary<string, string> GetDefaultValuesForDepParam(WorkType workType, Material material, Practice _practiceId);
+        IDictionary<string, string> GetDefaultValuesForDepParam(WorkType workType, Material material, Practice practice);
     }
 }

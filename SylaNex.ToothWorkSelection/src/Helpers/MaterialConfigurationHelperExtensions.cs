@@ -9,8 +9,7 @@ namespace SylaNex.ToothWorkSelection.Helpers
             var allParameters = configurationHelper.WorkTypeViewConfigurationItems.OfType<ParameterGroup>().SelectMany(x => x.Parameters);
             // Top-level parameters come before grouped ones, and a wrapping parameter is found by
             // the short name it wraps. Union also drops duplicates, and null means no match.
-            var result = configurationHelper.WorkTypeViewConfigurationItems.OfType<Parameter>().Union(allParameters).FirstOrDefault(x => (x.WrappedParameterShortName ?? x.ShortName) == name);
-            return result;
+            return configurationHelper.WorkTypeViewConfigurationItems.OfType<Parameter>().Union(allParameters).FirstOrDefault(x => (x.WrappedParameterShortName ?? x.ShortName) == name);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace SylaNex.ToothWorkSelection.Helpers
             var hiddenForBridgeConnectors = wd.Material.NoBridgeConnectors && IsConnectorParameter(param.ShortName);
 
             return hiddenForBridgeConnectors ||
-                   (param is NumericWorkTypeParameter nio && IsConfiguredAsHidden(nio));
+                   (param is NumericWorkTypeParameter numericParam && IsConfiguredAsHidden(numericParam));
         }
 
         public static bool IsConnectorParameter(string parameterShortName)

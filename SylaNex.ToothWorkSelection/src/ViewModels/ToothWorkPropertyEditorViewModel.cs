@@ -138,11 +138,11 @@ namespace SylaNex.ToothWorkSelection.ViewModels
         {
             _configurationHelper = configurationHelper;
 
-            var numericDepParams = tw.Items.OfType<NumericToothWorkParameter>().ToList();
-            var textDepParams = tw.Items.OfType<TextualToothWorkParameter>().ToList();
+            var numericToothWorkParameters = tw.Items.OfType<NumericToothWorkParameter>().ToList();
+            var textualToothWorkParameters = tw.Items.OfType<TextualToothWorkParameter>().ToList();
 
-            var paramList = (TransformLegacyNumericParameters(numericDepParams)
-                .Concat(TransformLegacyTextualParameters(textDepParams))).ToList();
+            var paramList = (TransformLegacyNumericParameters(numericToothWorkParameters)
+                .Concat(TransformLegacyTextualParameters(textualToothWorkParameters))).ToList();
 
             SortIntoCollections(paramList);
 
@@ -230,7 +230,7 @@ namespace SylaNex.ToothWorkSelection.ViewModels
             // Candidates are earlier top-level presenters, nearest first. Those that list this
             // presenter among their dependants rank first, then higher configured ordinals.
             // OrderByDescending is stable, so ties keep the nearest-first order.
-            var tuple = Enumerable.Range(0, topLevelIndex).Reverse() //Reverse so that we first test the predecessors positioned closest
+            return Enumerable.Range(0, topLevelIndex).Reverse() //Reverse so that we first test the predecessors positioned closest
                 .Select(i => _allTopLevelPresenters[i])
                 .OrderByDescending(predecessor => predecessor.Dependants.Any(dependent => dependent.ParameterID == presenter.ParameterID))
                 .ThenByDescending(GetSortOrdinalFromConfigurationHelper)
@@ -257,7 +257,6 @@ namespace SylaNex.ToothWorkSelection.ViewModels
                     return advancedIndex != -1 ? Tuple.Create(AdvancedParams, advancedIndex) : null;
 
                 }).FirstOrDefault(result => result != null) ?? Tuple.Create(Params, -1);
-            return tuple;
         }
 
         private int GetSortOrdinalFromConfigurationHelper(IParameterPresenter presenter)

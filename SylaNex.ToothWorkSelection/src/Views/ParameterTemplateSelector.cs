@@ -70,10 +70,10 @@ namespace SylaNex.ToothWorkSelection.Views {
             } else if (item is NumericParamViewModel) {
                 return "NumericParamTemplate";
             } else if (item is EnumParamViewModel) {
-                var paramGroup = item as EnumParamViewModel;
+                var enumParam = item as EnumParamViewModel;
                 // An enum parameter with the boolean hint gets its own template instead of the
                 // list one.
-                if (paramGroup.TemplateSelectorHint == ParameterDisplayMode.BooleanParam) {
+                if (enumParam.TemplateSelectorHint == ParameterDisplayMode.BooleanParam) {
                     return "EnumAsBoolParamTemplate";
                 } else {
                     return "EnumParamTemplate";

@@ -179,22 +179,22 @@ namespace SylaNex.ToothWorkSelection.Views
                     RowDefinition depParamRowDef = new RowDefinition();
                     this.dependentParamContainer.RowDefinitions.Add(depParamRowDef);
 
-                    ComboBox depParamTextbox = new ComboBox();
-                    depParamTextbox.Margin = new Thickness(0, 1, 0, 1);
-                    depParamTextbox.ItemsSource = null;
-                    depParamTextbox.Height = double.NaN;
-                    depParamTextbox.MinWidth = cbParameters.MinWidth;
-                    depParamTextbox.Margin = cbParameters.Margin;
-                    Grid.SetRow(depParamTextbox, rowCount);
-                    Grid.SetColumn(depParamTextbox, 1);
-                    depParamTextbox.IsEditable = true;
-                    depParamTextbox.Text = kvp.Value;
-                    depParamTextbox.IsEnabled = false;
+                    ComboBox depParamCombo = new ComboBox();
+                    depParamCombo.Margin = new Thickness(0, 1, 0, 1);
+                    depParamCombo.ItemsSource = null;
+                    depParamCombo.Height = double.NaN;
+                    depParamCombo.MinWidth = cbParameters.MinWidth;
+                    depParamCombo.Margin = cbParameters.Margin;
+                    Grid.SetRow(depParamCombo, rowCount);
+                    Grid.SetColumn(depParamCombo, 1);
+                    depParamCombo.IsEditable = true;
+                    depParamCombo.Text = kvp.Value;
+                    depParamCombo.IsEnabled = false;
                     this.dependentParamContainer.Children.Add(depParamLabel);
-                    this.dependentParamContainer.Children.Add(depParamTextbox);
+                    this.dependentParamContainer.Children.Add(depParamCombo);
                     Grid.SetRow(depParamLabel, rowCount);
                     Grid.SetColumn(depParamLabel, 0);
-                    _dependentParameterCache.Add(kvp.Key, depParamTextbox);
+                    _dependentParameterCache.Add(kvp.Key, depParamCombo);
                     rowCount++;
 
                     lastLabel = depParamLabel;
@@ -265,7 +265,7 @@ namespace SylaNex.ToothWorkSelection.Views
                 string value = "The value '{0}' for parameter '{1}' is currently forbidden. Be careful using this value.";
                 ConfigBase.Translation.TryTranslate("SylaNex.Messages.ValueForbiddenByMaterialRestriction", ref value);
 
-                SolverenMessageBox.Show(String.Format(value, _defaultValue.Description, ((AWorkTypeParameter<TextualParameter, ParamTextValue, ParamTextValue>)_param).Description), "", MessageBoxButton.OK, MessageBoxImage.Warning);
+                SolverenMessageBox.Show(String.Format(value, _defaultValue.Description, _param.Description), "", MessageBoxButton.OK, MessageBoxImage.Warning);
                 
             }
             
@@ -325,7 +325,7 @@ namespace SylaNex.ToothWorkSelection.Views
             dependentParamContainer.RowDefinitions.Clear();
             _dependentParameterCache.Clear();
             ParamTextValue value = cbParameters.SelectedItem as ParamTextValue;
-            foreach (DependentTextualParameter depParam in ((AWorkTypeParameter<TextualParameter, ParamTextValue, ParamTextValue>)_param).Parameter.DependentParameterList)
+            foreach (DependentTextualParameter depParam in _param.Parameter.DependentParameterList)
             {
                 AddDependentParameterSelector(value, depParam);
             }
@@ -541,9 +541,9 @@ namespace SylaNex.ToothWorkSelection.Views
             // check for HiddenFromUser dependency parameter
             if (cbParameters.SelectedItem != null)
             {
-				if ("ImplantType".Equals(((AWorkTypeParameter<TextualParameter, ParamTextValue, ParamTextValue>)_param).ShortName)) {
-					ParamTextValue control = cbParameters.SelectedItem as ParamTextValue;
-					if ("WithoutAbutment".Equals(control.ShortName))
+				if ("ImplantType".Equals(_param.ShortName)) {
+					ParamTextValue selectedValue = cbParameters.SelectedItem as ParamTextValue;
+					if ("WithoutAbutment".Equals(selectedValue.ShortName))
 					{
 						string message = "Not for all materials available.";
 						if (ConfigBase.Translation.TryTranslate("WithoutAbutment.MaterialWarning", ref message))

@@ -411,12 +411,12 @@ namespace SylaNex.ToothWorkSelection.Views
         /// Builds controls for a new selection that has no saved values. The warnings from the last
         /// SetToothWork are not reset here, and ReadOnly keeps its last value.
         /// </summary>
-        public void SetMaterialParameters(IList<MaterialParameter> iList, SylaNex.DataAccess.Model.WorkParamsInfo wpInfo)
+        public void SetMaterialParameters(IList<MaterialParameter> materialParameters, SylaNex.DataAccess.Model.WorkParamsInfo wpInfo)
         {
             spSliderContainer.Children.Clear();
 
             // The comparers sort nulls first; the null check then skips them.
-            foreach (MaterialParameter param in new List<MaterialParameter>(iList.OrderBy(item => item, MatParamTypeComparer)))
+            foreach (MaterialParameter param in new List<MaterialParameter>(materialParameters.OrderBy(item => item, MatParamTypeComparer)))
             {
                 if (param != null)
                 {
@@ -425,15 +425,15 @@ namespace SylaNex.ToothWorkSelection.Views
 
 
                     ValuedTextualMaterialParameter newParamForCreation = newParam;
-                    TextualMaterialParameterValue defaul = param.DefaultValue;
+                    TextualMaterialParameterValue defaultValue = param.DefaultValue;
                     // Requires Controller to be set. A value the controller holds takes precedence
                     // over the definition's default.
                     if (Controller.ContainsValueFor(param.Material, param.MaterialProperty))
                     {
-                        defaul = Controller.GetMaterialParameterValue(param.Material, param.MaterialProperty);
+                        defaultValue = Controller.GetMaterialParameterValue(param.Material, param.MaterialProperty);
                     }
 
-                    AddParameterToContainer(newParamForCreation, wpInfo, ReadOnlyTreatment.None, defaul);
+                    AddParameterToContainer(newParamForCreation, wpInfo, ReadOnlyTreatment.None, defaultValue);
                 }
             }
         }

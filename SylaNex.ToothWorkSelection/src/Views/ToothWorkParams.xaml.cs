@@ -200,7 +200,7 @@ namespace SylaNex.ToothWorkSelection.Views
             }
         }
 
-        DataAccess.Model.Practice _practiceId;
+        DataAccess.Model.Practice _practice;
 
         private String _toothId;
         private String _displayString;
@@ -296,7 +296,7 @@ namespace SylaNex.ToothWorkSelection.Views
     /// <summary>
     /// Erstellt eine neue Instanz einer ToothWorkParams-Klasse.
     /// </summary>
-    public ToothWorkParams(DataAccess.Model.WorkParamsInfo wpInfo, DataAccess.Model.Practice practiceId, string toothId, string displayText)
+    public ToothWorkParams(DataAccess.Model.WorkParamsInfo wpInfo, DataAccess.Model.Practice practice, string toothId, string displayText)
     {
       ReadOnly = false;
       this._toothId = toothId;
@@ -311,7 +311,7 @@ namespace SylaNex.ToothWorkSelection.Views
 
       _materialConfigurationHelper = MaterialConfigurationHelper.Create(wpInfo);
 
-          this._practiceId = practiceId;
+          this._practice = practice;
       this._newToothWork = true;
       this.NeeedRemoveToothWork = false;
 
@@ -477,7 +477,7 @@ namespace SylaNex.ToothWorkSelection.Views
         return;
       }
 
-      this.Controller.NotifyTextualParameterValueChanged(this._practiceId, activeWD.WorkType, activeWD.Material, textParam, newValue);
+      this.Controller.NotifyTextualParameterValueChanged(this._practice, activeWD.WorkType, activeWD.Material, textParam, newValue);
 
       this.OnPropertyChanged("IsOKButtonEnabled");
     }
@@ -503,7 +503,7 @@ namespace SylaNex.ToothWorkSelection.Views
         return;
       }
 
-      this.Controller.NotifyDependentTextualParameterValueChanged(this._practiceId, activeWD.WorkType, activeWD.Material, depParamUniqueId, newValueString);
+      this.Controller.NotifyDependentTextualParameterValueChanged(this._practice, activeWD.WorkType, activeWD.Material, depParamUniqueId, newValueString);
 
       this.OnPropertyChanged("IsOKButtonEnabled");
     }
@@ -517,7 +517,7 @@ namespace SylaNex.ToothWorkSelection.Views
         return;
       }
 
-      this.Controller.NotifyNumericParameterValueChanged(this._practiceId, activeWD.WorkType, activeWD.Material, numParamShortName, newValue);
+      this.Controller.NotifyNumericParameterValueChanged(this._practice, activeWD.WorkType, activeWD.Material, numParamShortName, newValue);
       
       UpdateResetValuesButtonState();
       this.OnPropertyChanged("IsOKButtonEnabled");
@@ -1186,7 +1186,7 @@ namespace SylaNex.ToothWorkSelection.Views
       // Abhängig vom Material eine neue Liste der Parameter aus Treatment erzeugen
       // zunächst ohne Werte
 
-      DelegatedFallbackParameterValueCategoryProvider magicSwitchCategoryProvider = new DelegatedFallbackParameterValueCategoryProvider(
+      DelegatedFallbackParameterValueCategoryProvider categoryProvider = new DelegatedFallbackParameterValueCategoryProvider(
           new ParameterValueCategoryProvider(MaterialList),
           x => x.Category
       );
@@ -1196,13 +1196,13 @@ namespace SylaNex.ToothWorkSelection.Views
       // bestehenden Zahn
       if (!_newToothWork && activeWD.Material.Equals(_toothWork.Material) && activeWD.WorkType.Equals(_toothWork.WorkType))
       {
-          IList<AToothWorkParameter> another = _toothWork.GetLegacyToothWorkParameters();
+          IList<AToothWorkParameter> legacyParameters = _toothWork.GetLegacyToothWorkParameters();
 
-        IList<NumericToothWorkParameter> numericItems = another.OfType<NumericToothWorkParameter>().ToList();
+        IList<NumericToothWorkParameter> numericItems = legacyParameters.OfType<NumericToothWorkParameter>().ToList();
 
-        IList<TextualToothWorkParameter> textualItems = another.OfType<TextualToothWorkParameter>().ToList();
+        IList<TextualToothWorkParameter> textualItems = legacyParameters.OfType<TextualToothWorkParameter>().ToList();
 
-        IList<IParameterPresenter> presenterItems = InputToViewModelTransformer.CreateParameterPresentersFromToothWork(this._toothWork, activeWD, magicSwitchCategoryProvider, _materialConfigurationHelper, this.Controller, this._practiceId, this);
+        IList<IParameterPresenter> presenterItems = InputToViewModelTransformer.CreateParameterPresentersFromToothWork(this._toothWork, activeWD, categoryProvider, _materialConfigurationHelper, this.Controller, this._practice, this);
 
         // The view is read-only when the work is not modifiable or the view was opened read-only.
         // AllowEditingWhenReadOnly overrides both. For example, not modifiable plus override gives
@@ -1241,7 +1241,7 @@ namespace SylaNex.ToothWorkSelection.Views
       {
       
         // neue Zähne
-        IList<IParameterPresenter> presenterItems = InputToViewModelTransformer.CreateParameterPresentersFromWorkDefinition(activeWD, magicSwitchCategoryProvider, _newToothWork && IsMultidieMode, _materialConfigurationHelper, Controller, Controller, this._practiceId, this);
+        IList<IParameterPresenter> presenterItems = InputToViewModelTransformer.CreateParameterPresentersFromWorkDefinition(activeWD, categoryProvider, _newToothWork && IsMultidieMode, _materialConfigurationHelper, Controller, Controller, this._practice, this);
 
         // New work starts editable with no legacy textual or numeric items. The presenters above
         // get the multidie flag only for new work in multidie mode.
@@ -1549,7 +1549,7 @@ namespace SylaNex.ToothWorkSelection.Views
         {
           MaterialString = toothWork.Material.ShortName,
           WorkTypeString = toothWork.WorkType.ShortName,
-          Practice = this._practiceId,
+          Practice = this._practice,
           WorkDefinitionEntry = this.lbWorkMaterial.SelectedItem as WorkDefinition
         };
 
@@ -1597,7 +1597,7 @@ namespace SylaNex.ToothWorkSelection.Views
         // The tooth work is passed to the controller before the custom definition update, and the
         // action is recorded for Close.
         this.Controller.ToothWorkSelected(toothWork);
-        this.Controller.UpdateCustomDefinition(this._practiceId, cwd);
+        this.Controller.UpdateCustomDefinition(this._practice, cwd);
         this.action = WorkParamsLastAction.Add;
 
         // The production type is persisted only if the user picked a filter from the drop-down

@@ -19,20 +19,20 @@ namespace SylaNex.ToothWorkSelection.Views
 
             // Only the template pair is chosen here; ToothWorkTypeDataTemplateSelector decides
             // between colourful and minimalistic.
-            var cast = new ToothWorkTypeDataTemplateSelector();
+            var selector = new ToothWorkTypeDataTemplateSelector();
 
             if (cell == null)
             {
-                cast.ColorfulDataTemplate = ColorfulSelectedDataTemplate;
-                cast.MinimalisticDataTemplate = MinimalisticSelectedDataTemplate;
+                selector.ColorfulDataTemplate = ColorfulSelectedDataTemplate;
+                selector.MinimalisticDataTemplate = MinimalisticSelectedDataTemplate;
             }
             else
             {
-                cast.ColorfulDataTemplate = ColorfulDropDownDataTemplate;
-                cast.MinimalisticDataTemplate = MinimalisticDropDownDataTemplate;
+                selector.ColorfulDataTemplate = ColorfulDropDownDataTemplate;
+                selector.MinimalisticDataTemplate = MinimalisticDropDownDataTemplate;
             }
 
-            return cast.SelectTemplate(item, container);
+            return selector.SelectTemplate(item, container);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace SylaNex.WebView.Messages
         /// </summary>
         public static WebViewMessage CreateGroupSelectorVisibilityMessage(bool visible, bool? showFOV = default)
         {
-            var msg = new AdjustUILookAndFillMessage
+            return new AdjustUILookAndFillMessage
             {
                 SceneSettings = new WebViewSceneSettings
                 {
@@ -67,21 +67,17 @@ namespace SylaNex.WebView.Messages
                     IsFOVSliderVisible = showFOV
                 }
             };
-            
-            return msg;
         }
 
         public static WebViewMessage CreateFOVSliderVisibilityMessage(bool visible)
         {
-            var msg = new AdjustUILookAndFillMessage
+            return new AdjustUILookAndFillMessage
             {
                 SceneSettings = new WebViewSceneSettings
                 {
                     IsFOVSliderVisible = visible
                 }
             };
-            
-            return msg;
         }
 
         /// <summary>
