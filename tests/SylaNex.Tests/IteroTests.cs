@@ -195,6 +195,16 @@ public class IteroTests
     }
 
     [Fact]
+    public void BridgeAcrossTheMidlineIsNamedByItsEndTeeth()
+    {
+        var bridge = new SylaNex.Import.iTero.Model.Utils.BridgeConstruction();
+        foreach (int adaId in new[] { 9, 10, 8, 7 }) // FDI 21, 22, 11, 12
+            bridge.AddTooth(new SylaNex.Import.iTero.Model.Utils.ToothConstruction(adaId, "Crown"));
+
+        Assert.Equal("12-22", bridge.ConstructionName);
+    }
+
+    [Fact]
     public void ATwoJawCaseStoresItsAntagonistsAndHealthyTeethWithWorkTypesTheShippedDefinitionsHold()
     {
         ScanImport01Plugin.Initialize();

@@ -159,6 +159,16 @@ public class PersisterTests : IDisposable
         Assert.Equal(first.Patient.Id, again.Patient.Id);
         Assert.Equal(first.RecordId, SylaNex.DataAccess.DAOFactory.TreatmentDAO.GetTreatmentByProjectGUID(treatment.ProjectGUID.Value).RecordId);
         Assert.Single(SylaNex.DataAccess.DAOFactory.PatientDAO.GetPatientList(5008, 0));
+
+        // A file with an empty first name and another birth date updates the date and keeps the stored name.
+        var doc = XDocument.Load(file);
+        doc.Descendants("PatientFirstName").Single().Value = "";
+        doc.Descendants("PatientDateOfBirth").Single().Value = new DateTime(1981, 2, 1).ToString("s");
+        doc.Save(file);
+        var third = Loader(file, WorkParamsInfo.GetDefaultCopy);
+        Assert.True(third.LoadTreatment() != null, third.ProgressLog.ToString());
+        var stored = SylaNex.DataAccess.DAOFactory.PatientDAO.GetPatientList(5008, 0).Single();
+        Assert.Equal(("Jane", "Doe", new DateTime(1981, 2, 1)), (stored.FirstName, stored.LastName, stored.DateOfBirth.Value.Date));
     }
 
     [Fact]

@@ -90,6 +90,7 @@ public class WebViewTests
         var fov = Json(WebViewMessageFactory.CreateFOVSliderVisibilityMessage(true));
         Assert.True((bool)fov["SceneSettings"]["isFovSliderVisible"]);
         Assert.Equal(JTokenType.Null, fov["SceneSettings"]["isGroupSelectorVisible"].Type);
+        Assert.Equal(JTokenType.Null, fov["SceneSettings"]["isGroupSelectorOpen"].Type);
     }
 
     [Fact]

@@ -113,6 +113,26 @@ public class WorkParamsTests : IDisposable
     }
 
     [Fact]
+    public void SavedParametersAreReadBackFromTheFile()
+    {
+        // A file without numeric parameters takes a textual parameter whose only value has a category and metadata.
+        var file = Path.Combine(_dir, "WorkParamsDB.xml");
+        File.WriteAllText(file, "<WorkParameterDB><WorkTypes><TextualParameters/><WorkTypeList/></WorkTypes></WorkParameterDB>");
+        var glaze = new TextualParameter { ShortName = "Glaze" };
+        var gloss = new ParamTextValue { ShortName = "Gloss", Category = new TextualParameterCategory { ShortName = "Shine" }, Parameter = glaze, Metadata = new ParameterValueMetadata(new ValueRestrictionGroup(new SingleModuleRestriction("Advanced")), null) };
+        glaze.ParameterList.Add(gloss);
+        glaze.DefaultValue = gloss;
+        Open(file).WorkParameterDAO.Save(glaze);
+        Assert.NotNull(Open(file).WorkParameterDAO.GetItem("Glaze").GetTextualValueOrNull("Gloss").Metadata);
+
+        // An enumerative parameter stored without values loads with an empty list.
+        var doc = System.Xml.Linq.XDocument.Load(file);
+        doc.Root.Element("WorkTypes").Add(System.Xml.Linq.XElement.Parse("<NumericParameters><NumericParameterEnumerative><ShortName>MinThickness</ShortName><HiddenFromUser>false</HiddenFromUser><AdvancedParameter>false</AdvancedParameter><DefaultValue>0.5</DefaultValue></NumericParameterEnumerative></NumericParameters>"));
+        doc.Save(file);
+        Assert.Empty(((NumericParameterEnumerative)Open(file).WorkParameterDAO.GetItem("MinThickness")).Values);
+    }
+
+    [Fact]
     public void FileWithoutParameterViewConfigurationRefusesToDeleteFromIt()
     {
         var file = Path.Combine(_dir, "WorkParamsDB.xml");

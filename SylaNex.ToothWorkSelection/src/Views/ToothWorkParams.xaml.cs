@@ -699,14 +699,10 @@ namespace SylaNex.ToothWorkSelection.Views
           // is no longer listed, the existing work is shown read-only instead of being selectable.
           if (this._toothWork.WorkType.UsedMaterials.FirstOrDefault(currWd => currWd.Material.ShortName == this._toothWork.MaterialString) != null)
           {
-            // Setting SelectedItem raises lbWorkType_SelectionChanged synchronously, which fills
-            // the material list and selects the existing material there.
-            this.lbWorkType.SelectedItem = this._toothWork.WorkType;
-
             if (this._frequentlyUsedWorkTypeList != null)
             {
               // If the work type is filtered out by the frequent-only list, the full list is
-              // switched on so that the selected work type is visible.
+              // switched on first, so that the work type can be selected.
               if (!this._frequentlyUsedWorkTypeList.Contains(this._toothWork.WorkType.ShortName) && _showFrequentOnly == true)
               {
                 // Worktype currently not visible
@@ -715,6 +711,10 @@ namespace SylaNex.ToothWorkSelection.Views
                 this.UpdateWorkTypeFilter();
               }
             }
+
+            // Setting SelectedItem raises lbWorkType_SelectionChanged synchronously, which fills
+            // the material list and selects the existing material there.
+            this.lbWorkType.SelectedItem = this._toothWork.WorkType;
 
             this.lbWorkMaterial.SelectedItem = this._toothWork.Material;
           }

@@ -12,7 +12,7 @@ namespace SylaNex.WebView.Messages
         public bool? IsGroupSelectorVisible { get; set; }
 
         [JsonProperty("isGroupSelectorOpen")]
-        public bool IsGroupSelectorOpen { get; set; }
+        public bool? IsGroupSelectorOpen { get; set; }
 
         [JsonProperty("isFovSliderVisible")]
         public bool? IsFOVSliderVisible { get; set; }

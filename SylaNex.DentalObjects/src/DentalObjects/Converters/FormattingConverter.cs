@@ -21,7 +21,7 @@ namespace SylaNex.DentalObjects.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The parameter is a composite format. "{0:F1} mm" with 2.345 gives "2.3 mm", or "2,3
-            // mm" in a German culture. Without a format, value must not be null.
+            // mm" in a German culture. Without a format, null gives an empty string.
             var formatString = parameter as string;
             if (formatString != null)
             {
@@ -29,7 +29,7 @@ namespace SylaNex.DentalObjects.Converters
             }
             else
             {
-                return value.ToString();
+                return value?.ToString() ?? "";
             }
         }
 

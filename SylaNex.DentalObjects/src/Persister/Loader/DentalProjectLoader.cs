@@ -778,15 +778,15 @@ namespace SylaNex.Persister.Loader
                     if (firstNameDiffers || lastNameDiffers || dobDiffers)
                     {
                         // A Guid match counts as the same person, so name and date of birth are
-                        // taken from the file without asking. If the file has no date, the stored
-                        // one is kept.
+                        // taken from the file without asking. If the file has no date or an empty
+                        // name, the stored one is kept.
                         if (patientGuid.HasValue) // Match via Guid !
                         {
                             // patient found in XML DB has different name or birth data!  update it!
                             if (existingPat != null)
                             {
-                                existingPat.FirstName = patientInfo.FirstName;
-                                existingPat.LastName = patientInfo.LastName;
+                                existingPat.FirstName = string.IsNullOrEmpty(patientInfo.FirstName) ? existingPat.FirstName : patientInfo.FirstName;
+                                existingPat.LastName = string.IsNullOrEmpty(patientInfo.LastName) ? existingPat.LastName : patientInfo.LastName;
                                 existingPat.DateOfBirth = patientInfo.DateOfBirth ?? existingPat.DateOfBirth;
                                 updateEntry = true;
                             }
@@ -1055,7 +1055,7 @@ namespace SylaNex.Persister.Loader
         public string XmlData { get; set; }
         public DentalProjectLoaderError Code { get; set; }
 
-        public InvalidXmlDataException(string message, DentalProjectLoaderError code) : base(message) { }
+        public InvalidXmlDataException(string message, DentalProjectLoaderError code) : base(message) { Code = code; }
         public InvalidXmlDataException(string message, string xmlData, DentalProjectLoaderError code) : base(message) 
         {
             XmlData = xmlData;

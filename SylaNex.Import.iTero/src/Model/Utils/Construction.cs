@@ -82,10 +82,9 @@ namespace SylaNex.Import.iTero.Model.Utils
 				{
 					comparison = (t1, t2) =>
 					{	// Order Teeth Numbers as displayed
-						// The sign comes from t1's quadrant only. An even tens digit keeps the
-						// order ascending, and an odd one reverses it, so names follow the
-						// displayed order.
-						return ((t1.FDIId / 10 % 2 == 0) ? 1 : -1) * solverenScanManager.ToothServices.TOOTH_NUMBER_TO_EXTENDED(t1.FDIId).CompareTo(
+						// The extended number counts along the arch (18 to 28, 38 to 48), so teeth
+						// on both sides of the midline compare on one scale.
+						return solverenScanManager.ToothServices.TOOTH_NUMBER_TO_EXTENDED(t1.FDIId).CompareTo(
 							solverenScanManager.ToothServices.TOOTH_NUMBER_TO_EXTENDED(t2.FDIId));
 					};
 				}

@@ -35,11 +35,11 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
                 }
 
                 // check if short name already is used in other parameter type
-                if (DataBase.WorkParameterDB.WorkTypes.NumericParameters.NumericParameterEnumerative.Any(param => param.ShortName.Equals(item.ShortName)))
+                if (DataBase.WorkParameterDB.WorkTypes.NumericParameters != null && DataBase.WorkParameterDB.WorkTypes.NumericParameters.NumericParameterEnumerative.Any(param => param.ShortName.Equals(item.ShortName)))
                 {
                     throw new InvalidDataException(string.Format("Short name '{0}' is already used for numeric enumerative parameter. Please select different one.", item.ShortName));
                 }
-                if (DataBase.WorkParameterDB.WorkTypes.NumericParameters.NumericParameter.Any(param => param.ShortName.Equals(item.ShortName)))
+                if (DataBase.WorkParameterDB.WorkTypes.NumericParameters != null && DataBase.WorkParameterDB.WorkTypes.NumericParameters.NumericParameter.Any(param => param.ShortName.Equals(item.ShortName)))
                 {
                     throw new InvalidDataException(string.Format("Short name '{0}' is already used for numeric parameter. Please select different one.", item.ShortName));
                 }
@@ -701,11 +701,12 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
 
             // set default value
             DoubleEnumValue defaultValue = paramBO.Values.FirstOrDefault(v => v.Value == paramXML.DefaultValue);
-            // An unmatched stored default falls back to the first value; First throws when the
-            // parameter has no values.
-            paramBO.DefaultValueObject = defaultValue ?? paramBO.Values.First();
-            // The raw stored default is kept even when it matched no value.
-            paramBO.DefaultValue = paramXML.DefaultValue;
+            // An unmatched stored default falls back to the first value; a parameter without
+            // values has none.
+            paramBO.DefaultValueObject = defaultValue ?? paramBO.Values.FirstOrDefault();
+            // The setter looks the stored default up among the values, so it runs only when that matched.
+            if (defaultValue != null)
+                paramBO.DefaultValue = paramXML.DefaultValue;
 
             // create dependent parameters
             if (paramXML.DependentParameterList != null)
@@ -922,9 +923,8 @@ namespace SylaNex.Base.WorkParameters.DAO.Parameters
             foreach (var valBO in paramBO.ParameterList.Where(x => x.Metadata != null))
             {
                 // All value metadata, categorized values included, is written under the
-                // uncategorized Values element; this throws when every value has a category,
-                // because Values is then never created.
-                paramXML.TextualParameterValues.Values.ValueMetadata.Add(valBO.Metadata.ToParameterValueMetadataXml(valBO.ShortName));
+                // uncategorized Values element, which is created here when every value has a category.
+                (paramXML.TextualParameterValues.Values ??= new TextualParameterXML.TextualParameterValuesLocalType.ValuesLocalType()).ValueMetadata.Add(valBO.Metadata.ToParameterValueMetadataXml(valBO.ShortName));
             }
 
             // insert dependent parameters
